@@ -1,0 +1,26 @@
+namespace AnimationOrTween
+{
+    /// <summary>
+    /// Reverse and Forward are -1 and 1; DisableCondition uses the same signs.
+    /// </summary>
+    public enum Direction
+    {
+        Reverse = -1,
+        Toggle = 0,
+        Forward = 1
+    }
+
+    public enum DisableCondition
+    {
+        DisableAfterReverse = -1,
+        DoNotDisable = 0,
+        DisableAfterForward = 1
+    }
+
+    public enum EnableCondition
+    {
+        DoNothing = 0,
+        EnableThenPlay,
+        IgnoreDisabledState
+    }
+}

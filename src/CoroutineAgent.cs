@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Agent for coroutine.
+/// </summary>
+public class CoroutineAgent : MonoBehaviour
+{
+	
+}

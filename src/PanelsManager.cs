@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; the Unity messages and Exit are empty.
+/// </summary>
+public class PanelsManager : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+
+    public void Exit()
+    {
+    }
+}

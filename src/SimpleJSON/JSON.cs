@@ -1,0 +1,11 @@
+namespace SimpleJSON 
+{ 
+	/// <summary>
+	/// Static entry point that only hands the text to JSONNode.Parse.
+	/// </summary>
+	public static class JSON { 
+		public static JSONNode Parse(string aJSON) { 
+			return JSONNode.Parse(aJSON); 
+		} 
+	} 
+}
