@@ -1,0 +1,141 @@
+// The start's typed commands: what the user does, one line at a time.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// `&lt;object path&gt; &lt;Method&gt; [argument]` sends a message to an active object (a button press wired
+/// to that method); `type &lt;path&gt; &lt;text&gt;` sets the input there; `wait &lt;seconds&gt;` runs game
+/// time; `screen [path]` prints the active objects and each widget's text, sprite or value;
+/// `quit` stops.
+/// </summary>
+public static class Commands
+{
+    static readonly string[] shownMembers = { "text", "spriteName", "value", "isOn" };
+
+    /// <summary>Runs one line; returns false when the program should stop.</summary>
+    public static bool Execute(string line, TextWriter output)
+    {
+        line = line.Trim();
+        if (line.Length == 0 || line.StartsWith("#")) return true;
+        var word = line.Split(' ')[0];
+        var rest = line.Substring(word.Length).Trim();
+        switch (word)
+        {
+            case "quit":
+                return false;
+            case "wait":
+                if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds)) output.WriteLine("wait needs a number of seconds");
+                else PlayerLoop.RunSeconds(seconds);
+                return !PlayerLoop.QuitRequested;
+            case "screen":
+                Screen(rest, output);
+                return true;
+            case "type":
+                Type(rest, output);
+                break;
+            default:
+                Send(line, output);
+                break;
+        }
+        PlayerLoop.RunFrames(1);
+        return !PlayerLoop.QuitRequested;
+    }
+
+    /// <summary>Splits "path with spaces Method argument": the path is the longest prefix that names an active object.</summary>
+    static GameObject FindTarget(string[] words, out int used)
+    {
+        for (used = words.Length; used > 0; used--)
+        {
+            var found = GameObject.Find(string.Join(" ", words.Take(used)));
+            if (found != null) return found;
+        }
+        return null;
+    }
+
+    static void Send(string line, TextWriter output)
+    {
+        var words = line.Split(' ');
+        var target = FindTarget(words.Take(words.Length - 1).ToArray(), out int used);
+        if (target == null)
+        {
+            output.WriteLine("no active object at " + string.Join(" ", words.Take(words.Length - 1)));
+            return;
+        }
+        var method = words[used];
+        var argument = used + 1 < words.Length ? string.Join(" ", words.Skip(used + 1)) : null;
+        foreach (var component in target.GetComponents<MonoBehaviour>())
+        {
+            var candidate = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (argument == null ? 0 : 1));
+            if (candidate == null) continue;
+            try
+            {
+                var arguments = argument == null ? null : new[] { Convert(argument, candidate.GetParameters()[0].ParameterType) };
+                var result = candidate.Invoke(component, arguments);
+                if (result is System.Collections.IEnumerator routine) component.StartCoroutine(routine);
+            }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            catch (FormatException) { output.WriteLine("cannot read '" + argument + "' as " + candidate.GetParameters()[0].ParameterType.Name); }
+            return;
+        }
+        output.WriteLine(target.name + " has no method " + method + (argument == null ? "()" : "(argument)"));
+    }
+
+    static object Convert(string text, System.Type type)
+    {
+        if (type == typeof(string)) return text;
+        if (type.IsEnum) return Enum.Parse(type, text, true);
+        return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+    }
+
+    static void Type(string rest, TextWriter output)
+    {
+        var words = rest.Split(' ');
+        var target = FindTarget(words.Take(words.Length - 1).ToArray(), out int used);
+        var input = target == null ? null : target.GetComponents<MonoBehaviour>()
+            .Select(c => new { c, p = c.GetType().GetProperty("value") ?? c.GetType().GetProperty("text") })
+            .FirstOrDefault(x => x.p != null && x.p.PropertyType == typeof(string) && x.p.CanWrite);
+        if (input == null)
+        {
+            output.WriteLine("no input at " + string.Join(" ", words.Take(Math.Max(used, 1))));
+            return;
+        }
+        input.p.SetValue(input.c, string.Join(" ", words.Skip(used)));
+    }
+
+    static void Screen(string path, TextWriter output)
+    {
+        IEnumerable<GameObject> tops = PlayerLoop.Roots;
+        if (path.Length > 0)
+        {
+            var top = GameObject.Find(path);
+            if (top == null) { output.WriteLine("no active object at " + path); return; }
+            tops = new[] { top };
+        }
+        foreach (var top in tops) Print(top.transform, 0, output);
+    }
+
+    static void Print(Transform t, int depth, TextWriter output)
+    {
+        if (!t.gameObject.activeInHierarchy) return;
+        var shown = new List<string>();
+        foreach (var component in t.gameObject.GetComponents<Component>())
+        {
+            if (component.GetType().Assembly != typeof(UnityEngine.Object).Assembly) continue;
+            foreach (var member in shownMembers)
+            {
+                var property = component.GetType().GetProperty(member, BindingFlags.Instance | BindingFlags.Public);
+                if (property == null || property.GetIndexParameters().Length > 0) continue;
+                var value = property.GetValue(component);
+                if (value != null && !(value is UnityEngine.Object)) shown.Add(member + "=" + System.Convert.ToString(value, CultureInfo.InvariantCulture));
+            }
+        }
+        output.WriteLine(new string(' ', depth * 2) + t.name + (shown.Count > 0 ? "  [" + string.Join(", ", shown) + "]" : ""));
+        foreach (Transform child in t) Print(child, depth + 1, output);
+    }
+}
