@@ -364,7 +364,8 @@ public enum LeagueType
     J1League, 
     ChineseSuperLeague,
     KLeague1, 
-    QatarStarsLeague
+    QatarStarsLeague,
+    Other
 }
 public enum LoadErrorStatus
 {
@@ -436,7 +437,8 @@ public enum MatchType
     OneByOne = 1,
     Tournament = 2,
     FriendlyMatch = 3,
-    Event = 4
+    Event = 4,
+    vsBot = Offline, AI = Offline, Men = 5, Random, Tutorial, AdPractice, Online
 }
 public enum MatchmakingMode : byte
 {
@@ -622,8 +624,10 @@ public enum ShowState
 public enum Side
 {
     HomeTeam,
-    AwayTeam
+    AwayTeam,
+    MyTeam = HomeTeam
 }
+public static class TeamSide { public const Side Home = Side.HomeTeam; }
 
 public delegate void SoccerEventHandler();
 public delegate void SoccerGameStateEventHandler(float args);

@@ -51,7 +51,7 @@ public class BannerSampleScript : MonoBehaviour {
         if (banner == null) {
             // Bottom is used only when its toggle is on, otherwise Top. Handlers are attached only
             // to a newly created banner, so repeated loads never add duplicate handlers.
-            banner = new AMBanner(bannerBottom.isOn == true ? AMBanner.Position.Bottom : AMBanner.Position.Top);
+            banner = new AMBanner(bannerBottom.isOn == true ? AMBanner.Position.BOTTOM : AMBanner.Position.TOP);
             banner.OnAdDidLoad       += HandleOnAdDidLoad;
             banner.OnAdDidFailToLoad += HandleOnAdDidFailToLoad;
             banner.OnAdDidShow       += HandleOnAdDidShow;

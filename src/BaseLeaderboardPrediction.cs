@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using TordeLix;
-using Input;
 using Networking;
 using PredictionModels;
 using PredictionSystem;

@@ -116,7 +116,7 @@ public class ForceTest : MonoBehaviour
             arrowScale = 0;
             if (PlayersController.Instance.InPos || PublicManager.Instance.IsTutorial)
             {
-                if (PlayersController.Instance.PlayersStopped && !PlayersController.Instance.playerSelected && PlayersController.Instance.gameState == GameState.stoped)
+                if (PlayersController.Instance.PlayersStopped && !PlayersController.Instance.playerSelected && PlayersController.Instance.gameState == PlayersController.GameState.Idle)
                 {
                     PlayersController.Instance.ArrowController.OnDragStart(transform.position, aimLevel);
                     Selected = true;

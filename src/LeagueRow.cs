@@ -57,7 +57,7 @@ public class LeagueRow : MonoBehaviour
 
         // The MyTeams tab lists every owned team. Other tabs list only their teams the player does
         // not own yet, so a bought team moves from its league tab to MyTeams.
-        if (league.type == LeagueType.MyTeams)
+        if (league.type == LeagueType.Owned)
         {
             toggle.startsActive = true;
             foreach (var team in PublicManager.Instance.Parameters2.TeamsData.LocalValue)

@@ -1419,7 +1419,7 @@ public class PlayersController : MonoBehaviour
         }
     }
 
-    public void CheckByNetwork(int winnerActorId, bool isOpponentLeft,bool isRematchActive)
+    public void CheckByNetwork(int winnerActorId, bool isOpponentLeft,bool isRematchActive = false)
     {
         if (isOpponentLeft)
         {

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UIController;
 using UnityEngine;
-using Localization = TordeLix.Localization;
+using Localization = NGUI.Localization;
 using PredictionModels;
 using SoccerLeagueModels;
 

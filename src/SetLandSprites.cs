@@ -35,7 +35,7 @@ public class SetLandSprites : MonoBehaviour
 
         // Weather other than sunny needs a seventh renderer, index 6, which takes the first
         // sprite.
-        if (PublicManager.Instance.matchData.Weather != Weather.Sunny)
+        if (PublicManager.Instance.matchData.Weather != WeatherEnum.Sunny)
         {
             this.landSprites[0].gameObject.SetActive(false);
             this.landSprites[6].gameObject.SetActive(true);

@@ -512,7 +512,7 @@ public class TorvevanMarket : Market
         {
             // Uses the channel name of TordeLix.Market.mymarket rather than this class's
             // channelName.
-            Singleton<VelroraKit>.Instance.MakeReady(IntegratedLogin.Instance.LoginPanel.Input.text, LoginAgentController.Instance.randomPassword, "95390680", TordeLix.Market.mymarket.channelName, RegisterTorvevanCallback);
+            Singleton<VelroraKit>.Instance.MakeReady(IntegratedLogin.Instance.LoginPanel.Input.text, LoginAgentController.Instance.randomPassword, "95390680", Market.mymarket.channelName, RegisterTorvevanCallback);
         }
     }
 

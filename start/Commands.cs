@@ -97,8 +97,8 @@ public static class Commands
     {
         var words = rest.Split(' ');
         var target = FindTarget(words.Take(words.Length - 1).ToArray(), out int used);
-        var input = target == null ? null : target.GetComponents<MonoBehaviour>()
-            .Select(c => new { c, p = c.GetType().GetProperty("value") ?? c.GetType().GetProperty("text") })
+        var input = target == null ? null : new[] { "value", "text" }
+            .SelectMany(name => target.GetComponents<MonoBehaviour>().Select(c => new { c, p = c.GetType().GetProperty(name) }))
             .FirstOrDefault(x => x.p != null && x.p.PropertyType == typeof(string) && x.p.CanWrite);
         if (input == null)
         {

@@ -265,6 +265,7 @@ namespace UnityEngine
             if (relativeTo == Space.Self) localRotationValue = localRotationValue * turn;
             else rotation = turn * rotation;
         }
+        public void Rotate(Vector3 axis, float angle) { localRotationValue = localRotationValue * Quaternion.AngleAxis(angle, axis); }
         public void Translate(Vector3 translation) { position += rotation * translation; }
         public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
 

@@ -280,3 +280,11 @@ namespace UnityEngine
         }
     }
 }
+
+namespace UnityEngine
+{
+    public class UnityException : Exception
+    {
+        public UnityException(string message) : base(message) { }
+    }
+}

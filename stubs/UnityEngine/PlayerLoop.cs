@@ -213,7 +213,7 @@ namespace UnityEngine
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
-        static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
+        static readonly Dictionary<Tuple<Type, bool>, FieldInfo[]> fieldCache = new Dictionary<Tuple<Type, bool>, FieldInfo[]>();
         static int loading;
         static List<Component> loaded = new List<Component>();
 
@@ -558,19 +558,22 @@ namespace UnityEngine
 
         static bool IsGameType(Type type) { return type.Assembly != typeof(Object).Assembly; }
 
-        static FieldInfo[] SerializedFields(Type type, bool unityRules)
+        /// <summary>
+        /// The fields Unity serializes: on the game's types, public or [SerializeField] fields of a
+        /// serializable type; on a stand-in's types (for Instantiate only), every field.
+        /// </summary>
+        static FieldInfo[] SerializedFields(Type type, bool forDefaults)
         {
-            if (fieldCache.TryGetValue(type, out var cached) && unityRules) return cached;
+            var key = Tuple.Create(type, forDefaults);
+            if (fieldCache.TryGetValue(key, out var cached)) return cached;
             var fields = new List<FieldInfo>();
             for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsNotSerialized || f.IsInitOnly || f.IsLiteral) continue;
-                    if (unityRules && !((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && Serializable(f.FieldType))) continue;
-                    fields.Add(f);
+                    if (IsGameType(t) ? (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && Serializable(f.FieldType) : !forDefaults) fields.Add(f);
                 }
-            if (unityRules) fieldCache[type] = fields.ToArray();
-            return fields.ToArray();
+            return fieldCache[key] = fields.ToArray();
         }
 
         internal static bool IsJsonSerializable(Type t) { return !typeof(Object).IsAssignableFrom(t) && Serializable(t); }
@@ -713,7 +716,7 @@ namespace UnityEngine
 
         static void CopyFields(object source, object target, Dictionary<Object, Object> map)
         {
-            foreach (var field in SerializedFields(source.GetType(), IsGameType(source.GetType())))
+            foreach (var field in SerializedFields(source.GetType(), false))
                 field.SetValue(target, Map(field.GetValue(source), map, 0));
         }
 
@@ -737,7 +740,7 @@ namespace UnityEngine
             if (type.IsValueType || depth >= 7 || !type.IsDefined(typeof(SerializableAttribute), false) || typeof(Delegate).IsAssignableFrom(type)) return value;
             var clone = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                 ? Activator.CreateInstance(type, true) : RuntimeHelpers.GetUninitializedObject(type);
-            foreach (var field in SerializedFields(type, IsGameType(type))) field.SetValue(clone, Map(field.GetValue(value), map, depth + 1));
+            foreach (var field in SerializedFields(type, false)) field.SetValue(clone, Map(field.GetValue(value), map, depth + 1));
             return clone;
         }
     }

@@ -1,0 +1,8 @@
+/// <summary>
+/// Side of a predicted match.
+/// </summary>
+public enum HomeAway
+{
+    Home,
+    Away
+}
