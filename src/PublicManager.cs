@@ -80,6 +80,7 @@ public class PublicManager : MonoBehaviour
         Instance = this;
         setting.Load();
         LoaingPanel.Instance = loadingPanel;
+        AvatarList.Initialize();
         StartCoroutine(Timer());
     }
 

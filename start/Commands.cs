@@ -8,8 +8,8 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// `&lt;object path&gt; &lt;Method&gt; [argument]` sends a message to an active object (a button press wired
-/// to that method); `type &lt;path&gt; &lt;text&gt;` sets the input there; `wait &lt;seconds&gt;` runs game
+/// `&lt;object path&gt; &lt;Method&gt; [argument]` sends a message to every component of an active object
+/// that has the method (a button press wired to it); `type &lt;path&gt; &lt;text&gt;` sets the input there; `wait &lt;seconds&gt;` runs game
 /// time; `screen [path]` prints the active objects and each widget's text, sprite or value;
 /// `quit` stops.
 /// </summary>
@@ -68,11 +68,13 @@ public static class Commands
         }
         var method = words[used];
         var argument = used + 1 < words.Length ? string.Join(" ", words.Skip(used + 1)) : null;
+        bool received = false;
         foreach (var component in target.GetComponents<MonoBehaviour>())
         {
             var candidate = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (argument == null ? 0 : 1));
             if (candidate == null) continue;
+            received = true;
             try
             {
                 var arguments = argument == null ? null : new[] { Convert(argument, candidate.GetParameters()[0].ParameterType) };
@@ -80,10 +82,9 @@ public static class Commands
                 if (result is System.Collections.IEnumerator routine) component.StartCoroutine(routine);
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-            catch (FormatException) { output.WriteLine("cannot read '" + argument + "' as " + candidate.GetParameters()[0].ParameterType.Name); }
-            return;
+            catch (Exception e) when (e is FormatException || e is ArgumentException) { output.WriteLine("cannot read '" + argument + "' as " + candidate.GetParameters()[0].ParameterType.Name); }
         }
-        output.WriteLine(target.name + " has no method " + method + (argument == null ? "()" : "(argument)"));
+        if (!received) output.WriteLine(target.name + " has no method " + method + (argument == null ? "()" : "(argument)"));
     }
 
     static object Convert(string text, System.Type type)

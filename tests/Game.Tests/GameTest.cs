@@ -14,6 +14,7 @@ public abstract class GameTest : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         Environment.SetEnvironmentVariable("GAME_LOG", "0");
+        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
         Boot.Start();
     }
 
