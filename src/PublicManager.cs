@@ -68,6 +68,7 @@ public class PublicManager : MonoBehaviour
     public GameObject newsPanel;
     public SubscriptionTutorialManager subscriptionTutorialManager;
     public LoaingPanel loadingPanel;
+    public PromptContorller promptsPanel;
 
     /// <summary>
     /// End-of-match rewards that the game-over screen shows.
@@ -80,6 +81,7 @@ public class PublicManager : MonoBehaviour
         Instance = this;
         setting.Load();
         LoaingPanel.Instance = loadingPanel;
+        PromptContorller.Instance = promptsPanel;
         AvatarList.Initialize();
         StartCoroutine(Timer());
     }

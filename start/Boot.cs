@@ -1,13 +1,23 @@
-// The start's boot: registers the scenes and prefabs that Unity would read from its asset files, then loads "Merged".
+// The start's boot: starts the backend stand-in unless GAME_SERVER names a server, registers the scenes Unity would read from its asset files, then loads "Merged".
+using System;
+using Server;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>What the program does when it starts; the tests boot through it too.</summary>
 public static class Boot
 {
+    /// <summary>The backend stand-in this process started, if GAME_SERVER did not name one.</summary>
+    public static GameServer Server { get; private set; }
+
     /// <summary>Clears the engine, registers the scenes and loads "Merged", running its first frame.</summary>
     public static void Start()
     {
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")))
+        {
+            Server = new GameServer().Start();
+            Environment.SetEnvironmentVariable("GAME_SERVER", Server.Url);
+        }
         PlayerLoop.Reset();
         SceneManager.Register("Merged", Scenes.BuildMerged);
         PlayerLoop.LoadSceneNow("Merged");

@@ -47,14 +47,43 @@ public static partial class Scenes
         BuildSounds(Node("AudioResources", managers).AddComponent<AudioResourcesManger>());
 
         BuildDialogs(ui);
-        var prompts = Node("prompts panel", ui).AddComponent<PromptContorller>();
-        prompts.Activator = PlayTween(prompts.gameObject, "Activator", prompts.gameObject);
-        prompts.NewsPanel = Node("NewsPanel", prompts.gameObject);
-        publicManager.newsPanel = prompts.NewsPanel;
-        prompts.NewsPanel.AddComponent<NewsController>();
+        BuildPrompts(ui, publicManager);
         var popups = Node("popups", ui).AddComponent<PopupController>();
         popups.GamePrompts = PromptBar(popups.gameObject, "game prompts");
         popups.CoachPrompts = PromptBar(popups.gameObject, "coach prompts");
+    }
+
+    /// <summary>
+    /// The prompts panel (looked up at "dont destroy/UI Root (2)/prompts panel"): one page per
+    /// prompt, each with the buttons PromptContorller answers; the news page holds NewsController.
+    /// </summary>
+    static void BuildPrompts(GameObject ui, PublicManager publicManager)
+    {
+        var prompts = Node("prompts panel", ui).AddComponent<PromptContorller>();
+        publicManager.promptsPanel = prompts;
+        prompts.Activator = PlayTween(prompts.gameObject, "Activator", prompts.gameObject);
+        prompts.SubscriptionPanel = Node("SubscriptionPanel", prompts.gameObject);
+        prompts.SubscribeButton = Button(prompts.SubscriptionPanel, "Ok button", prompts, "SubscriptionOk").gameObject;
+        Button(prompts.SubscriptionPanel, "Cancel button", prompts, "SubscriptionCancel");
+        prompts.SubcribeDescription = Label(prompts.SubscriptionPanel, "description");
+        prompts.RegisterPanel = Node("RegisterPanel", prompts.gameObject);
+        prompts.RegisterDescription = Label(prompts.RegisterPanel, "description");
+        Button(prompts.RegisterPanel, "Ok button", prompts, "RegisterOk");
+        Button(prompts.RegisterPanel, "Cancel button", prompts, "RegisterCancel");
+        prompts.NoInternetPanel = Node("NoInternetPanel", prompts.gameObject);
+        Label(prompts.NoInternetPanel, "message", "NoInternet");
+        Button(prompts.NoInternetPanel, "Retry button", prompts, "Retry");
+        Button(prompts.NoInternetPanel, "Offline button", prompts, "DontTry");
+        prompts.SpecialOfferPanel = Node("SpecialOfferPanel", prompts.gameObject);
+        prompts.NewsPanel = Node("NewsPanel", prompts.gameObject);
+        publicManager.newsPanel = prompts.NewsPanel;
+        var news = prompts.NewsPanel.AddComponent<NewsController>();
+        news.tableOfScrollView = Node("table", prompts.NewsPanel);
+        news.tableOfScrollView.AddComponent<UITable>();
+        Button(prompts.NewsPanel, "Close button", prompts, "Hide");
+        prompts.FriendRequestPanel = Node("FriendRequestPanel", prompts.gameObject);
+        prompts.InviteRowsPanel = Node("InviteRowsPanel", prompts.gameObject);
+        prompts.VasRulesPanel = Node("VasRulesPanel", prompts.gameObject);
     }
 
     /// <summary>A prompt bar: the row, its bar sliding in with a position tween, and its text.</summary>
@@ -133,11 +162,7 @@ public static partial class Scenes
     /// </summary>
     static void BuildMenu(GameObject menu)
     {
-        var login = Node("LoginAgentController", menu).AddComponent<LoginAgentController>();
-        login.LoginPage = Node("LoginPage", login.gameObject);
-        var phone = login.LoginPage.AddComponent<IntegratedLogin>();
-        phone.LoginPanel = new IntegratedLogin.PhonePanel { Input = Node("phone", login.LoginPage).AddComponent<UIInput>() };
-        phone.LoginPanel.State = Node("state", phone.LoginPanel.Input.gameObject, false).AddComponent<UISprite>();
+        BuildLogin(menu);
         Node("TextOnlyTutorial", menu).AddComponent<TextOnlyTutorial>();
         var network = Node("NetworkManager", menu);
         network.AddComponent<NetworkManager>();
@@ -172,10 +197,6 @@ public static partial class Scenes
         for (int i = 0; i < simple.onebyonePlaytween.Length; i++)
             simple.onebyonePlaytween[i] = PlayTween(simple.gameObject, "onebyonePlaytween" + i, Node("panel" + i, simple.gameObject, false));
         simple.eventController = events;
-    }
-
-    static void BuildField(GameObject field)
-    {
     }
 
     /// <summary>

@@ -1,20 +1,25 @@
 using System;
 using System.IO;
+using Server;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test boots the game through the start with its own data folder, as a new install would.</summary>
+/// <summary>
+/// Each test boots the game through the start with its own data folder and its own backend
+/// stand-in, as a new install against a fresh server would.
+/// </summary>
 public abstract class GameTest : IDisposable
 {
     protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    protected readonly GameServer Server = new GameServer().Start();
 
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         Environment.SetEnvironmentVariable("GAME_LOG", "0");
-        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
+        Environment.SetEnvironmentVariable("GAME_SERVER", Server.Url);
         Boot.Start();
     }
 
@@ -26,9 +31,22 @@ public abstract class GameTest : IDisposable
         return output.ToString();
     }
 
+    /// <summary>Runs game time until the condition holds, failing after the limit.</summary>
+    protected static void WaitFor(Func<bool> condition, float seconds = 30)
+    {
+        Assert.True(PlayerLoop.RunUntil(condition, seconds), "timed out");
+    }
+
+    protected static string Label(string path)
+    {
+        var found = GameObject.Find(path);
+        return found == null ? null : found.GetComponent<UILabel>().text;
+    }
+
     public void Dispose()
     {
         PlayerLoop.Reset();
+        Server.Stop();
         try { Directory.Delete(DataDir, true); } catch (IOException) { }
     }
 }

@@ -73,15 +73,9 @@ public class MenuTests : GameTest
     public void LoadingOverlayShowsWhileTheVersionCheckRunsAndHidesForTheLogin()
     {
         Assert.Null(GameObject.Find("dont destroy/UI Root (2)/loading"));
-        Type("SoccerMenu/SimpleContorller GoOnline");
+        SimpleContorller.Instance.GoOnline();
         Assert.NotNull(GameObject.Find("dont destroy/UI Root (2)/loading"));
         Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("dont destroy/UI Root (2)/loading") == null, 30));
-        Assert.NotNull(GameObject.Find("SoccerMenu/LoginAgentController/LoginRegisterUI"));
-    }
-
-    static string Label(string path)
-    {
-        var found = GameObject.Find(path);
-        return found == null ? null : found.GetComponent<UILabel>().text;
+        Assert.NotNull(GameObject.Find("SoccerMenu/login register panel/LoginRegisterUI/Guest button"));
     }
 }
