@@ -53,39 +53,6 @@ public static partial class Scenes
         popups.CoachPrompts = PromptBar(popups.gameObject, "coach prompts");
     }
 
-    /// <summary>
-    /// The prompts panel (looked up at "dont destroy/UI Root (2)/prompts panel"): one page per
-    /// prompt, each with the buttons PromptContorller answers; the news page holds NewsController.
-    /// </summary>
-    static void BuildPrompts(GameObject ui, PublicManager publicManager)
-    {
-        var prompts = Node("prompts panel", ui).AddComponent<PromptContorller>();
-        publicManager.promptsPanel = prompts;
-        prompts.Activator = PlayTween(prompts.gameObject, "Activator", prompts.gameObject);
-        prompts.SubscriptionPanel = Node("SubscriptionPanel", prompts.gameObject);
-        prompts.SubscribeButton = Button(prompts.SubscriptionPanel, "Ok button", prompts, "SubscriptionOk").gameObject;
-        Button(prompts.SubscriptionPanel, "Cancel button", prompts, "SubscriptionCancel");
-        prompts.SubcribeDescription = Label(prompts.SubscriptionPanel, "description");
-        prompts.RegisterPanel = Node("RegisterPanel", prompts.gameObject);
-        prompts.RegisterDescription = Label(prompts.RegisterPanel, "description");
-        Button(prompts.RegisterPanel, "Ok button", prompts, "RegisterOk");
-        Button(prompts.RegisterPanel, "Cancel button", prompts, "RegisterCancel");
-        prompts.NoInternetPanel = Node("NoInternetPanel", prompts.gameObject);
-        Label(prompts.NoInternetPanel, "message", "NoInternet");
-        Button(prompts.NoInternetPanel, "Retry button", prompts, "Retry");
-        Button(prompts.NoInternetPanel, "Offline button", prompts, "DontTry");
-        prompts.SpecialOfferPanel = Node("SpecialOfferPanel", prompts.gameObject);
-        prompts.NewsPanel = Node("NewsPanel", prompts.gameObject);
-        publicManager.newsPanel = prompts.NewsPanel;
-        var news = prompts.NewsPanel.AddComponent<NewsController>();
-        news.tableOfScrollView = Node("table", prompts.NewsPanel);
-        news.tableOfScrollView.AddComponent<UITable>();
-        Button(prompts.NewsPanel, "Close button", prompts, "Hide");
-        prompts.FriendRequestPanel = Node("FriendRequestPanel", prompts.gameObject);
-        prompts.InviteRowsPanel = Node("InviteRowsPanel", prompts.gameObject);
-        prompts.VasRulesPanel = Node("VasRulesPanel", prompts.gameObject);
-    }
-
     /// <summary>A prompt bar: the row, its bar sliding in with a position tween, and its text.</summary>
     static PopupRow PromptBar(GameObject parent, string name)
     {
@@ -174,6 +141,9 @@ public static partial class Scenes
         Node("PanelsManager", menu).AddComponent<PanelsManager>();
         Node("CoroutineAgent", menu).AddComponent<CoroutineAgent>();
         BuildSettingPanel(menu);
+        BuildProfile(menu);
+        BuildBank(menu);
+        BuildClub(menu);
         var events = Node("EventController", menu).AddComponent<EventController>();
         events.MainMenuHUD = hud;
         var simple = Node("SimpleContorller", menu).AddComponent<SimpleContorller>();

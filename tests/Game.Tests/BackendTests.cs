@@ -8,20 +8,6 @@ using Xunit;
 /// <summary>The backend client against the server stand-in: accounts, tokens, parameters, errors, push token.</summary>
 public class BackendTests : GameTest
 {
-    void PlayAsGuest()
-    {
-        Type("SoccerMenu/SimpleContorller GoOnline");
-        WaitFor(() => GameObject.Find("SoccerMenu/login register panel/LoginRegisterUI/Guest button") != null);
-        Type("SoccerMenu/login register panel/LoginRegisterUI/Guest button OnClick");
-        WaitForMenu();
-    }
-
-    /// <summary>The menu is back after a login: the profile is loaded and the overlay gone.</summary>
-    static void WaitForMenu()
-    {
-        WaitFor(() => PublicManager.Instance.ProfileData.Id > 0 && GameObject.Find("dont destroy/UI Root (2)/loading") == null && Time.timeSinceLevelLoad > 0.5f);
-    }
-
     [Fact]
     public void GuestIsCreatedWithAnEncryptedTokenSentOnLaterCalls()
     {

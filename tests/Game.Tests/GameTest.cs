@@ -37,6 +37,33 @@ public abstract class GameTest : IDisposable
         Assert.True(PlayerLoop.RunUntil(condition, seconds), "timed out");
     }
 
+    /// <summary>Connects and plays as a guest through the login panel, as a new player does.</summary>
+    protected static void PlayAsGuest()
+    {
+        Type("SoccerMenu/SimpleContorller GoOnline");
+        WaitFor(() => GameObject.Find("SoccerMenu/login register panel/LoginRegisterUI/Guest button") != null);
+        Type("SoccerMenu/login register panel/LoginRegisterUI/Guest button OnClick");
+        WaitForMenu();
+    }
+
+    /// <summary>A registered player the server already knows, signed in on this device and online.</summary>
+    protected int SignIn(string nickname = "player", string phone = "09121234567")
+    {
+        int id = Server.AddUser(nickname, phone, out string token);
+        PlayerPrefs.SetString(TordeLix.VelroraKit.PREFS_SECRET_KEY, TordeLix.AES.Encrypt(token));
+        PlayerPrefs.SetInt("isguest", 1);
+        Boot.Start();
+        Type("SoccerMenu/SimpleContorller GoOnline");
+        WaitForMenu();
+        return id;
+    }
+
+    /// <summary>The menu is back after a login: the profile is loaded and the overlay gone.</summary>
+    protected static void WaitForMenu()
+    {
+        WaitFor(() => PublicManager.Instance.ProfileData.Id > 0 && GameObject.Find("dont destroy/UI Root (2)/loading") == null && Time.timeSinceLevelLoad > 0.5f);
+    }
+
     protected static string Label(string path)
     {
         var found = GameObject.Find(path);
