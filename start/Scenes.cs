@@ -144,6 +144,7 @@ public static partial class Scenes
         BuildProfile(menu);
         BuildBank(menu);
         BuildClub(menu);
+        BuildPrediction(menu);
         var events = Node("EventController", menu).AddComponent<EventController>();
         events.MainMenuHUD = hud;
         var simple = Node("SimpleContorller", menu).AddComponent<SimpleContorller>();
