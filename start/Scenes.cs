@@ -148,6 +148,7 @@ public static partial class Scenes
         var events = Node("EventController", menu).AddComponent<EventController>();
         events.MainMenuHUD = hud;
         var simple = Node("SimpleContorller", menu).AddComponent<SimpleContorller>();
+        simple.PreductionActionButton = menu.transform.Find("Prediction button/PreductionActionButton").gameObject;
         simple.OneCollider = Node("One button", simple.gameObject).AddComponent<BoxCollider>();
         simple.OneCollider.gameObject.AddComponent<UIButton>();
         simple.OneCollider.gameObject.AddComponent<TweenColor>().enabled = false;

@@ -29,8 +29,8 @@ namespace Server
         /// </summary>
         public void AddPredictionMatch(string json) { lock (gate) predictionMatches.AddRange(Objects(json)); }
 
-        /// <summary>Sets a match's result; pointFor(predicted home, predicted away) gives each prediction its points (the game's scoring is the caller's).</summary>
-        public void SetMatchResult(int matchId, int homeScore, int awayScore, Func<int, int, int> pointFor)
+        /// <summary>Sets a match's final score and gives each prediction of it its points (see PointsFor).</summary>
+        public void SetMatchResult(int matchId, int homeScore, int awayScore)
         {
             lock (gate)
             {
@@ -38,7 +38,7 @@ namespace Server
                 if (match == null) throw new ArgumentException("No prediction match " + matchId);
                 match["homeClubResultScore"] = homeScore;
                 match["awayClubResultScore"] = awayScore;
-                foreach (Guess guess in guesses.Where(g => g.MatchId == matchId)) guess.Point = pointFor == null ? (int?)null : pointFor(guess.HomeScore, guess.AwayScore);
+                foreach (Guess guess in guesses.Where(g => g.MatchId == matchId)) guess.Point = PointsFor(guess.HomeScore, guess.AwayScore, homeScore, awayScore);
             }
         }
         #endregion
@@ -63,6 +63,20 @@ namespace Server
                 return Ok(new JObject { ["TotalPredicted"] = guesses.Count(g => g.UserId == c.User.Id && matches.Any(m => FieldLong(m, "id") == g.MatchId)), ["MatchCount"] = matches.Count });
             };
             prediction["prediction/getleaderboard"] = GuessBoard;
+        }
+
+        /// <summary>
+        /// The points of a prediction by the tiers the client shows (MyPredictionLeaderboardManager
+        /// into MyPredictionTittleRow): the exact score 10, the goal difference 7, the winner (or a
+        /// draw) 5, one side's goals 3, a wrong prediction 2; the best tier that holds counts.
+        /// </summary>
+        static int PointsFor(int home, int away, int finalHome, int finalAway)
+        {
+            if (home == finalHome && away == finalAway) return 10;
+            if (home - away == finalHome - finalAway) return 7;
+            if (Math.Sign(home - away) == Math.Sign(finalHome - finalAway)) return 5;
+            if (home == finalHome || away == finalAway) return 3;
+            return 2;
         }
 
         List<JObject> MatchesOf(int? eventId) { return predictionMatches.Where(m => FieldLong(m, "eventId") == eventId).ToList(); }

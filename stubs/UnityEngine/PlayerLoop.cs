@@ -67,6 +67,7 @@ namespace UnityEngine
             Engine.Clear();
             while (posted.TryDequeue(out _)) { }
             Time.Reset();
+            Debug.logger.logEnabled = true;
             QuitRequested = false;
         }
 
