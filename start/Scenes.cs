@@ -145,6 +145,7 @@ public static partial class Scenes
         BuildBank(menu);
         BuildClub(menu);
         BuildPrediction(menu);
+        BuildFriends(menu);
         var events = Node("EventController", menu).AddComponent<EventController>();
         events.MainMenuHUD = hud;
         var simple = Node("SimpleContorller", menu).AddComponent<SimpleContorller>();
