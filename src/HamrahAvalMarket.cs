@@ -346,7 +346,7 @@ public class HamrahAvalMarket : Market
     {
         // The code is validated before it is shown in the box.
         LoginAgentController.Instance.CheckValidation(code);
-        codeBox.label.text = code;
+        codeBox.value = code;
     }
 
     public override void SubscriptionTutorialManager_start()

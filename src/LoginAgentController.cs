@@ -291,7 +291,6 @@ public class LoginAgentController : MonoBehaviour
 
     public void Register()
     {
-        LoaingPanel.Instance.ShowLoading();
         // The phone state indicator must be visible before input is checked; otherwise the
         // required fields are taken as not filled.
         if (!IntegratedLogin.Instance.LoginPanel.State.gameObject.activeSelf)
@@ -306,11 +305,9 @@ public class LoginAgentController : MonoBehaviour
             }
             else
             {
+                LoaingPanel.Instance.ShowLoading();
                 Debug.Log("Register->Old Market=" + Market.mymarket.GetType());
                 string value = IntegratedLogin.Instance.LoginPanel.Input.value;
-                // The stored market is removed so CreateMarket picks the market again from the
-                // operator saved below.
-                PlayerPrefs.DeleteKey("market");
 
                 DetectOperatorModel model = OfflineDetectOperator(value);
                 if (model != null)

@@ -83,6 +83,7 @@ public class PublicManager : MonoBehaviour
         LoaingPanel.Instance = loadingPanel;
         PromptContorller.Instance = promptsPanel;
         AvatarList.Initialize();
+        TeamsList.Intialize();
         StartCoroutine(Timer());
     }
 
@@ -131,7 +132,7 @@ public class PublicManager : MonoBehaviour
     public PlayerTeamData GetPlayerTeamData(int teamId)
     {
         var item = Parameters2.TeamsData.LocalValue.Find(x => x.Id == teamId);
-        return item == null ? null : item.Value;
+        return item == null ? new PlayerTeamData { id = teamId } : item.Value;
     }
     #endregion
 
@@ -175,8 +176,9 @@ public class PublicManager : MonoBehaviour
 
     #region Online and offline
     /// <summary>
-    /// After the version check and after a login: if the player is signed in, fetch the player's
-    /// data, the events and connect Photon; otherwise show the login. Forced refetches the events.
+    /// After the version check and after a login: if the player is signed in and the market's
+    /// subscription check passes, fetch the player's data, the events and connect Photon (a failed
+    /// check plays offline); otherwise show the login. Forced refetches the events.
     /// </summary>
     public void AfterUpdateCheck(GetEventType eventType)
     {
@@ -188,8 +190,8 @@ public class PublicManager : MonoBehaviour
         LoaingPanel.Instance.ShowLoading();
         Market.mymarket.PublicManager_CheckSubscription(status =>
         {
-            HavePackage = status;
-            GetAllPlayerData(true, eventType);
+            if (status) GetAllPlayerData(true, eventType);
+            else InitOfflineMode();
         });
     }
 
@@ -350,7 +352,10 @@ public class PublicManager : MonoBehaviour
         LastMatchType = matchType;
         isBot = true;
         MySide = Side.HomeTeam;
-        matchData = new MatchData();
+        matchData = new MatchData { GoalsToWin = 2 };
+        AwayData = new OpponentDataClass(Parameters2);
+        NetworkManager.Instance.playerFromation = Parameters2.SelectedFormation.LocalValue;
+        NetworkManager.Instance.opponentFormation = AwayData.SelectedFormationId;
         StartMatch();
     }
 
@@ -360,6 +365,10 @@ public class PublicManager : MonoBehaviour
     public void StartMatch()
     {
         LoaingPanel.Instance.HideLoading();
+        if (FormationsList.Formations == null) FormationsList.Intialize();
+        SceneActivator.instance.SoccerField.GetComponentInChildren<TeamManager>(true).Init();
+        AudioManager.instance.stopAudience();
+        AudioManager.instance.OnLoad(AudioManagerSystem.Type.Normal, AudioManagerSystem.Category.InGame);
         SceneActivator.instance.SoccerMenu.SetActive(false);
         SceneActivator.instance.SoccerField.SetActive(true);
     }

@@ -10,7 +10,10 @@ public static class Boot
     /// <summary>The backend stand-in this process started, if GAME_SERVER did not name one.</summary>
     public static GameServer Server { get; private set; }
 
-    /// <summary>Clears the engine, registers the scenes and loads "Merged", running its first frame.</summary>
+    /// <summary>
+    /// Clears the engine and the chosen market (a fresh process picks it again from PlayerPrefs),
+    /// registers the scenes and loads "Merged", running its first frame.
+    /// </summary>
     public static void Start()
     {
         if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")))
@@ -19,6 +22,7 @@ public static class Boot
             Environment.SetEnvironmentVariable("GAME_SERVER", Server.Url);
         }
         PlayerLoop.Reset();
+        Market.mymarket = null;
         SceneManager.Register("Merged", Scenes.BuildMerged);
         PlayerLoop.LoadSceneNow("Merged");
         PlayerLoop.RunFrames(1);

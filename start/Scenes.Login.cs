@@ -1,11 +1,14 @@
 // The login part of "Merged": the login/register panel that LoginAgentController and the markets drive.
+using Monolytics;
 using UnityEngine;
 
 public static partial class Scenes
 {
     /// <summary>
     /// "login register panel": the choice (guest or phone), the phone page (IntegratedLogin) and
-    /// the activation-code page. LoginRegisterPanel opens and closes the whole panel.
+    /// the activation-code page. LoginRegisterPanel opens and closes the whole panel. The
+    /// activation page is also HamrahAval's OTP VerifyPanel (one code input serves both), and
+    /// "SMSReader" is where the platform's SMS plugin hands in a received code.
     /// </summary>
     static LoginAgentController BuildLogin(GameObject menu)
     {
@@ -35,6 +38,11 @@ public static partial class Scenes
         login.ActivationResendButton = Button(login.ActivationPage, "Resend button", login, "ResendActiveCode").gameObject;
         login.ActivationResendCountDown = Label(login.ActivationResendButton, "countdown");
         login.ActivationBackButton = ButtonObject(login.ActivationPage, "Back button");
+        var backToPhone = login.ActivationBackButton.AddComponent<UIPlayTween>();
+        backToPhone.tweenTarget = login.ActivationPage;
+        backToPhone.playDirection = AnimationOrTween.Direction.Reverse;
+        backToPhone.disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterReverse;
+        login.ActivationBackButton.AddComponent<UIPlayTween>().tweenTarget = login.LoginPage;
         login.activationCodeLable = Label(login.ActivationPage, "message");
         login.activationCodeLable.gameObject.AddComponent<UILocalize>();
         login.PhoneInActivationSprite = Node("phone state", login.ActivationPage, false).AddComponent<UISprite>();
@@ -44,7 +52,10 @@ public static partial class Scenes
         leave.playDirection = AnimationOrTween.Direction.Reverse;
         leave.disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterReverse;
         login.GotoActivationPage.AddComponent<UIPlayTween>().tweenTarget = login.ActivationPage;
-        login.VerifyPanel = Node("VerifyPanel", panel, false);
+        login.VerifyPanel = login.ActivationPage;
+        Node("SMSReader", menu).AddComponent<SMSReader>().codeBox = login.ActivationCode;
+        // HamrahAvalMarket.Init hands the scene's MonolyticsInitializer to the SDK, which keeps it.
+        if (Object.FindObjectOfType<MonolyticsInitializer>() == null) Node("Monolytics", GameObject.Find("dont destroy/Managers")).AddComponent<MonolyticsInitializer>();
         login.backButtonInMenu = Node("backButtonInMenu", panel, false);
         login.LoadingCanvas = Node("LoadingCanvas", panel, false);
         return login;

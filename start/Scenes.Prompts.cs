@@ -18,6 +18,7 @@ public static partial class Scenes
         prompts.SubcribeDescription = Label(prompts.SubscriptionPanel, "description");
         prompts.RegisterPanel = Node("RegisterPanel", prompts.gameObject);
         prompts.RegisterDescription = Label(prompts.RegisterPanel, "description");
+        prompts.RegisterDescription.gameObject.AddComponent<UILocalize>();
         Button(prompts.RegisterPanel, "Ok button", prompts, "RegisterOk");
         Button(prompts.RegisterPanel, "Cancel button", prompts, "RegisterCancel");
         prompts.NoInternetPanel = Node("NoInternetPanel", prompts.gameObject);

@@ -75,6 +75,9 @@ namespace Server
 
         /// <summary>Adds subscription packages (Package's fields: Id, Title, SKU, JoinCode...); CanBuy is answered per user.</summary>
         public void AddPackage(string json) { lock (gate) packages.AddRange(Objects(json)); }
+
+        /// <summary>Subscribes the account to the package, as a subscription bought earlier would.</summary>
+        public void Subscribe(int userId, int packageId) { lock (gate) accounts.Find(x => x.Id == userId).Packages.Add(packageId); }
         #endregion
 
         void AccountRoutes()
