@@ -5,24 +5,16 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Login and account from the connect button: each market's register flow, the profile's nickname and logout, the prompts.</summary>
-public class LoginTests : GameTest, IDisposable
+public class LoginTests : GameTest
 {
     const string Panel = "SoccerMenu/login register panel";
     const string Dialog = "dont destroy/UI Root (2)/dialog box/panel/message";
     const string Prompts = "dont destroy/UI Root (2)/prompts panel";
 
-    /// <summary>The market is a static of the game: the next test starts from the default again.</summary>
-    void IDisposable.Dispose()
-    {
-        Market.mymarket = null;
-        Dispose();
-    }
-
     /// <summary>An install of another market's build: its market saved, then a fresh start.</summary>
     static void UseMarket(MarketName market)
     {
         PlayerPrefs.SetInt("market", (int)market);
-        Market.mymarket = null;
         Boot.Start();
     }
 
