@@ -1,4 +1,4 @@
-// The start's boot: starts the backend stand-in unless GAME_SERVER names a server, registers the scenes Unity would read from its asset files, then loads "Merged".
+// The start's boot: starts the backend stand-in unless GAME_SERVER names a server (and gives it the game's goods catalogue), registers the scenes Unity would read from its asset files, then loads "Merged".
 using System;
 using Server;
 using UnityEngine;
@@ -25,6 +25,7 @@ public static class Boot
         Market.mymarket = null;
         SceneManager.Register("Merged", Scenes.BuildMerged);
         PlayerLoop.LoadSceneNow("Merged");
+        if (Server != null) Server.AddGood(Scenes.Goods());
         PlayerLoop.RunFrames(1);
     }
 }

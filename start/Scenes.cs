@@ -161,8 +161,8 @@ public static partial class Scenes
         simple.GiftObject.gameObject.AddComponent<UIButton>();
         simple.GiftCounter = Node("GiftCounter", simple.gameObject).AddComponent<TweenScale>();
         simple.GiftCounter.enabled = false;
-        simple.BankMoneyButton = ButtonObject(simple.gameObject, "Bank money button");
-        simple.BankMedalButton = ButtonObject(simple.gameObject, "Bank medal button");
+        simple.BankMoneyButton = menu.transform.Find("Bank money button").gameObject;
+        simple.BankMedalButton = menu.transform.Find("Bank medal button").gameObject;
         var matchMaking = Node("MatchMaking", simple.gameObject, false);
         simple.MatchMakingActivator = PlayTween(simple.gameObject, "MatchMakingActivator", matchMaking);
         simple.MatchMakingActivator.gameObject.AddComponent<FriendMatchTimer>();
