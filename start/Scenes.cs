@@ -146,6 +146,7 @@ public static partial class Scenes
         BuildClub(menu);
         BuildPrediction(menu);
         BuildFriends(menu);
+        BuildAds(menu);
         var events = Node("EventController", menu).AddComponent<EventController>();
         events.MainMenuHUD = hud;
         var simple = Node("SimpleContorller", menu).AddComponent<SimpleContorller>();
