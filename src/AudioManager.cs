@@ -78,7 +78,7 @@ public class AudioManager : MonoBehaviour
 
 
         // Drops entries whose GameObject has already been destroyed before the list is checked.
-        backgroundMusicPlayedSoundList.ForEach(x => { if (x == null) backgroundMusicPlayedSoundList.Remove(x); });
+        backgroundMusicPlayedSoundList.RemoveAll(x => x == null);
         // With no surviving music source, a new looping one is created; otherwise the existing one
         // named BackgroundMusic is resumed.
         if (backgroundMusicPlayedSoundList.Count == 0)

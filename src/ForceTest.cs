@@ -108,7 +108,7 @@ public class ForceTest : MonoBehaviour
                 // Online
                 else
                 {
-                    if (!NetworkManager.Instance.PlayerTurn || (int)PublicManager.Instance.MySide != ball.TeamId)
+                    if (!(PublicManager.Instance.matchType == MatchType.vsBot ? !PlayersController.Instance.isMyTurn : NetworkManager.Instance.PlayerTurn) || (int)PublicManager.Instance.MySide != ball.TeamId)
                         return;
                 }
             }

@@ -82,14 +82,25 @@ public static class Commands
                 if (result is System.Collections.IEnumerator routine) component.StartCoroutine(routine);
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-            catch (Exception e) when (e is FormatException || e is ArgumentException) { output.WriteLine("cannot read '" + argument + "' as " + candidate.GetParameters()[0].ParameterType.Name); }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException) { output.WriteLine("cannot read '" + argument + "' as " + candidate.GetParameters()[0].ParameterType.Name); }
         }
         if (!received) output.WriteLine(target.name + " has no method " + method + (argument == null ? "()" : "(argument)"));
     }
 
+    /// <summary>
+    /// A typed argument as the method's parameter; a touch (Gesture) is "x,y" or "x,y,dx,dy" in
+    /// screen pixels, with one finger on the screen.
+    /// </summary>
     static object Convert(string text, System.Type type)
     {
         if (type == typeof(string)) return text;
+        if (type == typeof(HedgehogTeam.EasyTouch.Gesture))
+        {
+            var n = text.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+            HedgehogTeam.EasyTouch.EasyTouch.SetTouchCount(1);
+            var position = new Vector2(n[0], n[1]);
+            return new HedgehogTeam.EasyTouch.Gesture { position = position, startPosition = position, deltaPosition = n.Length > 3 ? new Vector2(n[2], n[3]) : Vector2.zero };
+        }
         if (type.IsEnum) return Enum.Parse(type, text, true);
         return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }

@@ -502,7 +502,8 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> released = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static int touchCount { get { return 0; } }
+        /// <summary>The fingers on the screen: the device stand-in (EasyTouch) keeps the count.</summary>
+        public static int touchCount { get { return HedgehogTeam.EasyTouch.EasyTouch.GetTouchCount(); } }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKey(KeyCode key) { return down.Contains(key); }
