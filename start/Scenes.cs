@@ -147,6 +147,7 @@ public static partial class Scenes
         BuildPrediction(menu);
         BuildFriends(menu);
         BuildAds(menu);
+        BuildMatchSelection(menu);
         var events = Node("EventController", menu).AddComponent<EventController>();
         events.MainMenuHUD = hud;
         var simple = Node("SimpleContorller", menu).AddComponent<SimpleContorller>();
