@@ -148,8 +148,7 @@ public static partial class Scenes
         BuildFriends(menu);
         BuildAds(menu);
         BuildMatchSelection(menu);
-        var events = Node("EventController", menu).AddComponent<EventController>();
-        events.MainMenuHUD = hud;
+        var events = BuildEvents(menu, hud);
         var simple = Node("SimpleContorller", menu).AddComponent<SimpleContorller>();
         simple.PreductionActionButton = menu.transform.Find("Prediction button/PreductionActionButton").gameObject;
         simple.OneCollider = Node("One button", simple.gameObject).AddComponent<BoxCollider>();
