@@ -130,7 +130,7 @@ public static partial class Scenes
     static void BuildMenu(GameObject menu)
     {
         BuildLogin(menu);
-        Node("TextOnlyTutorial", menu).AddComponent<TextOnlyTutorial>();
+        BuildTextTutorial(menu);
         var network = Node("NetworkManager", menu);
         network.AddComponent<NetworkManager>();
         network.AddComponent<NetworkTurnManager>();
