@@ -12,9 +12,10 @@ public class FormationsPanelContorller : MonoBehaviour
 
     void OnEnable()
     {
+        if (FormationsList.Formations == null) FormationsList.Intialize();
         foreach (var table in tables)
         {
-            if (table.rows.Count == 0 && FormationsList.Formations != null)
+            if (table.rows.Count == 0)
             {
                 table.controller = this;
                 table.SetData(FormationsList.Formations);

@@ -48,7 +48,16 @@ public class PublicManager : MonoBehaviour
     public MatchData matchData = new MatchData();
     public List<MatchData> OneMatcheData = new List<MatchData>();
     public MatchData[] TorMatcheData = new MatchData[0];
-    public TournamentData CurrentTournament;
+    /// <summary>
+    /// The 8-player bracket the tournament panel draws: four quarter-finals, two semi-finals and
+    /// the final, at the quarter-finals until a tournament fills it.
+    /// </summary>
+    public TournamentData CurrentTournament = new TournamentData
+    {
+        quarter = new[] { new TournamentRowData(), new TournamentRowData(), new TournamentRowData(), new TournamentRowData() },
+        semi = new[] { new TournamentRowData(), new TournamentRowData() },
+        Final = new TournamentRowData()
+    };
 
     public ParameterPlayerDataClass Parameters2 = new ParameterPlayerDataClass();
     public SourcesStruct Sources;
@@ -62,7 +71,20 @@ public class PublicManager : MonoBehaviour
     public List<SubscriptionData> SubscriptionData = new List<SubscriptionData>();
     public List<ChatData> ChatsData = new List<ChatData>();
     public List<CoachData> CoachesData = new List<CoachData>();
-    public List<FriendModel> FriendRequests = new List<FriendModel>();
+    List<FriendModel> friendRequests = new List<FriendModel>();
+
+    /// <summary>
+    /// The requests a push brought; setting them asks the menu to show them (showFriendRequest).
+    /// </summary>
+    public List<FriendModel> FriendRequests
+    {
+        get { return friendRequests; }
+        set
+        {
+            friendRequests = value;
+            showFriendRequest = true;
+        }
+    }
 
     public PhotonConnectionCtrl PhotonConnectionController;
     public GameObject newsPanel;
@@ -215,7 +237,7 @@ public class PublicManager : MonoBehaviour
                 return;
             }
             ProfileData = profile;
-            ParameterHelper.Instance.GetParameters(parametersOk =>
+            GetParameters(parametersOk =>
             {
                 GetSources(sourcesOk =>
                 {
@@ -233,7 +255,7 @@ public class PublicManager : MonoBehaviour
                         if (reloadMenu) SceneManager.LoadScene("Merged");
                     });
                 });
-            }, -1, true, true, AllParameters());
+            });
         });
     }
 
@@ -305,6 +327,20 @@ public class PublicManager : MonoBehaviour
     }
 
     /// <summary>
+    /// Every parameter, then the owned teams' records: TeamsData is kept one parameter a team
+    /// (TD_id), so it is asked for by the ids in Teams.
+    /// </summary>
+    void GetParameters(Action<bool> callback)
+    {
+        ParameterHelper.Instance.GetParameters(status =>
+        {
+            if (!status) { callback(false); return; }
+            Parameters2.TeamsData.SetGetListId(Parameters2.Teams.LocalValue.ConvertAll(x => x.Id).ToArray());
+            ParameterHelper.Instance.GetParameters(callback, -1, true, true, Parameters2.TeamsData);
+        }, -1, true, true, AllParameters());
+    }
+
+    /// <summary>
     /// Loads the cloud save into the parameters.
     /// </summary>
     public void Sub_GetCloudData()
@@ -331,11 +367,18 @@ public class PublicManager : MonoBehaviour
 
     #region Matches
     /// <summary>
-    /// Enters matchmaking for matchData and matchType.
+    /// Enters matchmaking for matchData and matchType; a friendly match instead opens the hidden
+    /// room the chosen friend is invited to.
     /// </summary>
     public void enterToMatch()
     {
         isBot = false;
+        if (matchType == MatchType.FriendlyMatch)
+        {
+            SimpleContorller.Instance.FriendTab.CreateFriendlyMatch(matchData);
+            return;
+        }
+        lastPanelType = matchType == MatchType.Event ? PanelType.specialEvent : PanelType.OneByOne;
         SimpleContorller.Instance.ShowMatchMaking();
         NetworkManager.Instance.StartMatchMaking(matchData, lastPanelType, result =>
         {
@@ -375,14 +418,22 @@ public class PublicManager : MonoBehaviour
     #endregion
 
     #region Editor data
+    /// <summary>
+    /// The chat packages kept in Resources ("ChatsData"); none when the game ships none.
+    /// </summary>
     public void LoadChatsData()
     {
-        ChatsData = JsonConvert.DeserializeObject<List<ChatData>>(Util.ReadFileFromResources("ChatsData")) ?? new List<ChatData>();
+        var data = Resources.Load<TextAsset>("ChatsData");
+        ChatsData = data == null ? new List<ChatData>() : JsonConvert.DeserializeObject<List<ChatData>>(data.text);
     }
 
+    /// <summary>
+    /// The coaches kept in Resources ("CoachesData"); none when the game ships none.
+    /// </summary>
     public void LoadCoachesData()
     {
-        CoachesData = JsonConvert.DeserializeObject<List<CoachData>>(Util.ReadFileFromResources("CoachesData")) ?? new List<CoachData>();
+        var data = Resources.Load<TextAsset>("CoachesData");
+        CoachesData = data == null ? new List<CoachData>() : JsonConvert.DeserializeObject<List<CoachData>>(data.text);
     }
     #endregion
 }

@@ -2424,7 +2424,7 @@ public static class TeamsList
             // This is a fixed set of active leagues. Every other LeagueType, including any value
             // added to the enum later, stays inactive. Activity does not depend on team count, so
             // an active league can still have an empty team list.
-            if (data.type == LeagueType.LaLiga || data.type == LeagueType.National || data.type == LeagueType.PersianGulf || data.type == LeagueType.Other
+            if (data.type == LeagueType.Owned || data.type == LeagueType.LaLiga || data.type == LeagueType.National || data.type == LeagueType.PersianGulf || data.type == LeagueType.Other
                 || data.type == LeagueType.AFCChampionsLeague || data.type == LeagueType.PremierLeague || data.type == LeagueType.UEFAChampionsLeague)
             {
                 data.isActive = true;

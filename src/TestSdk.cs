@@ -423,14 +423,14 @@ public class TestSdk : MonoBehaviour
     public void Sub_GetLeaderboard()
     {
         // Passes IsOldData as a named argument, fixed at true; the IsOldData toggle is not read.
-        VelroraKit.Instance.GetLeaderBoards(GetLeaderboardCallback, IsOldData: true);
+        VelroraKit.Instance.GetLeaderBoards(GetLeaderboardCallback, 0, 10, true);
     }
 
     public void Sub_GetLeaderboardPoints()
     {
         // int.Parse throws FormatException on an empty or non-numeric field, and the call is never
         // made. The same holds for every other int.Parse of a field here.
-        VelroraKit.Instance.GetLeaderBoardPoints(int.Parse(LeaderboardId.text), GetLeaderboardPointsCallback, IsOldData: true);
+        VelroraKit.Instance.GetLeaderBoardPoints(int.Parse(LeaderboardId.text), GetLeaderboardPointsCallback, 0, 10, true);
     }
 
     #endregion

@@ -1,4 +1,4 @@
-// The start's boot: starts the backend stand-in unless GAME_SERVER names a server (and gives it the game's goods catalogue), registers the scenes Unity would read from its asset files, then loads "Merged".
+// The start's boot: starts the backend stand-in unless GAME_SERVER names a server (and gives it the game's goods catalogue, a new player's defaults and the version settings), registers the scenes Unity would read from its asset files, then loads "Merged".
 using System;
 using Server;
 using UnityEngine;
@@ -11,8 +11,8 @@ public static class Boot
     public static GameServer Server { get; private set; }
 
     /// <summary>
-    /// Clears the engine and the chosen market (a fresh process picks it again from PlayerPrefs),
-    /// registers the scenes and loads "Merged", running its first frame.
+    /// Clears the engine and the game's process-wide state, registers the scenes and loads
+    /// "Merged", running its first frame.
     /// </summary>
     public static void Start()
     {
@@ -22,10 +22,39 @@ public static class Boot
             Environment.SetEnvironmentVariable("GAME_SERVER", Server.Url);
         }
         PlayerLoop.Reset();
-        Market.mymarket = null;
+        FreshStatics();
         SceneManager.Register("Merged", Scenes.BuildMerged);
+        SceneManager.Register("Start", Scenes.BuildMerged);
+        SceneManager.Register("Tutorial", Scenes.BuildTutorial);
+        SceneManager.Register("TestSdk", Scenes.BuildTestSdk);
+        SceneManager.Register("PhotonReporter", Scenes.BuildPhotonReporter);
+        SceneManager.Register("Exporters", Scenes.BuildExporters);
+        SceneManager.Register("SDKSetupSampleScene", Scenes.BuildSDKSetupSample);
+        SceneManager.Register("BannerSampleScene", Scenes.BuildBannerSample);
+        SceneManager.Register("InterstitialSampleScene", Scenes.BuildInterstitialSample);
+        SceneManager.Register("RewardedVideoSampleScene", Scenes.BuildRewardedVideoSample);
         PlayerLoop.LoadSceneNow("Merged");
-        if (Server != null) Server.AddGood(Scenes.Goods());
+        if (Server != null)
+        {
+            Server.AddGood(Scenes.Goods());
+            foreach (var parameter in Scenes.NewPlayerParameters()) Server.SetParameterDefault(parameter.Key, parameter.Value);
+            foreach (var flag in Scenes.TutorialFlags()) Server.SetParameterDefault(flag.Key, flag.Value);
+            Server.SetSetting("VersionData", Scenes.VersionSettings());
+        }
         PlayerLoop.RunFrames(1);
+    }
+
+    /// <summary>
+    /// The game's statics as a fresh process has them: the market is picked again from
+    /// PlayerPrefs, and the menu's once-a-run flags start over.
+    /// </summary>
+    static void FreshStatics()
+    {
+        Market.mymarket = null;
+        NewsController.isNewsLoaded = NewsController.newsPanelShowed = NewsController.isTrying = false;
+        SimpleContorller.afterTutorialDone = SimpleContorller.textTutorialDone = false;
+        TextOnlyTutorial.CurrenTextesTutorial = default(TextOnlyTutorial.TextesTutorial);
+        SubscriptionTutorialManager.isSeen = false;
+        MainMenuHUDContoroller.FirstRun = false;
     }
 }

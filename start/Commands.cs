@@ -99,7 +99,8 @@ public static class Commands
             var n = text.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
             HedgehogTeam.EasyTouch.EasyTouch.SetTouchCount(1);
             var position = new Vector2(n[0], n[1]);
-            return new HedgehogTeam.EasyTouch.Gesture { position = position, startPosition = position, deltaPosition = n.Length > 3 ? new Vector2(n[2], n[3]) : Vector2.zero };
+            var delta = n.Length > 3 ? new Vector2(n[2], n[3]) : Vector2.zero;
+            return new HedgehogTeam.EasyTouch.Gesture { position = position, startPosition = position - delta, deltaPosition = delta };
         }
         if (type.IsEnum) return Enum.Parse(type, text, true);
         return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);

@@ -83,7 +83,9 @@ public static partial class Scenes
     /// server's goods rows, in the form and by the rules of the game's exporter (SqlDataCreator: a
     /// store good is priced by its SKU, a pack is type 8 from the store and 2 otherwise), each with
     /// the amount it gives: a pack's currency, or the RewardAmounts above. The market has loaded its
-    /// catalogue once the scene is up.
+    /// catalogue once the scene is up. Then the teams (TeamsList), the upgrade tiers of each team
+    /// that has an upgrade table, and the formations (FormationsList), by SQLTeam's and
+    /// SQLFormation's rules: type 9 from the store and 4 otherwise, nothing given but the item.
     /// </summary>
     public static string Goods()
     {
@@ -104,6 +106,31 @@ public static partial class Scenes
                 DestinationCount = RewardAmounts.TryGetValue(economy.goodKey, out reward) ? reward : economy.currency,
                 SKUProductId = store ? economy.goodKey : string.Empty,
                 TypeId = store ? 8 : 2
+            });
+        }
+        if (FormationsList.formationsList == null) FormationsList.Intialize();
+        var items = new List<Economy>();
+        foreach (var team in TeamsList.Teams)
+        {
+            items.Add(team.economy);
+            var table = UpgradeTable(team);
+            if (table == null) continue;
+            foreach (var tier in table.updates.aimUpdates.upgradableItem.Concat(table.updates.forceUpdates.upgradableItem).Concat(table.updates.timeUpdates.upgradableItem))
+                items.Add(tier.economies[0]);
+        }
+        items.AddRange(FormationsList.formationsList.Select(f => f.economy));
+        foreach (var economy in items)
+        {
+            bool store = economy.sourceType == EconomyType.Store;
+            rows.Add(new SqlDataCreator.SQLData
+            {
+                Title = economy.goodKey,
+                Key = economy.goodKey,
+                Cash = store ? 0 : economy.price,
+                CashSourceId = Economy.EconomyToServerSourceId(economy.sourceType),
+                DestinationSourceId = Economy.EconomyToServerSourceId(economy.destinationType),
+                SKUProductId = store ? economy.goodKey : string.Empty,
+                TypeId = store ? 9 : 4
             });
         }
         return JsonConvert.SerializeObject(rows);

@@ -175,7 +175,22 @@ public static partial class Scenes
         hud.player2Level = Label(hud.gameObject, "player2Level").gameObject;
         hud.GameOverPanel = Node("GameOver", hud.gameObject, false).AddComponent<GameOverController>();
         Button(hud.gameObject, "Exit button", hud, "ExitQuestion");
+        hud.FieldAds = Boards(field);
         return hud;
+    }
+
+    /// <summary>
+    /// The stadium boards, hidden until AdsManager.ActiveAds finds the match in the ads data: four
+    /// sprite boards and the link on each side; DefaultAds is the blank sprite named after it.
+    /// </summary>
+    static AdsManager Boards(GameObject field)
+    {
+        var boards = Node("Ads", field, false).AddComponent<AdsManager>();
+        boards.AdsSpritesRendrer = new SpriteRenderer[4];
+        for (int i = 0; i < 4; i++) boards.AdsSpritesRendrer[i] = Node("board" + i, boards.gameObject).AddComponent<SpriteRenderer>();
+        boards.AdsUrlLeft = Node("url left", boards.gameObject).AddComponent<TextMesh>();
+        boards.AdsUrlRight = Node("url right", boards.gameObject).AddComponent<TextMesh>();
+        return boards;
     }
 
     static exUI2DSpriteAnimation Banner(GameObject parent, string name)

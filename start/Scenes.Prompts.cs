@@ -31,6 +31,7 @@ public static partial class Scenes
         var news = prompts.NewsPanel.AddComponent<NewsController>();
         news.tableOfScrollView = Node("table", prompts.NewsPanel);
         news.tableOfScrollView.AddComponent<UITable>();
+        news.newsBriefPrefab = NewsRowPrefab();
         Button(prompts.NewsPanel, "Close button", prompts, "Hide");
         prompts.FriendRequestPanel = Node("FriendRequestPanel", prompts.gameObject);
         prompts.InviteRowsPanel = Node("InviteRowsPanel", prompts.gameObject);

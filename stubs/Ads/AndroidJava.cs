@@ -68,6 +68,7 @@ namespace UnityEngine
             { "android.content.Intent", () => new IntentClass() },
             { "com.unity3d.player.UnityPlayer", () => new UnityPlayerClass() },
             { AppmediationSdk.SdkClass, () => new AppmediationSdk() },
+            { AppmediationSdk.BannerClass, () => new AppmediationBanner() },
             { AppmediationSdk.InterstitialClass, () => new AppmediationAd(AppmediationSdk.InterstitialClass, "INTERSTITIAL", false) },
             { AppmediationSdk.RewardedClass, () => new AppmediationAd(AppmediationSdk.RewardedClass, "REWARDED_VIDEO", true) },
             { AppmediationSdk.AdTypeClass, () => new JavaEnumClass(AppmediationSdk.AdTypeClass, "BANNER", "INTERSTITIAL", "REWARDED_VIDEO") },

@@ -1,4 +1,4 @@
-// Stands in for the Appmediation Android SDK (com.appmediation.sdk) that src reaches through the Java bridge: setup on AMSDK, and interstitial and rewarded video ads that load and show at once.
+// Stands in for the Appmediation Android SDK (com.appmediation.sdk) that src reaches through the Java bridge: setup on AMSDK, and banner, interstitial and rewarded video ads that load and show at once.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,6 +10,7 @@ namespace UnityEngine
     internal sealed class AppmediationSdk : JavaClass
     {
         internal const string SdkClass = "com.appmediation.sdk.AMSDK";
+        internal const string BannerClass = "com.appmediation.sdk.AMBanner";
         internal const string InterstitialClass = "com.appmediation.sdk.AMInterstitial";
         internal const string RewardedClass = "com.appmediation.sdk.AMRewardedVideo";
         internal const string AdTypeClass = "com.appmediation.sdk.models.AdType";
@@ -105,6 +106,39 @@ namespace UnityEngine
             if (rewarded) JavaVM.Callback(listener, "onCompleted", null, null);
             JavaVM.Callback(listener, "onClosed");
             if (AppmediationSdk.autoLoad.Contains(adType)) AdsDriver.NextFrame(Load);
+        }
+    }
+
+    /// <summary>
+    /// com.appmediation.sdk.AMBanner: the last listener set gets the answers; a load answers
+    /// onLoaded on a later frame (onFailed before init), show answers onShowed; hide and destroy
+    /// take the banner off the screen.
+    /// </summary>
+    internal sealed class AppmediationBanner : JavaClass
+    {
+        AndroidJavaProxy listener;
+        string position;
+
+        internal AppmediationBanner() : base(AppmediationSdk.BannerClass) { }
+
+        internal override object CallStatic(string method, object[] args)
+        {
+            switch (method)
+            {
+                case "setListener": listener = args[0] as AndroidJavaProxy; return null;
+                case "setPosition": position = (string)args[0]; return null;
+                case "load":
+                    if (AppmediationSdk.initialized) JavaVM.Callback(listener, "onLoaded");
+                    else JavaVM.Callback(listener, "onFailed", JavaVM.FindClass(AppmediationSdk.ErrorClass).GetStatic("NOT_INITIALIZED"));
+                    return null;
+                case "show":
+                    Debug.Log("Appmediation: showing a banner at the " + position);
+                    JavaVM.Callback(listener, "onShowed");
+                    return null;
+                case "hide": Debug.Log("Appmediation: banner hidden"); return null;
+                case "destroy": Debug.Log("Appmediation: banner destroyed"); return null;
+                default: return base.CallStatic(method, args);
+            }
         }
     }
 }

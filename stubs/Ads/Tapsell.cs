@@ -44,8 +44,8 @@ namespace TapsellSDK
     }
 
     /// <summary>
-    /// Every request answers on the next frame. Requests before initialize
-    /// answer onError; a shown video is watched to the end and rewarded (reward listener).
+    /// Every request answers on the next frame. Requests before initialize, or for a zone with no
+    /// id, answer onError; a shown video is watched to the end and rewarded (reward listener).
     /// </summary>
     public static class Tapsell
     {
@@ -84,11 +84,11 @@ namespace TapsellSDK
 
         static void Answer(string zoneId, Action<TapsellError> onError, Action filled)
         {
-            bool ready = appKey != null;
+            string error = appKey == null ? "Tapsell is not initialized" : string.IsNullOrEmpty(zoneId) ? "No zone id" : null;
             AdsDriver.NextFrame(() =>
             {
-                if (ready) filled();
-                else if (onError != null) onError(new TapsellError { zoneId = zoneId, error = "Tapsell is not initialized" });
+                if (error == null) filled();
+                else if (onError != null) onError(new TapsellError { zoneId = zoneId, error = error });
             });
         }
     }

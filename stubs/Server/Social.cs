@@ -14,6 +14,7 @@ namespace Server
         readonly List<Notification> notifications = new List<Notification>();
         readonly Dictionary<int, Board> boards = new Dictionary<int, Board>();
         readonly List<JObject> events = new List<JObject>();
+        readonly HashSet<string> eventsSent = new HashSet<string>();
 
         /// <summary>A friendship between two accounts: From asked (or blocked), State a FriendState (0 pending, 1 accepted, 3 blocked).</summary>
         sealed class Link
@@ -66,7 +67,8 @@ namespace Server
         /// <summary>
         /// Adds events in EventResponseClass's form (Id, Title, StartedAt, EndedAt, status, good, extra, banners, Clubs,
         /// Matchs, Parameters, SharedParameters); event/get lists them without the last four, event/get/{id} with them.
-        /// The event's good joins the goods table (buying it joins the event with MyClubId).
+        /// event/get with force=false lists only the events not yet sent to that device (the rest are in its cache), and
+        /// an event added again is sent again. The event's good joins the goods table (buying it joins the event with MyClubId).
         /// </summary>
         public void AddEvent(string json)
         {
@@ -76,6 +78,7 @@ namespace Server
                 {
                     int id = (int)FieldLong(ev, "Id");
                     events.RemoveAll(e => FieldLong(e, "Id") == id);
+                    eventsSent.RemoveWhere(sent => sent.EndsWith("|" + id));
                     events.Add(ev);
                     var good = Field(ev, "good") as JObject;
                     string key = (string)Field(good, "Key");
@@ -147,7 +150,13 @@ namespace Server
                 int index = rows.FindIndex(r => r.Key == c.Int("CompetitorUserId"));
                 return index < 0 ? Fail(404, "No points on this leaderboard") : Ok(UserRow(rows[index], index + 1));
             };
-            core["event/get"] = c => Paged(c, events.OrderBy(e => FieldLong(e, "Id")).Select(e => (JToken)EventModel(e, c.User, false)));
+            core["event/get"] = c =>
+            {
+                var listed = events.Where(e => c.Bool("force") != false || !eventsSent.Contains(c.DeviceId + "|" + FieldLong(e, "Id"))).OrderBy(e => FieldLong(e, "Id"));
+                Reply page = Paged(c, listed.Select(e => (JToken)EventModel(e, c.User, false)));
+                foreach (JObject ev in (JArray)page.Data) eventsSent.Add(c.DeviceId + "|" + FieldLong(ev, "Id"));
+                return page;
+            };
             core["event/get/*"] = c =>
             {
                 JObject ev = events.Find(e => FieldLong(e, "Id").ToString() == c.Tail);

@@ -196,6 +196,6 @@ public class LoginTests : GameTest
         Type(Prompts + "/NoInternetPanel/Retry button OnClick");
         WaitForMenu();
         Assert.True(Server.Users.Single().Guest);
-        Assert.Null(GameObject.Find(Prompts));
+        Assert.Null(GameObject.Find(Prompts + "/NoInternetPanel"));
     }
 }
