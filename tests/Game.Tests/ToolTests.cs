@@ -92,12 +92,12 @@ public class ToolTests : GameTest
     }
 
     /// <summary>
-    /// The exporter's coin-pack button writes the game's bank packs as catalogue rows. SaveInDesktop
-    /// joins the desktop path and the name with a backslash, which on Linux is part of the file name:
-    /// the file lands beside the Desktop folder, named "Desktop\coinPack.json".
+    /// The exporters write the game's goods catalogue and its team upgrades. SaveInDesktop joins
+    /// the desktop path and the name with a backslash, which on Linux is part of the file name:
+    /// "Desktop\goods.json" lands beside the Desktop folder; Run writes under "Desktop/Teams Update".
     /// </summary>
     [Fact]
-    public void ExporterWritesTheCoinPacksAtTheDesktopPathTheCodeBuilds()
+    public void ExportersWriteTheCatalogueAndTheTeamUpgradesAtTheDesktopPathsTheCodeBuilds()
     {
         string home = Environment.GetEnvironmentVariable("HOME");
         Environment.SetEnvironmentVariable("HOME", DataDir);
@@ -105,15 +105,16 @@ public class ToolTests : GameTest
         try
         {
             Open("Exporters");
-            Type("SqlDataCreator SQLMoneyPack");
+            Type("SqlDataCreator ExportAll");
+            CreateJsonFromItems.Run();
         }
         finally
         {
             Environment.SetEnvironmentVariable("HOME", home);
         }
-        var rows = JArray.Parse(File.ReadAllText(Path.Combine(DataDir, "Desktop\\coinPack.json")));
-        Assert.Equal(new[] { "coinpack0000v00", "coinpack0001v00", "coinpack0002v00", "coinpack0003v00", "coinpack0004v00", "coinpack0005v00" }, rows.Select(row => (string)row["Key"]));
-        Assert.Equal("coinpack0000v00", (string)rows[0]["SKUProductId"]);
-        Assert.Equal(8, (int)rows[0]["TypeId"]);
+        var rows = JArray.Parse(File.ReadAllText(Path.Combine(DataDir, "Desktop\\goods.json")));
+        Assert.Contains(rows, row => (string)row["Key"] == "coinpack0000v00" && (string)row["SKUProductId"] == "coinpack0000v00" && (int)row["TypeId"] == 8);
+        Assert.Contains(rows, row => (string)row["Key"] == "puck0000Aim01v00");
+        Assert.NotEmpty(Directory.GetFiles(Path.Combine(DataDir, "Desktop", "Teams Update")));
     }
 }
