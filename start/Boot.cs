@@ -1,4 +1,4 @@
-// The start's boot: starts the backend stand-in unless GAME_SERVER names a server (and gives it the game's goods catalogue, a new player's defaults and the version settings), registers the scenes Unity would read from its asset files, then loads "Merged".
+// The start's boot: starts the backend stand-in unless GAME_SERVER names a server (and gives it the game's goods catalogue, a new player's defaults and the version settings), registers the scenes Unity would read from its asset files and the room plugins of the online matches, then loads "Merged".
 using System;
 using Server;
 using UnityEngine;
@@ -23,6 +23,7 @@ public static class Boot
         }
         PlayerLoop.Reset();
         FreshStatics();
+        Scenes.RegisterRoomPlugins(() => GameServer.At(Environment.GetEnvironmentVariable("GAME_SERVER")));
         SceneManager.Register("Merged", Scenes.BuildMerged);
         SceneManager.Register("Start", Scenes.BuildMerged);
         SceneManager.Register("Tutorial", Scenes.BuildTutorial);

@@ -61,7 +61,6 @@ public static partial class Scenes
         matches.StadiumsGrid = Node("grid", scroll).AddComponent<UIGrid>();
         matches.SpriteMatchPrefab = PlayerLoop.BuildPrefab(MatchRowPrefab).GetComponent<MatchRow>();
         var publicManager = Object.FindObjectOfType<PublicManager>();
-        if (publicManager.OneMatcheData.Count == 0) publicManager.OneMatcheData.AddRange(OneByOneMatches());
 
         var popUp = PromptContorller.Instance.FriendRequestPanel;
         if (popUp.transform.childCount == 0)
@@ -135,31 +134,5 @@ public static partial class Scenes
             }
             return row.gameObject;
         });
-    }
-
-    /// <summary>A match card: its banner sprite (the card's atlas), the entry cost, and the button that plays it.</summary>
-    static GameObject MatchRowPrefab()
-    {
-        var row = new GameObject("Match row").AddComponent<MatchRow>();
-        row.gameObject.AddComponent<UISprite>();
-        row.MatchImage = Node("image", row.gameObject).AddComponent<UISprite>();
-        row.MatchImage.gameObject.AddComponent<UIDragScrollView>();
-        row.Cost = Node("cost", row.gameObject).AddComponent<CostRow>();
-        Button(row.gameObject, "Play button", row, "Play");
-        return row.gameObject;
-    }
-
-    /// <summary>
-    /// The one-by-one matches (PublicManager.OneMatcheData, an inspector list): ids 0 to 7 as the
-    /// room plugins know them (NetworkManager.GetGameType: 3 and 6 are timed), a coin entry each.
-    /// </summary>
-    static MatchData[] OneByOneMatches()
-    {
-        var matches = new MatchData[8];
-        for (int i = 0; i < matches.Length; i++)
-        {
-            matches[i] = new MatchData { id = i, Name = "Match" + i, economy = new Economy("match" + i, EconomyType.Coin, 100 * i), GoalsToWin = 3, IsTimeBase = i == 3 || i == 6, MatchTime = 180, StadiumName = "Stadium" + i };
-        }
-        return matches;
     }
 }

@@ -131,7 +131,7 @@ public static partial class Scenes
     {
         BuildLogin(menu);
         BuildTextTutorial(menu);
-        var network = Node("NetworkManager", menu);
+        var network = Node("NetworkManager");
         network.AddComponent<NetworkManager>();
         network.AddComponent<NetworkTurnManager>();
         var hud = Node("MainMenuHUD", menu).AddComponent<MainMenuHUDContoroller>();
@@ -182,17 +182,11 @@ public static partial class Scenes
         simple.GiftCounter.enabled = false;
         simple.BankMoneyButton = menu.transform.Find("Bank money button").gameObject;
         simple.BankMedalButton = menu.transform.Find("Bank medal button").gameObject;
-        var matchMaking = Node("MatchMaking", simple.gameObject, false);
-        simple.MatchMakingActivator = PlayTween(simple.gameObject, "MatchMakingActivator", matchMaking);
-        var timer = simple.MatchMakingActivator.gameObject.AddComponent<FriendMatchTimer>();
-        timer.TimeCount = 30;
-        timer.Parent = Node("Friend timer", matchMaking, false);
-        timer.Label = Label(timer.Parent, "time");
-        Button(timer.Parent, "Cancel button", timer, "OnCancelClick");
-        Button(simple.gameObject, "Back button", simple, "OnMatchMakingBackButtonClick");
+        simple.MatchMakingActivator = menu.transform.Find("MatchMaking/MatchMakingActivator").GetComponent<UIPlayTween>();
         simple.onebyonePlaytween = new UIPlayTween[4];
         for (int i = 0; i < simple.onebyonePlaytween.Length; i++)
             simple.onebyonePlaytween[i] = PlayTween(simple.gameObject, "onebyonePlaytween" + i, Node("panel" + i, simple.gameObject, false));
+        simple.onebyonePlaytween[0].tweenTarget = menu.transform.Find("One By One Panel").gameObject;
         simple.eventController = events;
     }
 

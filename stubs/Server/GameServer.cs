@@ -62,6 +62,11 @@ namespace Server
         /// <summary>The server's clock (currentdate, prediction deadlines); the real one unless a test sets it.</summary>
         public Func<DateTimeOffset> Now { get; set; } = () => DateTimeOffset.UtcNow;
 
+        static readonly Dictionary<string, GameServer> running = new Dictionary<string, GameServer>();
+
+        /// <summary>The stand-in running in this process at a URL (GAME_SERVER), or null: the room plugin reports results to it.</summary>
+        public static GameServer At(string url) { lock (running) return url != null && running.TryGetValue(url, out var server) ? server : null; }
+
         /// <summary>Listens on a free loopback port and serves requests on pool threads.</summary>
         public GameServer Start()
         {
@@ -85,6 +90,7 @@ namespace Server
                     if (attempt == 9) throw;
                 }
             }
+            lock (running) running[Url] = this;
             HttpListener serving = listener;
             Task.Run(async () =>
             {
@@ -102,6 +108,7 @@ namespace Server
         public void Stop()
         {
             if (listener == null) return;
+            lock (running) running.Remove(Url);
             try { listener.Stop(); listener.Close(); } catch (Exception) { }
             listener = null;
         }

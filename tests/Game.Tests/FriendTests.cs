@@ -16,7 +16,7 @@ public class FriendTests : GameTest
     const string FriendRow = Panel + "/Friends/Table/Friend row(Clone)";
     const string Dialog = "dont destroy/UI Root (2)/dialog box/panel";
     const string Prompts = "dont destroy/UI Root (2)/prompts panel";
-    const string Timer = "SoccerMenu/SimpleContorller/MatchMaking/Friend timer";
+    const string Timer = "SoccerMenu/MatchMaking/Friend timer";
 
     readonly Dictionary<int, string> tokens = new Dictionary<int, string>();
 

@@ -52,7 +52,7 @@ public class TutorialTests : GameTest, IDisposable
         Restart();
         Type("SoccerMenu/SimpleContorller OnByOneAction");
         Type("wait 1");
-        Assert.NotNull(GameObject.Find("SoccerMenu/SimpleContorller/panel0"));
+        Assert.NotNull(GameObject.Find("SoccerMenu/One By One Panel"));
         Assert.Equal("Merged", SceneManager.GetActiveScene().name);
     }
 
