@@ -69,8 +69,9 @@ public static partial class Scenes
 
     /// <summary>
     /// "MatchControllerPrefab": an event's page, hidden until its row opens it. The match cards
-    /// (MatchRequestListener lights their alarms), the back button (OnBackClicked; back to the menu)
-    /// and SetThisLastPanel, which shows the welcome while the player has no club.
+    /// (MatchRequestListener lights their alarms), "Panel/Back button" (OnBackClicked; back to the
+    /// menu) and SetThisLastPanel, which shows the welcome while the player has no club. Its
+    /// SpriteMatchPrefab, which an event's page doesn't use, is a hidden blank.
     /// </summary>
     static GameObject EventPage(EventController events)
     {
@@ -83,7 +84,8 @@ public static partial class Scenes
         matches.StadiumsGrid = Node("grid", scroll.gameObject).AddComponent<UIGrid>();
         matches.TextureMatchPrefab = PlayerLoop.BuildPrefab(() => EventMatchRow("Match row")).GetComponent<MatchRow>();
         matches.FullBannerMatchPrefab = PlayerLoop.BuildPrefab(() => EventMatchRow("Full banner row")).GetComponent<MatchRow>();
-        var back = Button(page, "Back button", matches, "OnBackClicked");
+        matches.SpriteMatchPrefab = Node("Sprite row", page, false).AddComponent<MatchRow>();
+        var back = Button(Node("Panel", page), "Back button", matches, "OnBackClicked");
         PlayTween(back.gameObject, "close", page, false);
         back.gameObject.AddComponent<UIPlayTween>().tweenTarget = events.gameObject;
         return page;

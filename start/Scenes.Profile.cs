@@ -5,8 +5,9 @@ public static partial class Scenes
 {
     /// <summary>
     /// "Profile panel" (ProfileController), opened by "Profile button": the player's labels, the
-    /// nickname, logout and unsubscribe buttons, and "Avatar panel" (AvatarSeletionController)
-    /// whose tween is the controller's avatrActivator. "Subscription tutorial" holds the slides
+    /// nickname, logout and unsubscribe buttons, "Achievements" (a row for each achievement it is
+    /// given), and "Avatar panel" (AvatarSeletionController) whose tween is the controller's
+    /// avatrActivator. "Subscription tutorial" holds the slides
     /// PublicManager.ShowSubscriptionTutorial opens. ProfileDrawer is the match HUD's
     /// (GameHUDContorller.ProfileInMatch), not the menu's.
     /// </summary>
@@ -35,6 +36,9 @@ public static partial class Scenes
         Button(panel, "Nickname button", profile, "ChangeNickName");
         profile.logoutButton = Button(panel, "Logout button", profile, "Logout").gameObject;
         profile.UnsubscribeButton = Button(panel, "Unsubscribe button", profile, "UnSubscribe").gameObject;
+        profile.Achievment = Node("Achievements", panel).AddComponent<AchievmentsDrawer>();
+        profile.Achievment.Grid = Node("grid", profile.Achievment.gameObject).AddComponent<UIGrid>();
+        profile.Achievment.AchievmentTemplate = PlayerLoop.BuildPrefab(() => new GameObject("Achievement row").AddComponent<AchievmetnRow>().gameObject);
 
         var avatars = Node("Avatar panel", panel, false);
         var tween = avatars.AddComponent<TweenScale>();
@@ -65,8 +69,9 @@ public static partial class Scenes
         {
             var row = new GameObject(name);
             row.AddComponent<T>();
-            row.AddComponent<AvatarRow>();
+            var avatar = row.AddComponent<AvatarRow>();
             row.AddComponent<BoxCollider>();
+            row.AddComponent<UIButton>().onClick.Add(new EventDelegate(avatar, "Select"));
             return row;
         });
     }

@@ -170,9 +170,6 @@ public static partial class Scenes
         simple.TournamanetPanelActivator = menu.transform.Find("Tournament button").GetComponent<UIPlayTween>();
         simple.specialEventPromptPanel = menu.transform.Find("Event welcome").gameObject;
         simple.leagueBartarBackPanel = menu.transform.Find("League bar/Back button").gameObject;
-        simple.OneCollider = Node("One button", simple.gameObject).AddComponent<BoxCollider>();
-        simple.OneCollider.gameObject.AddComponent<UIButton>();
-        simple.OneCollider.gameObject.AddComponent<TweenColor>().enabled = false;
         simple.LeaderBoardButton = menu.transform.Find("Leaderboard button").GetComponent<BoxCollider>();
         simple.GiftObject = Node("Gift", simple.gameObject).AddComponent<TweenScale>();
         simple.GiftObject.enabled = false;
@@ -188,6 +185,7 @@ public static partial class Scenes
             simple.onebyonePlaytween[i] = PlayTween(simple.gameObject, "onebyonePlaytween" + i, Node("panel" + i, simple.gameObject, false));
         simple.onebyonePlaytween[0].tweenTarget = menu.transform.Find("One By One Panel").gameObject;
         simple.eventController = events;
+        BuildHome(menu, simple);
     }
 
     /// <summary>

@@ -15,7 +15,6 @@ public class TutorialTests : GameTest, IDisposable
 
     public TutorialTests()
     {
-        SceneManager.Register("Tutorial", Scenes.BuildTutorial); // until Boot registers it
         foreach (var flag in Scenes.TutorialFlags()) Server.SetParameterDefault(flag.Key, flag.Value);
     }
 
