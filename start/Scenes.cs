@@ -174,7 +174,7 @@ public static partial class Scenes
         simple.GiftObject = Node("Gift", simple.gameObject).AddComponent<TweenScale>();
         simple.GiftObject.enabled = false;
         simple.GiftObject.gameObject.AddComponent<BoxCollider>();
-        simple.GiftObject.gameObject.AddComponent<UIButton>();
+        simple.GiftObject.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(simple, "GetHourlyGift"));
         simple.GiftCounter = Node("GiftCounter", simple.gameObject).AddComponent<TweenScale>();
         simple.GiftCounter.enabled = false;
         simple.BankMoneyButton = menu.transform.Find("Bank money button").gameObject;

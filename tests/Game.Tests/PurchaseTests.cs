@@ -81,7 +81,7 @@ public class PurchaseTests : GameTest
         Type("wait 12");
         Assert.NotNull(GameObject.Find("SoccerMenu/SimpleContorller/GiftFlayerObject"));
 
-        Type("SoccerMenu/SimpleContorller GetHourlyGift");
+        Type("SoccerMenu/SimpleContorller/Gift OnClick");
         WaitFor(() => PublicManager.Instance.Sources.Coin == 300);
         long claimed = PublicManager.Instance.Parameters2.LastTimeChecked.LocalValue;
         Assert.InRange(PublicManager.Instance.NowTime - claimed, 0, 1);
