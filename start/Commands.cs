@@ -10,7 +10,7 @@ using UnityEngine;
 /// <summary>
 /// `&lt;object path&gt; &lt;Method&gt; [argument]` sends a message to every component of an active object
 /// that has the method (a button press wired to it); `type &lt;path&gt; &lt;text&gt;` sets the input there; `wait &lt;seconds&gt;` runs game
-/// time; `key &lt;KeyCode&gt;` presses a key for a frame (Escape: the phone's back key); `screen [path]`
+/// time; `load &lt;scene&gt;` loads a scene of the start; `key &lt;KeyCode&gt;` presses a key for a frame (Escape: the phone's back key); `screen [path]`
 /// prints the active objects and each widget's text, sprite or value; `quit` stops.
 /// </summary>
 public static class Commands
@@ -37,6 +37,9 @@ public static class Commands
                 return true;
             case "type":
                 Type(rest, output);
+                break;
+            case "load":
+                UnityEngine.SceneManagement.SceneManager.LoadScene(rest);
                 break;
             case "key":
                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
