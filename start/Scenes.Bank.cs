@@ -89,13 +89,10 @@ public static partial class Scenes
     /// </summary>
     public static string Goods()
     {
-        var bank = PublicManager.Instance.BanksData;
         var rows = new List<SqlDataCreator.SQLData>();
-        foreach (var good in bank.MoneyPacksData.Concat(bank.MedalsPacksData).Cast<GoodEconomy>().Concat(PublicManager.Instance.SubscriptionData))
+        void Add(Economy economy, int storeType, int type, int count)
         {
-            var economy = good.economy;
             bool store = economy.sourceType == EconomyType.Store;
-            int reward;
             rows.Add(new SqlDataCreator.SQLData
             {
                 Title = economy.goodKey,
@@ -103,11 +100,14 @@ public static partial class Scenes
                 Cash = store ? 0 : economy.price,
                 CashSourceId = Economy.EconomyToServerSourceId(economy.sourceType),
                 DestinationSourceId = Economy.EconomyToServerSourceId(economy.destinationType),
-                DestinationCount = RewardAmounts.TryGetValue(economy.goodKey, out reward) ? reward : economy.currency,
+                DestinationCount = count,
                 SKUProductId = store ? economy.goodKey : string.Empty,
-                TypeId = store ? 8 : 2
+                TypeId = store ? storeType : type
             });
         }
+        var bank = PublicManager.Instance.BanksData;
+        foreach (var good in bank.MoneyPacksData.Concat(bank.MedalsPacksData).Cast<GoodEconomy>().Concat(PublicManager.Instance.SubscriptionData))
+            Add(good.economy, 8, 2, RewardAmounts.TryGetValue(good.economy.goodKey, out int reward) ? reward : good.economy.currency);
         if (FormationsList.formationsList == null) FormationsList.Intialize();
         var items = new List<Economy>();
         foreach (var team in TeamsList.Teams)
@@ -119,20 +119,7 @@ public static partial class Scenes
                 items.Add(tier.economies[0]);
         }
         items.AddRange(FormationsList.formationsList.Select(f => f.economy));
-        foreach (var economy in items)
-        {
-            bool store = economy.sourceType == EconomyType.Store;
-            rows.Add(new SqlDataCreator.SQLData
-            {
-                Title = economy.goodKey,
-                Key = economy.goodKey,
-                Cash = store ? 0 : economy.price,
-                CashSourceId = Economy.EconomyToServerSourceId(economy.sourceType),
-                DestinationSourceId = Economy.EconomyToServerSourceId(economy.destinationType),
-                SKUProductId = store ? economy.goodKey : string.Empty,
-                TypeId = store ? 9 : 4
-            });
-        }
+        foreach (var economy in items) Add(economy, 9, 4, 0);
         return JsonConvert.SerializeObject(rows);
     }
 }

@@ -56,9 +56,9 @@ public static partial class Scenes
         simple.ShadowTweener = shadow;
         simple.RaycastBlocker = Node("Raycast blocker", menu, false);
         simple.PanelsActivator = PlayTween(menu, "PanelsActivator", Node("panels", menu));
-        simple.OnlineButtons = new[] { "One button", "Special event button", "Tournament button", "Leaderboard button", "Prediction button", "Friend button",
-            "News button", "Social button", "Login button", "Profile button", "Bank medal button", "Bank money button", "VideoAds button" }
-            .Select(name => Find(menu, name).GetComponent<BoxCollider>()).ToArray();
+        simple.OnlineButtons = new[] { "Home panel/One button", "Home panel/Special event button", "Tournament button", "Leaderboard button", "Prediction button",
+            "Friend button", "News button", "Social button", "Login/Login button", "Profile button", "Bank medal button", "Bank money button", "VideoAds button" }
+            .Select(path => menu.transform.Find(path).GetComponent<BoxCollider>()).ToArray();
     }
 
     /// <summary>A side button's In and Out tweens: the pages show and hide it.</summary>
@@ -75,13 +75,5 @@ public static partial class Scenes
         var button = back.GetComponent<UIButton>() ?? back.AddComponent<UIButton>();
         button.onClick.Add(new EventDelegate(simple, "HomePage"));
         if (lastPanel) button.onClick.Add(new EventDelegate(simple, "ShowLastPanel"));
-    }
-
-    /// <summary>The object of that name under the menu, at any depth.</summary>
-    static GameObject Find(GameObject menu, string name)
-    {
-        foreach (var child in menu.GetComponentsInChildren<Transform>(true))
-            if (child.name == name) return child.gameObject;
-        return null;
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using HedgehogTeam.EasyTouch;
 using Server;
 using UnityEngine;
 using Xunit;
@@ -62,6 +63,25 @@ public abstract class GameTest : IDisposable
     protected static void WaitForMenu()
     {
         WaitFor(() => PublicManager.Instance.ProfileData.Id > 0 && GameObject.Find("dont destroy/UI Root (2)/loading") == null && Time.timeSinceLevelLoad > 0.5f);
+    }
+
+    /// <summary>
+    /// The user's flick of a disc under SoccerField/Teams: a touch, a pull of `pull` pixels against
+    /// the aim in two steps (`pause` seconds apart), a release.
+    /// </summary>
+    protected static void Flick(string disc, Vector3 aim, float pull = 60, float pause = 0)
+    {
+        var touch = GameObject.Find("SoccerField/Teams/" + disc).GetComponent<ForceTest>();
+        Vector2 at = Camera.main.WorldToScreenPoint(touch.transform.position);
+        float angle = Mathf.Atan2(-aim.x, aim.z);
+        var step = -new Vector2(Mathf.Cos(angle), Mathf.Sin(angle)) * pull / 2;
+        EasyTouch.SetTouchCount(1);
+        touch.TouchStart(new Gesture { startPosition = at, position = at });
+        touch.touchDown(new Gesture { startPosition = at, position = at + step, deltaPosition = step });
+        if (pause > 0) PlayerLoop.RunSeconds(pause);
+        touch.touchDown(new Gesture { startPosition = at, position = at + 2 * step, deltaPosition = step });
+        touch.TouchUp(new Gesture { startPosition = at, position = at + 2 * step });
+        EasyTouch.SetTouchCount(0);
     }
 
     protected static string Label(string path)

@@ -1,5 +1,4 @@
 using System.Linq;
-using HedgehogTeam.EasyTouch;
 using UnityEngine;
 using Xunit;
 
@@ -148,21 +147,6 @@ public class MatchTests : GameTest
             PlayerLoop.RunUntil(() => Label(Hud + "Team1Goals") != before, 2);
         }
         Assert.NotEqual(before, Label(Hud + "Team1Goals"));
-    }
-
-    /// <summary>The user's flick: a touch on the disc, a pull of `pull` pixels against the aim, a release.</summary>
-    static void Flick(string disc, Vector3 aim, float pull = 60)
-    {
-        var touch = Piece(disc).GetComponent<ForceTest>();
-        Vector2 at = Camera.main.WorldToScreenPoint(touch.transform.position);
-        float angle = Mathf.Atan2(-aim.x, aim.z);
-        var step = -new Vector2(Mathf.Cos(angle), Mathf.Sin(angle)) * pull / 2;
-        EasyTouch.SetTouchCount(1);
-        touch.TouchStart(new Gesture { startPosition = at, position = at });
-        touch.touchDown(new Gesture { startPosition = at, position = at + step, deltaPosition = step });
-        touch.touchDown(new Gesture { startPosition = at, position = at + 2 * step, deltaPosition = step });
-        touch.TouchUp(new Gesture { startPosition = at, position = at + 2 * step });
-        EasyTouch.SetTouchCount(0);
     }
 
     /// <summary>Runs until the home side may shoot and has looked at the pitch a moment (the kick-off state settles a step after the stop).</summary>

@@ -49,7 +49,7 @@ public class OnlineMatchTests : GameTest
         Play(0);
         rival.Join(0);
         WaitFor(() => Bar("Team1Timer") > 0, 15);
-        Flick("Home/puck3", Vector3.forward);
+        Flick("Home/puck3", Vector3.forward, 60, 0.5f);
         WaitFor(() => rival.Got(1), 2);
         var shot = (Hashtable)rival.Received.First(e => e.Key == 1).Value;
         Assert.Equal(3, shot["aid"]);
@@ -178,22 +178,6 @@ public class OnlineMatchTests : GameTest
         Type("SoccerMenu/SimpleContorller GoOnline");
         WaitForMenu();
         return id;
-    }
-
-    /// <summary>The user's flick: a touch on the disc, a pull against the aim in two steps, a release.</summary>
-    static void Flick(string disc, Vector3 aim)
-    {
-        var touch = Piece(disc).GetComponent<ForceTest>();
-        Vector2 at = Camera.main.WorldToScreenPoint(touch.transform.position);
-        float angle = Mathf.Atan2(-aim.x, aim.z);
-        var step = -new Vector2(Mathf.Cos(angle), Mathf.Sin(angle)) * 30;
-        HedgehogTeam.EasyTouch.EasyTouch.SetTouchCount(1);
-        touch.TouchStart(new HedgehogTeam.EasyTouch.Gesture { startPosition = at, position = at });
-        touch.touchDown(new HedgehogTeam.EasyTouch.Gesture { startPosition = at, position = at + step, deltaPosition = step });
-        Type("wait 0.5");
-        touch.touchDown(new HedgehogTeam.EasyTouch.Gesture { startPosition = at, position = at + 2 * step, deltaPosition = step });
-        touch.TouchUp(new HedgehogTeam.EasyTouch.Gesture { startPosition = at, position = at + 2 * step });
-        HedgehogTeam.EasyTouch.EasyTouch.SetTouchCount(0);
     }
 
     static Transform Piece(string name)

@@ -1,5 +1,4 @@
 using System;
-using HedgehogTeam.EasyTouch;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -23,7 +22,7 @@ public class TutorialTests : GameTest, IDisposable
     {
         StartTutorial();
         Assert.Equal("Shoot", Label("TutorialManager/Shoot text/label"));
-        Flick(Vector3.forward, 60);
+        Flick("Home/puck5", Vector3.forward);
         WaitFor(() => Label(Dialog + "message") == "TutorialEnd", 10);
         Type(Dialog + "positive button OnClick");
         WaitFor(() => GameObject.Find("SoccerMenu") != null, 10);
@@ -34,7 +33,7 @@ public class TutorialTests : GameTest, IDisposable
     public void MissedShotPutsThePiecesBackAndRepeatsTheStep()
     {
         StartTutorial();
-        Flick(Vector3.right, 40);
+        Flick("Home/puck5", Vector3.right, 40);
         WaitFor(() => Piece(Nut) != NutStart, 1);
         WaitFor(() => Piece(Nut) == NutStart && Piece("SoccerField/Teams/ball") == BallStart && !PlayersController.Instance.playerSelected, 20);
         Assert.Null(GameObject.Find(Dialog + "message"));
@@ -126,18 +125,4 @@ public class TutorialTests : GameTest, IDisposable
         return GameObject.Find(path).transform.position;
     }
 
-    /// <summary>The user's flick of the tutorial's disc, as MatchTests plays it: a touch, a pull of `pull` pixels against the aim, a release.</summary>
-    static void Flick(Vector3 aim, float pull)
-    {
-        var touch = GameObject.Find(Nut).GetComponent<ForceTest>();
-        Vector2 at = Camera.main.WorldToScreenPoint(touch.transform.position);
-        float angle = Mathf.Atan2(-aim.x, aim.z);
-        var step = -new Vector2(Mathf.Cos(angle), Mathf.Sin(angle)) * pull / 2;
-        EasyTouch.SetTouchCount(1);
-        touch.TouchStart(new Gesture { startPosition = at, position = at });
-        touch.touchDown(new Gesture { startPosition = at, position = at + step, deltaPosition = step });
-        touch.touchDown(new Gesture { startPosition = at, position = at + 2 * step, deltaPosition = step });
-        touch.TouchUp(new Gesture { startPosition = at, position = at + 2 * step });
-        EasyTouch.SetTouchCount(0);
-    }
 }
