@@ -1,4 +1,4 @@
-// The start's boot: starts the backend stand-in unless GAME_SERVER names a server (and gives it the game's goods catalogue, a new player's defaults and the version settings), registers the scenes Unity would read from its asset files and the room plugins of the online matches, then loads "Merged".
+// The start's boot: starts the backend stand-in unless GAME_SERVER names a server (and gives it the game's goods catalogue, a new player's defaults and the version settings), registers the scenes Unity would read from its asset files and the room plugins of the online matches, then loads "Merged" and creates the market GAME_MARKET names, as a market's build does first.
 using System;
 using Server;
 using UnityEngine;
@@ -12,7 +12,7 @@ public static class Boot
 
     /// <summary>
     /// Clears the engine and the game's process-wide state, registers the scenes and loads
-    /// "Merged", running its first frame.
+    /// "Merged", creates the market GAME_MARKET names (a MarketName), and runs the first frame.
     /// </summary>
     public static void Start()
     {
@@ -35,6 +35,8 @@ public static class Boot
         SceneManager.Register("InterstitialSampleScene", Scenes.BuildInterstitialSample);
         SceneManager.Register("RewardedVideoSampleScene", Scenes.BuildRewardedVideoSample);
         PlayerLoop.LoadSceneNow("Merged");
+        var market = Environment.GetEnvironmentVariable("GAME_MARKET");
+        if (!string.IsNullOrEmpty(market)) Market.CreateMarket((MarketName)Enum.Parse(typeof(MarketName), market, true), true);
         if (Server != null)
         {
             Server.AddGood(Scenes.Goods());

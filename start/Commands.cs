@@ -15,7 +15,7 @@ using UnityEngine;
 /// </summary>
 public static class Commands
 {
-    static readonly string[] shownMembers = { "text", "spriteName", "value", "isOn" };
+    static readonly string[] shownMembers = { "text", "spriteName", "sprite", "value", "isOn" };
 
     /// <summary>Runs one line; returns false when the program should stop.</summary>
     public static bool Execute(string line, TextWriter output)
@@ -57,10 +57,34 @@ public static class Commands
     {
         for (used = words.Length; used > 0; used--)
         {
-            var found = GameObject.Find(string.Join(" ", words.Take(used)));
+            var found = Find(string.Join(" ", words.Take(used)));
             if (found != null) return found;
         }
         return null;
+    }
+
+    /// <summary>
+    /// GameObject.Find, where a segment "name#n" names the n-th (from 1) of the active siblings
+    /// that share that name, as rows a grid clones do.
+    /// </summary>
+    static GameObject Find(string path)
+    {
+        var parts = path.Split('/');
+        int numbered = Array.FindIndex(parts, part => part.LastIndexOf('#') > 0);
+        if (numbered < 0) return GameObject.Find(path);
+        var parent = numbered == 0 ? null : Find(string.Join("/", parts.Take(numbered)));
+        if (numbered > 0 && parent == null) return null;
+        var level = parent == null ? PlayerLoop.Roots.Select(root => root.transform) : parent.transform.Cast<Transform>();
+        Transform found = null;
+        foreach (var part in parts.Skip(numbered))
+        {
+            int hash = part.LastIndexOf('#'), n = 1;
+            var name = hash > 0 && int.TryParse(part.Substring(hash + 1), out n) ? part.Substring(0, hash) : part;
+            found = level.Where(t => t.name == name && t.gameObject.activeInHierarchy).Skip(Math.Max(n, 1) - 1).FirstOrDefault();
+            if (found == null) return null;
+            level = found.Cast<Transform>();
+        }
+        return found.gameObject;
     }
 
     static void Send(string line, TextWriter output)
@@ -72,12 +96,18 @@ public static class Commands
             output.WriteLine("no active object at " + string.Join(" ", words.Take(words.Length - 1)));
             return;
         }
+        var collider = target.GetComponent<Collider>();
+        if (collider != null && !collider.enabled)
+        {
+            output.WriteLine(target.name + " is disabled: its collider is off, so the press does nothing");
+            return;
+        }
         var method = words[used];
         var argument = used + 1 < words.Length ? string.Join(" ", words.Skip(used + 1)) : null;
         bool received = false;
         foreach (var component in target.GetComponents<MonoBehaviour>())
         {
-            var candidate = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            var candidate = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (argument == null ? 0 : 1));
             if (candidate == null) continue;
             received = true;
@@ -132,7 +162,7 @@ public static class Commands
         IEnumerable<GameObject> tops = PlayerLoop.Roots;
         if (path.Length > 0)
         {
-            var top = GameObject.Find(path);
+            var top = Find(path);
             if (top == null) { output.WriteLine("no active object at " + path); return; }
             tops = new[] { top };
         }
@@ -151,6 +181,7 @@ public static class Commands
                 var property = component.GetType().GetProperty(member, BindingFlags.Instance | BindingFlags.Public);
                 if (property == null || property.GetIndexParameters().Length > 0) continue;
                 var value = property.GetValue(component);
+                if (value is Sprite sprite) value = sprite.name.Length > 0 ? sprite.name : sprite.texture.width + "x" + sprite.texture.height;
                 if (value != null && !(value is UnityEngine.Object)) shown.Add(member + "=" + System.Convert.ToString(value, CultureInfo.InvariantCulture));
             }
         }

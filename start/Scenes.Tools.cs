@@ -1,4 +1,4 @@
-// The tools' scenes: "TestSdk" (the backend console, with the Photon test buttons on its Photon panel), "PhotonReporter" (the room monitor) and "Exporters" (the catalogue exporter); each brings the persistent managers when no scene made them yet.
+// The tools' scenes: "TestSdk" (the backend console, with the Photon test buttons on its Photon panel), "PhotonReporter" (the room monitor) and "Exporters" (the catalogue and team-upgrade exporters); each brings the persistent managers when no scene made them yet.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -32,10 +32,15 @@ public static partial class Scenes
         }).GetComponent<PhotonReporterRow>();
     }
 
-    /// <summary>SqlDataCreator, whose buttons write the goods catalogue to the desktop.</summary>
+    /// <summary>
+    /// "Exporters": SqlDataCreator, whose buttons write the goods catalogue to the desktop, and
+    /// CreateJsonFromItems, whose Run writes the team upgrades there.
+    /// </summary>
     public static void BuildExporters()
     {
         if (GameObject.Find("dont destroy") == null) BuildPersistent();
-        Node("SqlDataCreator").AddComponent<SqlDataCreator>();
+        var exporters = Node("Exporters");
+        Node("SqlDataCreator", exporters).AddComponent<SqlDataCreator>();
+        Node("CreateJsonFromItems", exporters).AddComponent<CreateJsonFromItems>();
     }
 }

@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         Environment.SetEnvironmentVariable("GAME_LOG", "0");
         Environment.SetEnvironmentVariable("GAME_SERVER", Server.Url);
+        Environment.SetEnvironmentVariable("GAME_MARKET", null);
         Boot.Start();
     }
 

@@ -11,10 +11,10 @@ public class LoginTests : GameTest
     const string Dialog = "dont destroy/UI Root (2)/dialog box/panel/message";
     const string Prompts = "dont destroy/UI Root (2)/prompts panel";
 
-    /// <summary>An install of another market's build: its market saved, then a fresh start.</summary>
+    /// <summary>An install of another market's build: a fresh start with GAME_MARKET naming it.</summary>
     static void UseMarket(MarketName market)
     {
-        PlayerPrefs.SetInt("market", (int)market);
+        Environment.SetEnvironmentVariable("GAME_MARKET", market.ToString());
         Boot.Start();
     }
 

@@ -66,13 +66,21 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
+    public void OfflineTheGreyedProfileButtonLeavesTheProfileClosed()
+    {
+        Assert.Contains("collider is off", Type(Menu + "Profile button OnClick"));
+        Type("wait 1");
+        Assert.False(Shown("Profile panel"));
+    }
+
+    [Fact]
     public void PickedAvatarIsStoredOnTheServerAndShownInTheProfileAndTheMenu()
     {
         PlayAsGuest();
         int id = PublicManager.Instance.ProfileData.Id;
         Type(Menu + "Profile button OnClick");
         Type(Menu + "Profile panel/Avatar button OnClick");
-        GameObject.Find(Menu + "Profile panel/Avatar panel/grid").transform.GetChild(3).SendMessage("OnClick");
+        Type(Menu + "Profile panel/Avatar panel/grid/avatar row(Clone)#4 OnClick");
         WaitFor(() => GameObject.Find(Menu + "Profile panel/avatar").GetComponent<UISprite>().spriteName == "Avatar_Player_3", 5);
         Assert.Equal("3", Server.User(id).Parameters["AI"].ToString());
 

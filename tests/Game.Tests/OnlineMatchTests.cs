@@ -164,7 +164,7 @@ public class OnlineMatchTests : GameTest
     {
         Type("SoccerMenu/SimpleContorller OnByOneAction");
         Type("wait 1");
-        GameObject.Find(List + "Match row(Clone)").transform.parent.GetChild(row).GetComponent<MatchRow>().Play();
+        Type(List + "Match row(Clone)#" + (row + 1) + "/Play button OnClick");
         Type("wait 0.1");
     }
 

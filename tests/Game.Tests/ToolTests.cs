@@ -105,8 +105,8 @@ public class ToolTests : GameTest
         try
         {
             Open("Exporters");
-            Type("SqlDataCreator ExportAll");
-            CreateJsonFromItems.Run();
+            Type("Exporters/SqlDataCreator ExportAll");
+            Type("Exporters/CreateJsonFromItems Run");
         }
         finally
         {
