@@ -86,7 +86,10 @@ public static partial class Scenes
         matches.FullBannerMatchPrefab = PlayerLoop.BuildPrefab(() => EventMatchRow("Full banner row")).GetComponent<MatchRow>();
         matches.SpriteMatchPrefab = Node("Sprite row", page, false).AddComponent<MatchRow>();
         var back = Button(Node("Panel", page), "Back button", matches, "OnBackClicked");
-        PlayTween(back.gameObject, "close", page, false);
+        var close = back.gameObject.AddComponent<UIPlayTween>();
+        close.tweenTarget = page;
+        close.playDirection = AnimationOrTween.Direction.Reverse;
+        close.disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterReverse;
         back.gameObject.AddComponent<UIPlayTween>().tweenTarget = events.gameObject;
         return page;
     }

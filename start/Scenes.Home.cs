@@ -7,8 +7,11 @@ public static partial class Scenes
     /// <summary>
     /// "Connect panel" (ConnectIn, ConnectOut) with its "Connect button" (GoOnline), shown to a
     /// player who isn't online; "Home panel" (HomePanelActivator; the panel the menu returns to)
-    /// with "One button" (OnByOneAction) and "Special event button" (EventPanelAction); "Login"
-    /// holding "Login button" (ShowLoginRegister, shown to guests); the player's avatar on "Profile button"; "Shadow", the raycast blocker,
+    /// with "One button" (OnByOneAction), "Special event button" (EventPanelAction) and "AI button"
+    /// (OpenHomeTeamSelection: the match against the AI); the match list is the MatchSelectionPanel
+    /// the guest's register nag waits for; "Login" holding "Login button" (ShowLoginRegister, shown to
+    /// guests); "Subscription button" (SubscriptionClicked, shown by the markets that sell one),
+    /// "Special offer button" (ShowSpecialOffer); the credits' tweens in the setting panel; the player's avatar on "Profile button"; "Shadow", the raycast blocker,
     /// "panels" and a hidden "Coaches panel". Each page event shows or hides the side buttons
     /// through their In and Out tweens, and the back buttons of the panels a side button opens
     /// return to the home page. OnlineButtons are the colliders an offline player can't use.
@@ -26,12 +29,18 @@ public static partial class Scenes
         simple.OneCollider = Button(home, "One button", simple, "OnByOneAction").GetComponent<BoxCollider>();
         simple.OneCollider.gameObject.AddComponent<TweenColor>().enabled = false;
         simple.SpacialEventCollider = Button(home, "Special event button", simple, "EventPanelAction").GetComponent<BoxCollider>();
+        Button(home, "AI button", simple, "OpenHomeTeamSelection");
         var matches = menu.transform.Find("One By One Panel").gameObject;
         matches.AddComponent<SetThisLastPanel>().activator = simple.onebyonePlaytween[0];
+        simple.MatchSelectionPanel = matches;
         menu.transform.Find("One By One Panel/Back button/back").gameObject.AddComponent<UIButton>();
 
         var login = Node("Login", menu);
         simple.LoginButton = Button(login, "Login button", simple, "ShowLoginRegister").gameObject;
+        simple.SubscriptionButton = Button(menu, "Subscription button", simple, "SubscriptionClicked");
+        simple.SpecialOfferButton = Button(menu, "Special offer button", simple, "ShowSpecialOffer").gameObject;
+        simple.CreditForward = menu.transform.Find("Setting panel/CreditForward").GetComponent<UIPlayTween>();
+        simple.CreditBackward = menu.transform.Find("Setting panel/CreditBackward").GetComponent<UIPlayTween>();
         SideButton(login, out simple.loginIn, out simple.loginOut);
         SideButton(menu.transform.Find("Setting button").gameObject, out simple.SettingIn, out simple.SettingOut);
         SideButton(menu.transform.Find("Profile button").gameObject, out simple.ProfileIn, out simple.ProfileOut);
@@ -41,7 +50,7 @@ public static partial class Scenes
         SideButton(simple.BankMoneyButton, out simple.MoneyIn, out simple.MoneyOut);
         SideButton(simple.BankMedalButton, out simple.MedalIn, out simple.MedalOut);
         SideButton(simple.VideoAdsButton, out simple.VideoAdsIn, out simple.VideoAdsOut);
-        foreach (var back in new[] { "Setting panel/Back button/back", "Profile panel/Back button/back", "Bank Panel/Panel/back/back", "Leaderboard panel/Back button/back" })
+        foreach (var back in new[] { "Setting panel/Back button/back", "Profile panel/Back button/back", "Bank Panel/Panel/back/back", "Leaderboard panel/Back button/back", "Prediction panel/Back button/back" })
             BackToHome(menu.transform.Find(back).gameObject, simple, false);
         BackToHome(menu.transform.Find("Club panel/Back button/back").gameObject, simple, true);
         foreach (var back in new[] { "Teams panel/Back button/back", "Formations panel/Back button/back" })

@@ -15,7 +15,7 @@ public static partial class Scenes
         var login = Node("LoginAgentController", menu).AddComponent<LoginAgentController>();
         var panel = Node("login register panel", menu, false);
         login.LoginRegisterPanel = PlayTween(login.gameObject, "LoginRegisterPanel", panel);
-        PlayTween(Node("Back button", panel), "back", panel, false);
+        PlayTween(Node("Back button", panel), "back", panel, false).gameObject.AddComponent<UIButton>();
 
         login.LoginRegisterUI = Node("LoginRegisterUI", panel);
         login.LoginRegisterUI.AddComponent<UIWidget>();

@@ -11,7 +11,7 @@ public static partial class Scenes
     /// The prediction button (SimpleContorller.PredictionClicked, ShowPredictionPanel) and the panel
     /// its PreductionActionButton opens: the event list, and the event page (PredictionManager) an
     /// event row opens, with a tab a page: the matches ahead, my predictions, the ranks, the rules
-    /// and the awards. Rows are prefabs; labels the code only writes are its fields' placeholders.
+    /// and the awards; its back button returns home. Rows are prefabs; labels the code only writes are its fields' placeholders.
     /// </summary>
     static void BuildPrediction(GameObject menu)
     {
@@ -23,6 +23,7 @@ public static partial class Scenes
             SimpleContorller.Instance.ShowPredictionPanel();
         }));
         PlayTween(open, "PreductionActionButton", panel);
+        PlayTween(Node("Back button", panel), "back", panel, false);
 
         var manager = Node("Event page", panel, false).AddComponent<PredictionManager>();
         var events = Node("Events", panel).AddComponent<DynamicPredictionEventController>();

@@ -15,6 +15,7 @@ public static partial class Scenes
         prompts.SubscriptionPanel = Node("SubscriptionPanel", prompts.gameObject);
         prompts.SubscribeButton = Button(prompts.SubscriptionPanel, "Ok button", prompts, "SubscriptionOk").gameObject;
         Button(prompts.SubscriptionPanel, "Cancel button", prompts, "SubscriptionCancel");
+        Button(prompts.SubscriptionPanel, "Rules button", prompts, "ShowVasRules");
         prompts.SubcribeDescription = Label(prompts.SubscriptionPanel, "description");
         prompts.RegisterPanel = Node("RegisterPanel", prompts.gameObject);
         prompts.RegisterDescription = Label(prompts.RegisterPanel, "description");
@@ -26,6 +27,7 @@ public static partial class Scenes
         Button(prompts.NoInternetPanel, "Retry button", prompts, "Retry");
         Button(prompts.NoInternetPanel, "Offline button", prompts, "DontTry");
         prompts.SpecialOfferPanel = Node("SpecialOfferPanel", prompts.gameObject);
+        Button(prompts.SpecialOfferPanel, "Buy button", prompts, "BuySpecialOffer");
         prompts.NewsPanel = Node("NewsPanel", prompts.gameObject);
         publicManager.newsPanel = prompts.NewsPanel;
         var news = prompts.NewsPanel.AddComponent<NewsController>();
@@ -36,5 +38,7 @@ public static partial class Scenes
         prompts.FriendRequestPanel = Node("FriendRequestPanel", prompts.gameObject);
         prompts.InviteRowsPanel = Node("InviteRowsPanel", prompts.gameObject);
         prompts.VasRulesPanel = Node("VasRulesPanel", prompts.gameObject);
+        Label(prompts.VasRulesPanel, "text", "VasRules");
+        Button(prompts.VasRulesPanel, "Close button", prompts, "Hide");
     }
 }

@@ -190,7 +190,8 @@ public static partial class Scenes
 
     /// <summary>
     /// The setting panel: a toggle per sound channel, on while the channel plays. A change is kept
-    /// in the player's settings and applied to AudioManager, as the panel's toggles are wired.
+    /// in the player's settings and applied to AudioManager, as the panel's toggles are wired. The
+    /// "Credits button" (ToggleCredit) shows and hides the "Credits panel".
     /// </summary>
     static void BuildSettingPanel(GameObject menu)
     {
@@ -200,6 +201,11 @@ public static partial class Scenes
         SettingToggle(panel, "Sfx", !saved.SFXMute, (s, mute) => s.SFXMute = mute, mute => AudioManager.instance.sfxToggle(mute));
         SettingToggle(panel, "Announcer", !saved.AnnouncerMute, (s, mute) => s.AnnouncerMute = mute, mute => AudioManager.instance.announcerToggle(mute));
         PlayTween(Node("Back button", panel), "back", panel, false);
+        var credits = Node("Credits panel", panel, false);
+        Label(credits, "text", "Credits");
+        PlayTween(panel, "CreditForward", credits);
+        PlayTween(panel, "CreditBackward", credits, false);
+        ButtonObject(panel, "Credits button").GetComponent<UIButton>().onClick.Add(new EventDelegate(() => SimpleContorller.Instance.ToggleCredit()));
         var open = ButtonObject(menu, "Setting button");
         open.GetComponent<UIButton>().onClick.Add(new EventDelegate(() => SimpleContorller.Instance.SettingClicked()));
         open.AddComponent<UIPlayTween>().tweenTarget = panel;

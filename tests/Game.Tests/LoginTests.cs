@@ -51,6 +51,20 @@ public class LoginTests : GameTest
     }
 
     [Fact]
+    public void BackKeyClosesTheLoginPanel()
+    {
+        var exceptions = new System.Collections.Generic.List<string>();
+        LogCallback note = (message, stackTrace, type) => { if (type == LogType.Exception) exceptions.Add(message); };
+        Application.logMessageReceived += note;
+        GoOnline();
+        Type("key Escape");
+        Type("wait 1");
+        Application.logMessageReceived -= note;
+        Assert.Null(GameObject.Find(Panel));
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
     public void RegisterWithPhoneAndSmsCodeOnCafeBazaar()
     {
         GoOnline();
@@ -77,7 +91,7 @@ public class LoginTests : GameTest
     }
 
     [Fact]
-    public void RegisterOnHamrahAvalWithTheOtpTheSmsReaderReceives()
+    public void RegisterOnHamrahAvalWithTheOtpTheSmsReaderReceivesThenTheSubscribeButtonSendsACode()
     {
         Server.AddPackage("{\"Id\":1,\"Title\":\"monthly\",\"SKU\":\"com.fenvevan.leaguebartar\"}");
         UseMarket(MarketName.HamrahAval);
@@ -89,6 +103,11 @@ public class LoginTests : GameTest
         AssertLoggedIn("09127654321");
         Assert.Contains(Server.Received, r => r.Endpoint == "otp/confrimcode" && r.Body.Contains("\"SourceChannel\":\"LB\""));
         Assert.False(PublicManager.Instance.HavePackage);
+
+        Type("SoccerMenu/Subscription button OnClick");
+        WaitFor(() => GameObject.Find("dont destroy/UI Root (2)/input box/panel/input") != null);
+        Assert.Equal(2, Server.Received.Count(r => r.Endpoint == "subscribepackage/getall"));
+        Assert.Equal(2, Server.Received.Count(r => r.Endpoint == "otp/requestcode"));
     }
 
     [Fact]

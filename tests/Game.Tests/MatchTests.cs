@@ -12,7 +12,7 @@ public class MatchTests : GameTest
     public void OfflineMatchFromTheMenuLinesUpBothTeamsAndDrawsTheFirstTurn()
     {
         PublicManager.Instance.Parameters2.SelectedFormation.LocalValue = 3;
-        Type("SoccerMenu/SimpleContorller OpenHomeTeamSelection");
+        Type("SoccerMenu/Home panel/AI button OnClick");
         Type("wait 0.1");
         Assert.Null(GameObject.Find("SoccerMenu"));
         var away = FormationsList.GetFormation(0).position[4].GetPosition();
@@ -119,7 +119,7 @@ public class MatchTests : GameTest
     {
         PublicManager.Instance.Parameters2.SelectedFormation.LocalValue = formation;
         Random.InitState(seed);
-        Type("SoccerMenu/SimpleContorller OpenHomeTeamSelection");
+        Type("SoccerMenu/Home panel/AI button OnClick");
         Type("wait 0.1");
         Assert.Equal(seed == HomeKicksOff, Bar("Team1Timer") > 0);
     }

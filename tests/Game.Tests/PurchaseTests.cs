@@ -106,7 +106,7 @@ public class PurchaseTests : GameTest
         Assert.False(PublicManager.Instance.IsOnlineUser);
         Assert.False(PublicManager.Instance.HavePackage);
         Assert.False(Server.User(id).HavePackage);
-        Assert.NotNull(GameObject.Find("SoccerMenu/SimpleContorller/SubscriptionButton"));
+        Assert.NotNull(GameObject.Find("SoccerMenu/Subscription button"));
         Assert.DoesNotContain(Server.Received, r => r.Endpoint == "subscribepackage/joinverify");
     }
 
@@ -119,7 +119,7 @@ public class PurchaseTests : GameTest
         int id = SignIn();
         Assert.True(PublicManager.Instance.HavePackage);
         Assert.True(Server.User(id).HavePackage);
-        Assert.Null(GameObject.Find("SoccerMenu/SimpleContorller/SubscriptionButton"));
+        Assert.Null(GameObject.Find("SoccerMenu/Subscription button"));
 
         Type("SoccerMenu/Profile button OnClick");
         Type("SoccerMenu/Profile panel/Unsubscribe button OnClick");
