@@ -30,6 +30,7 @@ public static class Boot
         SceneManager.Register("TestSdk", Scenes.BuildTestSdk);
         SceneManager.Register("PhotonReporter", Scenes.BuildPhotonReporter);
         SceneManager.Register("Exporters", Scenes.BuildExporters);
+        SceneManager.Register("Demos", Scenes.BuildDemos);
         SceneManager.Register("SDKSetupSampleScene", Scenes.BuildSDKSetupSample);
         SceneManager.Register("BannerSampleScene", Scenes.BuildBannerSample);
         SceneManager.Register("InterstitialSampleScene", Scenes.BuildInterstitialSample);

@@ -11,11 +11,11 @@ using UnityEngine;
 /// `&lt;object path&gt; &lt;Method&gt; [argument]` sends a message to every component of an active object
 /// that has the method (a button press wired to it); `type &lt;path&gt; &lt;text&gt;` sets the input there; `wait &lt;seconds&gt;` runs game
 /// time; `load &lt;scene&gt;` loads a scene of the start; `key &lt;KeyCode&gt;` presses a key for a frame (Escape: the phone's back key); `screen [path]`
-/// prints the active objects and each widget's text, sprite or value; `quit` stops.
+/// prints the active objects and each widget's text, sprite or value (a partly filled image's fill); `quit` stops.
 /// </summary>
 public static class Commands
 {
-    static readonly string[] shownMembers = { "text", "spriteName", "sprite", "value", "isOn" };
+    static readonly string[] shownMembers = { "text", "spriteName", "sprite", "value", "isOn", "fillAmount" };
 
     /// <summary>Runs one line; returns false when the program should stop.</summary>
     public static bool Execute(string line, TextWriter output)
@@ -125,7 +125,8 @@ public static class Commands
 
     /// <summary>
     /// A typed argument as the method's parameter; a touch (Gesture) is "x,y" or "x,y,dx,dy" in
-    /// screen pixels, with one finger on the screen.
+    /// screen pixels, with one finger on the screen; an event's data (a drop) is the path of the
+    /// object selected, the one dropped.
     /// </summary>
     static object Convert(string text, System.Type type)
     {
@@ -137,6 +138,12 @@ public static class Commands
             var position = new Vector2(n[0], n[1]);
             var delta = n.Length > 3 ? new Vector2(n[2], n[3]) : Vector2.zero;
             return new HedgehogTeam.EasyTouch.Gesture { position = position, startPosition = position - delta, deltaPosition = delta };
+        }
+        if (typeof(UnityEngine.EventSystems.BaseEventData).IsAssignableFrom(type))
+        {
+            var data = (UnityEngine.EventSystems.BaseEventData)Activator.CreateInstance(type);
+            data.selectedObject = Find(text);
+            return data;
         }
         if (type.IsEnum) return Enum.Parse(type, text, true);
         return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
@@ -181,6 +188,7 @@ public static class Commands
                 var property = component.GetType().GetProperty(member, BindingFlags.Instance | BindingFlags.Public);
                 if (property == null || property.GetIndexParameters().Length > 0) continue;
                 var value = property.GetValue(component);
+                if (member == "fillAmount" && (float)value == 1f) continue;
                 if (value is Sprite sprite) value = sprite.name.Length > 0 ? sprite.name : sprite.texture.width + "x" + sprite.texture.height;
                 if (value != null && !(value is UnityEngine.Object)) shown.Add(member + "=" + System.Convert.ToString(value, CultureInfo.InvariantCulture));
             }

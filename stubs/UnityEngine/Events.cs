@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Events (UnityEvent, UnityAction) and the part of UnityEngine.EventSystems that src names.
+// Stands in for UnityEngine.Events (UnityEvent, UnityAction) and the part of UnityEngine.EventSystems that src names or the Demos scene wires (EventTrigger's drop).
 using System;
 using System.Collections.Generic;
 
@@ -74,9 +74,37 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    /// <summary>Data of an event from uGUI's event system; nothing raises one here.</summary>
+    /// <summary>Data of an event from uGUI's event system; the start's typed command makes one (Commands).</summary>
     public class BaseEventData
     {
         public GameObject selectedObject { get; set; }
+    }
+
+    public class PointerEventData : BaseEventData { }
+
+    public enum EventTriggerType { Drop = 6 }
+
+    /// <summary>Calls the entries of an event's type with its data, as the event system's drop reaches it.</summary>
+    public class EventTrigger : MonoBehaviour
+    {
+        [Serializable]
+        public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
+
+        [Serializable]
+        public class Entry
+        {
+            public EventTriggerType eventID = EventTriggerType.Drop;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+
+        public List<Entry> triggers { get; set; } = new List<Entry>();
+
+        public virtual void OnDrop(PointerEventData eventData)
+        {
+            foreach (var entry in triggers)
+            {
+                if (entry.eventID == EventTriggerType.Drop) entry.callback.Invoke(eventData);
+            }
+        }
     }
 }

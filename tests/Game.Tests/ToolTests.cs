@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The tools that ship in src: the backend console, the room monitor, the exporters; each in its scene of the start.</summary>
+/// <summary>The tools that ship in src: the backend console, the room monitor, the exporters, the demo scripts; each in its scene of the start.</summary>
 public class ToolTests : GameTest
 {
     readonly List<string> log = new List<string>();
@@ -116,5 +116,15 @@ public class ToolTests : GameTest
         Assert.Contains(rows, row => (string)row["Key"] == "coinpack0000v00" && (string)row["SKUProductId"] == "coinpack0000v00" && (int)row["TypeId"] == 8);
         Assert.Contains(rows, row => (string)row["Key"] == "puck0000Aim01v00");
         Assert.NotEmpty(Directory.GetFiles(Path.Combine(DataDir, "Desktop", "Teams Update")));
+    }
+
+    /// <summary>Fill builds the two-tier dominance tree, so the bar climbs to its second tier and stops there.</summary>
+    [Fact]
+    public void UpgradeTestFillBuildsTheTreeThatTheBarClimbs()
+    {
+        Open("Demos");
+        Type("Demos/UpgradeItemsTestClass Fill");
+        for (int i = 0; i < 3; i++) Type("Demos/UpgradeItemsTestClass gotonextlevel");
+        Assert.Equal(0.2f, GameObject.Find("Demos/UpgradeItemsTestClass/dominanceUpdatesBar").GetComponent<Image>().fillAmount);
     }
 }
