@@ -125,7 +125,7 @@ public static class Commands
 
     /// <summary>
     /// A typed argument as the method's parameter; a touch (Gesture) is "x,y" or "x,y,dx,dy" in
-    /// screen pixels, with one finger on the screen.
+    /// screen pixels, with one finger on the screen, or "x,y,dx,dy,n" with n fingers on it.
     /// </summary>
     static object Convert(string text, System.Type type)
     {
@@ -133,7 +133,7 @@ public static class Commands
         if (type == typeof(HedgehogTeam.EasyTouch.Gesture))
         {
             var n = text.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
-            HedgehogTeam.EasyTouch.EasyTouch.SetTouchCount(1);
+            HedgehogTeam.EasyTouch.EasyTouch.SetTouchCount(n.Length > 4 ? (int)n[4] : 1);
             var position = new Vector2(n[0], n[1]);
             var delta = n.Length > 3 ? new Vector2(n[2], n[3]) : Vector2.zero;
             return new HedgehogTeam.EasyTouch.Gesture { position = position, startPosition = position - delta, deltaPosition = delta };

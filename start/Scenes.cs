@@ -23,6 +23,7 @@ public static partial class Scenes
         activator.SoccerField = Node("SoccerField");
         BuildMenu(activator.SoccerMenu);
         BuildField(activator.SoccerField);
+        BuildMatchHints(activator.SoccerField);
     }
 
     /// <summary>The managers and the UI that live through every scene load.</summary>

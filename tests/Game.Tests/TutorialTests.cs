@@ -1,4 +1,5 @@
 using System;
+using HedgehogTeam.EasyTouch;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -11,6 +12,7 @@ public class TutorialTests : GameTest, IDisposable
 {
     const string Dialog = "dont destroy/UI Root (2)/dialog box/panel/", Hints = "SoccerMenu/TextOnlyTutorial/", Nut = "SoccerField/Teams/Home/puck5";
     static readonly Vector3 NutStart = new Vector3(-0.22f, 0, 1.2f), BallStart = new Vector3(-0.22f, 0, 1.5f);
+    static readonly Vector3 NutAside = new Vector3(0.15f, 0, 1.1f), BallAside = new Vector3(-0.05f, 0, 1.4f);
 
     public TutorialTests()
     {
@@ -18,11 +20,23 @@ public class TutorialTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void FirstMatchOpensTheTutorialWhoseGoalEndsItOnTheServerAndBackInTheMenu()
+    public void FirstMatchOpensTheTutorialWhoseOneAndTwoFingerGoalsEndItOnTheServerAndBackInTheMenu()
     {
         StartTutorial();
         Assert.Equal("Shoot", Label("TutorialManager/Shoot text/label"));
         Flick("Home/puck5", Vector3.forward);
+        WaitFor(() => InPlace(NutAside, BallAside), 10);
+        Assert.Equal("Touch", Label("TutorialManager/Touch text/label"));
+        // One finger in the two-finger step: the shot is put back with the miss text.
+        Flick("Home/puck5", BallAside - NutAside);
+        WaitFor(() => Piece(Nut) != NutAside, 1);
+        WaitFor(() => Alpha("Missed text") == 1, 10);
+        WaitFor(() => InPlace(NutAside, BallAside), 10);
+        // The touch that takes over from the hint, a second finger on the screen, the shot.
+        Type("TutorialManager UserGetControlInTutorial");
+        EasyTouch.SetTouchCount(2);
+        Type("wait 0.1");
+        Flick("Home/puck5", BallAside - NutAside);
         WaitFor(() => Label(Dialog + "message") == "TutorialEnd", 10);
         Type(Dialog + "positive button OnClick");
         WaitFor(() => GameObject.Find("SoccerMenu") != null, 10);
@@ -35,9 +49,9 @@ public class TutorialTests : GameTest, IDisposable
         StartTutorial();
         Flick("Home/puck5", Vector3.right, 40);
         WaitFor(() => Piece(Nut) != NutStart, 1);
-        WaitFor(() => Piece(Nut) == NutStart && Piece("SoccerField/Teams/ball") == BallStart && !PlayersController.Instance.playerSelected, 20);
+        WaitFor(() => InPlace(NutStart, BallStart), 20);
         Assert.Null(GameObject.Find(Dialog + "message"));
-        Assert.Equal(1, GameObject.Find("TutorialManager/Shoot text/label").GetComponent<UILabel>().alpha);
+        Assert.Equal(1, Alpha("Shoot text"));
         Assert.Contains("[{\"isCompleted\":true,\"repeatCount\":0},{\"isCompleted\":false", PlayerPrefs.GetString("TutorialData"));
     }
 
@@ -117,12 +131,24 @@ public class TutorialTests : GameTest, IDisposable
         Type("SoccerMenu/SimpleContorller OnByOneAction");
         WaitFor(() => Label(Dialog + "message") == "TutorialWelcome", 5);
         Type(Dialog + "positive button OnClick");
-        WaitFor(() => Piece(Nut) == NutStart && Piece("SoccerField/Teams/ball") == BallStart && !PlayersController.Instance.playerSelected, 10);
+        WaitFor(() => InPlace(NutStart, BallStart), 10);
+    }
+
+    /// <summary>The step's disc and ball are in place and the disc free for the user's touch.</summary>
+    static bool InPlace(Vector3 nut, Vector3 ball)
+    {
+        return Piece(Nut) == nut && Piece("SoccerField/Teams/ball") == ball && !PlayersController.Instance.playerSelected;
     }
 
     static Vector3 Piece(string path)
     {
         return GameObject.Find(path).transform.position;
+    }
+
+    /// <summary>How much of a tutorial text shows.</summary>
+    static float Alpha(string text)
+    {
+        return GameObject.Find("TutorialManager/" + text + "/label").GetComponent<UILabel>().alpha;
     }
 
 }
