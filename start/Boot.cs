@@ -1,5 +1,6 @@
-// The start's boot: starts the backend stand-in unless GAME_SERVER names a server (and gives it the game's goods catalogue, a new player's defaults and the version settings), registers the scenes Unity would read from its asset files and the room plugins of the online matches, then loads "Merged" and creates the market GAME_MARKET names, as a market's build does first.
+// The start's boot: starts the backend stand-in unless GAME_SERVER names a server (and gives it the game's goods catalogue, the market's subscription package, a new player's defaults, the version settings and the minimum build GAME_MIN_BUILD names), registers the scenes Unity would read from its asset files and the room plugins of the online matches, then loads "Merged" and creates the market GAME_MARKET names, as a market's build does first.
 using System;
+using Newtonsoft.Json;
 using Server;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -40,9 +41,12 @@ public static class Boot
         if (Server != null)
         {
             Server.AddGood(Scenes.Goods());
+            var subscription = PublicManager.Instance.SubscriptionData[0];
+            Server.AddPackage(JsonConvert.SerializeObject(new { Id = 1, Title = subscription.name, SKU = subscription.economy.goodKey }));
             foreach (var parameter in Scenes.NewPlayerParameters()) Server.SetParameterDefault(parameter.Key, parameter.Value);
             foreach (var flag in Scenes.TutorialFlags()) Server.SetParameterDefault(flag.Key, flag.Value);
             Server.SetSetting("VersionData", Scenes.VersionSettings());
+            Server.MinimumBuild = Environment.GetEnvironmentVariable("GAME_MIN_BUILD");
         }
         PlayerLoop.RunFrames(1);
     }

@@ -1,6 +1,7 @@
-// Stands in for the ad SDKs' own threads: a hidden driver that runs their answers on the main thread in the next frame's Update.
+// Stands in for the ad SDKs' own threads: a hidden driver that runs their answers on the main thread in the next frame's Update; and for the ad services' stock of ads (GAME_ADS_NO_FILL).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -36,6 +37,15 @@ namespace UnityEngine
                 try { entry.Value(); }
                 catch (Exception e) { Debug.LogException(e); }
             }
+        }
+    }
+
+    /// <summary>GAME_ADS_NO_FILL: the ad networks (AdsNetworkType names, comma-separated) that have no ad to show.</summary>
+    public static class AdsStock
+    {
+        public static bool Empty(string network)
+        {
+            return (Environment.GetEnvironmentVariable("GAME_ADS_NO_FILL") ?? "").Split(',').Any(name => name.Trim().Equals(network, StringComparison.OrdinalIgnoreCase));
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stands in for the Tapsell Unity SDK (TapsellSDK): an ad service that fills every request on a later frame and reports every shown video as watched and rewarded.
+// Stands in for the Tapsell Unity SDK (TapsellSDK): an ad service that fills every request on a later frame (none while GAME_ADS_NO_FILL names Tapsell) and reports every shown video as watched and rewarded.
 using System;
 using UnityEngine;
 
@@ -45,7 +45,8 @@ namespace TapsellSDK
 
     /// <summary>
     /// Every request answers on the next frame. Requests before initialize, or for a zone with no
-    /// id, answer onError; a shown video is watched to the end and rewarded (reward listener).
+    /// id, answer onError; while GAME_ADS_NO_FILL names Tapsell, the no-ad callback; a shown video
+    /// is watched to the end and rewarded (reward listener).
     /// </summary>
     public static class Tapsell
     {
@@ -59,7 +60,7 @@ namespace TapsellSDK
 
         public static void requestAd(string zoneId, bool cached, Action<TapsellAd> onAdAvailable, Action<string> onNoAdAvailable, Action<TapsellError> onError, Action<string> onNoNetwork, Action<TapsellAd> onExpiring)
         {
-            Answer(zoneId, onError, () => onAdAvailable(new TapsellAd { adId = Guid.NewGuid().ToString("N"), zoneId = zoneId }));
+            Answer(zoneId, onError, onNoAdAvailable, () => onAdAvailable(new TapsellAd { adId = Guid.NewGuid().ToString("N"), zoneId = zoneId }));
         }
 
         public static void showAd(TapsellAd ad, TapsellShowOptions showOptions)
@@ -71,7 +72,7 @@ namespace TapsellSDK
 
         public static void requestBannerAd(string zoneId, int bannerType, int horizontalGravity, int verticalGravity, Action<string> onBannerRequestFilled, Action<string> onNoBannerAdAvailable, Action<TapsellError> onError, Action<string> onNoNetwork, Action<string> onHideBanner)
         {
-            Answer(zoneId, onError, () => onBannerRequestFilled(zoneId));
+            Answer(zoneId, onError, onNoBannerAdAvailable, () => onBannerRequestFilled(zoneId));
         }
 
         public static void showBannerAd(string zoneId) { Debug.Log("Tapsell: banner in zone " + zoneId + " shown"); }
@@ -79,15 +80,17 @@ namespace TapsellSDK
 
         public static void requestNativeBannerAd(MonoBehaviour mono, string zoneId, Action<TapsellNativeBannerAd> onRequestFilled, Action<string> onNoAdAvailable, Action<TapsellError> onError, Action<string> onNoNetwork)
         {
-            Answer(zoneId, onError, () => onRequestFilled(new TapsellNativeBannerAd(zoneId)));
+            Answer(zoneId, onError, onNoAdAvailable, () => onRequestFilled(new TapsellNativeBannerAd(zoneId)));
         }
 
-        static void Answer(string zoneId, Action<TapsellError> onError, Action filled)
+        static void Answer(string zoneId, Action<TapsellError> onError, Action<string> onNoAd, Action filled)
         {
             string error = appKey == null ? "Tapsell is not initialized" : string.IsNullOrEmpty(zoneId) ? "No zone id" : null;
+            bool empty = AdsStock.Empty("Tapsell");
             AdsDriver.NextFrame(() =>
             {
-                if (error == null) filled();
+                if (error == null && empty) { if (onNoAd != null) onNoAd(zoneId); }
+                else if (error == null) filled();
                 else if (onError != null) onError(new TapsellError { zoneId = zoneId, error = error });
             });
         }

@@ -1,4 +1,4 @@
-// Stands in for Unity Ads (UnityEngine.Advertisements): initialising makes every named placement ready on the next frame, and a shown ad finishes on the next frame.
+// Stands in for Unity Ads (UnityEngine.Advertisements): initialising makes every named placement ready on the next frame (no fill while GAME_ADS_NO_FILL names Unity), and a shown ad finishes on the next frame.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -14,7 +14,8 @@ namespace UnityEngine.Advertisements
 
     /// <summary>
     /// Placements are Ready once initialisation completes (a frame after Initialize) and while no ad
-    /// is showing; a placement with no id is not one of the game's, so it is never available.
+    /// is showing, or NoFill while GAME_ADS_NO_FILL names Unity; a placement with no id is not one of
+    /// the game's, so it is never available.
     /// </summary>
     public static class Advertisement
     {
@@ -35,7 +36,7 @@ namespace UnityEngine.Advertisements
 
         public static PlacementState GetPlacementState(string placementId)
         {
-            return !isInitialized || string.IsNullOrEmpty(placementId) ? PlacementState.NotAvailable : showing ? PlacementState.Waiting : PlacementState.Ready;
+            return !isInitialized || string.IsNullOrEmpty(placementId) ? PlacementState.NotAvailable : AdsStock.Empty("Unity") ? PlacementState.NoFill : showing ? PlacementState.Waiting : PlacementState.Ready;
         }
 
         /// <summary>Shows the ad to the end (Finished); a placement that is not ready answers Failed.</summary>

@@ -16,7 +16,8 @@ using Server;
 /// time is up with a leader (PvpTime; a tie plays on to a golden goal). The winner takes the loser's
 /// entry price and a level; both are kept on the backend, which marks the result cloud-updated for
 /// the player's market. A rematch starts when the other player accepts it (a bot at once), or times
-/// out after RematchWaitMs.
+/// out after RematchWaitMs. A player whose build ("bvp") is older than the backend's MinimumBuild is
+/// ordered out to update (KickOffOrder, UpgradeBuild) and not seated.
 /// </summary>
 public sealed class PvpRoomPlugin : RoomPlugin
 {
@@ -30,8 +31,10 @@ public sealed class PvpRoomPlugin : RoomPlugin
 
     const byte Shoot = 1, Move = 3, BotShootRequest = 4, ShootResult = 6, NewStateForShooter = 7, NewStateRequest = 8, NewStateForOpponent = 9,
         SceneIsLoaded = 10, MatchFinish = 11, Emoji = 13, Waiting = 14, RejoinState = 16, RematchRequest = 19, AcceptRematch = 20,
-        BeforeStartGame = 21, StartGameTimer = 22, GoldenGoal = 25, RematchTimeOut = 26, CheckStarter = 28, FinishedForRejoin = 30, LeaveRoom = 31, ReformCheck = 36;
+        BeforeStartGame = 21, StartGameTimer = 22, GoldenGoal = 25, RematchTimeOut = 26, KickOffOrder = 27, CheckStarter = 28, FinishedForRejoin = 30, LeaveRoom = 31, ReformCheck = 36;
     const int BotWaitMs = 5000, RematchWaitMs = 10000, BotActor = 0;
+    /// <summary>KickOffCode.UpgradeBuild, the reason that sends the player to the market's update page.</summary>
+    const int UpgradeBuild = 8;
     /// <summary>A turn's seconds at the lowest time level (TeamManager.getUpgradeValueOfTime(0)).</summary>
     const float TurnSeconds = 17;
 
@@ -67,8 +70,9 @@ public sealed class PvpRoomPlugin : RoomPlugin
 
     public override void OnCreateGame(RoomActor creator)
     {
+        if (Outdated(creator)) return;
         seats.Add(creator);
-        rules = rulesOf((int)creator.Properties["gi"]) ?? new Rules();
+        rules = (creator.Properties["gi"] is int game ? rulesOf(game) : null) ?? new Rules();
         if (true.Equals(creator.Properties["iba"]) && !Room.CustomProperties.ContainsKey("friend"))
             botTimer = Room.CreateTimer(() => { bot = true; Begin(); }, BotWaitMs);
     }
@@ -81,12 +85,14 @@ public sealed class PvpRoomPlugin : RoomPlugin
             else if (started) Room.BroadcastEvent(RejoinState, StateFor(actor), new[] { actor.ActorNumber });
             return;
         }
+        if (Outdated(actor)) return;
         seats.Add(actor);
         Begin();
     }
 
     public override void OnLeave(RoomActor actor, bool inactive)
     {
+        if (!seats.Contains(actor)) return;
         if (!started)
         {
             Room.StopTimer(botTimer);
@@ -127,6 +133,16 @@ public sealed class PvpRoomPlugin : RoomPlugin
                 break;
         }
         return false;
+    }
+
+    /// <summary>The game server's build check: an actor whose build is older than the backend's MinimumBuild is ordered out.</summary>
+    bool Outdated(RoomActor actor)
+    {
+        var server = backend == null ? null : backend();
+        Version build, minimum;
+        if (server == null || !Version.TryParse(actor.Properties["bvp"] as string, out build) || !Version.TryParse(server.MinimumBuild, out minimum) || build >= minimum) return false;
+        Room.BroadcastEvent(KickOffOrder, UpgradeBuild, new[] { actor.ActorNumber });
+        return true;
     }
 
     /// <summary>Each player learns of the other (or of the bot), closes the room, and the match waits for both fields.</summary>

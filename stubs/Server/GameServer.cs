@@ -25,7 +25,7 @@ namespace Server
     /// Public API. Run: Start, Stop, Url. Read: Received, LastCodeFor (the SMS "sent", also printed to the
     /// log), Users, User, Notifications, InAppLogs. Set: AddUser, SetBalance, SetParameter,
     /// SetParameterDefault, AddGood, AddPackage, AddEvent, AddLeaderBoard, SetPoints, SetClubPoints,
-    /// SetSetting, PutFile, AddPredictionEvent, AddPredictionMatch, SetMatchResult, Now. Billing:
+    /// SetSetting, PutFile, MinimumBuild, AddPredictionEvent, AddPredictionMatch, SetMatchResult, Now. Billing:
     /// AcceptStorePurchase(sku, token) registers a paid order that good/buy or subscribepackage/joinverify
     /// accept once.
     /// </summary>
@@ -127,6 +127,9 @@ namespace Server
 
         /// <summary>A file served at any path ending in name (e.g. "news_fa.zip"); data carries content as is.</summary>
         public void PutFile(string name, string content) { lock (gate) files[name] = content; }
+
+        /// <summary>The oldest build ("1.2") the game's room plugin lets play; an older one is told to update. Null (the default): any build.</summary>
+        public string MinimumBuild { get; set; }
         #endregion
 
         #region Serving

@@ -238,10 +238,10 @@ namespace Server
         }
 
         /// <summary>
-        /// Buys a good: a store good needs a paid order of its SKU (SKUToken); a coin or skill-point good is paid
-        /// from that balance; the destination balance gets DestinationCount; an event's good joins the event with
-        /// MyClubId; a package whose SKU is the good's subscribes; StorageParameters are set. Answers GoodBuyResult
-        /// (or GoodPurchaseResult for good/purchase).
+        /// Buys a good: a store good, or a package's (whose SKU is the good's key or SKU), needs a paid order of
+        /// that SKU (SKUToken), and the package's then subscribes; a coin or skill-point good is paid from that
+        /// balance; the destination balance gets DestinationCount; an event's good joins the event with MyClubId;
+        /// StorageParameters are set. Answers GoodBuyResult (or GoodPurchaseResult for good/purchase).
         /// </summary>
         Reply Buy(Call c, string key, int? clubId, bool purchaseShape)
         {
@@ -253,9 +253,11 @@ namespace Server
             long balance;
             u.Sources.TryGetValue(source ?? "", out balance);
             if (good.EventId != 0 && u.EventClubs.ContainsKey(good.EventId)) return Fail(400, "Already joined this event");
-            if (!string.IsNullOrEmpty(good.Sku))
+            JObject package = packages.Find(p => key.Equals((string)Field(p, "SKU"), StringComparison.OrdinalIgnoreCase) || (good.Sku != null && good.Sku.Equals((string)Field(p, "SKU"), StringComparison.OrdinalIgnoreCase)));
+            string sku = package != null ? (string)Field(package, "SKU") : good.Sku;
+            if (!string.IsNullOrEmpty(sku))
             {
-                if (!TakeStoreOrder(good.Sku, c.Text("SKUToken"))) return Fail(403, "The purchase is not verified");
+                if (!TakeStoreOrder(sku, c.Text("SKUToken"))) return Fail(403, "The purchase is not verified");
             }
             else if (source != null)
             {
@@ -272,7 +274,6 @@ namespace Server
                 u.Sources[destination] = balance + good.DestinationCount;
             }
             if (good.EventId != 0) u.EventClubs[good.EventId] = clubId ?? 0;
-            JObject package = packages.Find(p => key.Equals((string)Field(p, "SKU"), StringComparison.OrdinalIgnoreCase) || (good.Sku != null && good.Sku.Equals((string)Field(p, "SKU"), StringComparison.OrdinalIgnoreCase)));
             if (package != null) u.Packages.Add((int)FieldLong(package, "Id"));
             JToken storage = c.Arg("StorageParameters");
             u.Purchases.Add(key);

@@ -53,14 +53,14 @@ public class AdsTests : GameTest
     [Fact]
     public void NetworkWithoutAnAdPassesToTheNextAndNoneLeftTellsThePlayer()
     {
-        SignInWithOrder("['Unity','Tapsell']");
-        // A unit with no id set in the scene: its service has no ad for it.
-        UnityEngine.Object.FindObjectOfType<UnityNetwork>().advertisingUnits[0].unitKey = "";
+        SignInWithOrder("['Tapsell','Tapligh','Unity']");
+        Environment.SetEnvironmentVariable("GAME_ADS_NO_FILL", "Tapsell");
         Type(Video + " OnClick");
         WaitFor(() => Label(Coins) == "300");
-        Assert.Contains(log, l => l.StartsWith("Tapsell: showing"));
+        Assert.Contains(log, l => l.StartsWith("ShowAdvertising Network :Tapligh"));
+        Assert.DoesNotContain(log, l => l.StartsWith("Tapsell: showing"));
 
-        UnityEngine.Object.FindObjectOfType<TapsellNetwork>().advertisingUnits[0].unitKey = "";
+        Environment.SetEnvironmentVariable("GAME_ADS_NO_FILL", "Tapsell,Tapligh,Unity");
         Type("wait 1");
         Type(Video + " OnClick");
         WaitFor(() => Label(Dialog + "message") == "NoViedoAds");

@@ -22,6 +22,7 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("GAME_LOG", "0");
         Environment.SetEnvironmentVariable("GAME_SERVER", Server.Url);
         Environment.SetEnvironmentVariable("GAME_MARKET", null);
+        Environment.SetEnvironmentVariable("GAME_ADS_NO_FILL", null);
         Boot.Start();
     }
 

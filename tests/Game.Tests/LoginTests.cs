@@ -92,6 +92,26 @@ public class LoginTests : GameTest
     }
 
     [Fact]
+    public void HamrahAvalSubscriptionThroughTheSmsCodeIsRefusedUnpaid()
+    {
+        Server.AddPackage("{\"Id\":1,\"Title\":\"monthly\",\"SKU\":\"com.fenvevan.leaguebartar\"}");
+        UseMarket(MarketName.HamrahAval);
+        Server.AddGood(Scenes.Goods());
+        GoOnline();
+        EnterNumber("09127654321");
+        EnterCode("09127654321");
+        WaitForMenu();
+        Type("SoccerMenu/SimpleContorller SubscriptionClicked");
+        WaitFor(() => GameObject.Find("dont destroy/UI Root (2)/input box/panel") != null);
+        Type("type dont destroy/UI Root (2)/input box/panel/input " + Server.LastCodeFor("09127654321"));
+        Type("dont destroy/UI Root (2)/input box/panel/positive button OnClick");
+        WaitFor(() => Label(Dialog) == "HaveProblem");
+        Assert.False(PublicManager.Instance.HavePackage);
+        Assert.False(Server.Users.Single().HavePackage);
+        Assert.NotNull(GameObject.Find("SoccerMenu/SimpleContorller/SubscriptionButton"));
+    }
+
+    [Fact]
     public void RegisterOnTorvevanWithAKnownNumberLogsInWithTheResetCode()
     {
         Server.AddPackage("{\"Id\":1,\"Title\":\"monthly\",\"SKU\":\"com.fenvevan.jaambartar.subscription\"}");

@@ -159,6 +159,25 @@ public class OnlineMatchTests : GameTest
         Assert.Null(GameObject.Find(GameOver));
     }
 
+    [Fact]
+    public void ABuildOlderThanTheServersMinimumIsSentToTheMarketsUpdatePage()
+    {
+        Server.MinimumBuild = "1.1";
+        PlayAsGuest();
+        var opened = new List<string>();
+        LogCallback record = (message, stack, type) => { if (message.StartsWith("Application.OpenURL: ")) opened.Add(message); };
+        Application.logMessageReceived += record;
+        try
+        {
+            Play(0);
+            WaitFor(() => Label(Dialog + "message") == "NewVersionisAviable", 5);
+            Type(Dialog + "positive button OnClick");
+        }
+        finally { Application.logMessageReceived -= record; }
+        Assert.Equal(new[] { "Application.OpenURL: bazaar://details?id=com.fenvevan.soccerchampion" }, opened);
+        Assert.False(PhotonNetwork.inRoom);
+    }
+
     /// <summary>Opens the one-by-one matches from the menu and presses a row's Play button.</summary>
     static void Play(int row)
     {

@@ -1,4 +1,4 @@
-// Stand-in for the Tapligh ad SDK's TaplighInterface: loads and shows at once and reports a video as watched. Built into the game because it uses src's AdResult and LoadErrorStatus.
+// Stand-in for the Tapligh ad SDK's TaplighInterface: loads and shows at once (no ad while GAME_ADS_NO_FILL names Tapligh) and reports a video as watched. Built into the game because it uses src's AdResult and LoadErrorStatus.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,6 +22,7 @@ public class TaplighInterface
         UnityThread.executeInUpdate(() =>
         {
             if (!initialized) { OnLoadErrorListener?.Invoke(unit, LoadErrorStatus.AD_UNIT_NOT_READY); return; }
+            if (AdsStock.Empty("Tapligh")) { OnLoadErrorListener?.Invoke(unit, LoadErrorStatus.NO_AD_READY); return; }
             var token = Guid.NewGuid().ToString("N");
             loaded[unit] = token;
             OnLoadReadyListener?.Invoke(unit, token);
