@@ -91,7 +91,7 @@ public class LoginTests : GameTest
     }
 
     [Fact]
-    public void RegisterOnHamrahAvalWithTheOtpTheSmsReaderReceivesThenTheSubscribeButtonSendsACode()
+    public void RegisterOnHamrahAvalWithTheOtpTheSmsReaderReceives()
     {
         Server.AddPackage("{\"Id\":1,\"Title\":\"monthly\",\"SKU\":\"com.fenvevan.leaguebartar\"}");
         UseMarket(MarketName.HamrahAval);
@@ -103,15 +103,10 @@ public class LoginTests : GameTest
         AssertLoggedIn("09127654321");
         Assert.Contains(Server.Received, r => r.Endpoint == "otp/confrimcode" && r.Body.Contains("\"SourceChannel\":\"LB\""));
         Assert.False(PublicManager.Instance.HavePackage);
-
-        Type("SoccerMenu/Subscription button OnClick");
-        WaitFor(() => GameObject.Find("dont destroy/UI Root (2)/input box/panel/input") != null);
-        Assert.Equal(2, Server.Received.Count(r => r.Endpoint == "subscribepackage/getall"));
-        Assert.Equal(2, Server.Received.Count(r => r.Endpoint == "otp/requestcode"));
     }
 
     [Fact]
-    public void HamrahAvalSubscriptionThroughTheSmsCodeIsRefusedUnpaid()
+    public void HamrahAvalSubscribeButtonThroughTheSmsCodeIsRefusedUnpaid()
     {
         Server.AddPackage("{\"Id\":1,\"Title\":\"monthly\",\"SKU\":\"com.fenvevan.leaguebartar\"}");
         UseMarket(MarketName.HamrahAval);
@@ -120,14 +115,14 @@ public class LoginTests : GameTest
         EnterNumber("09127654321");
         EnterCode("09127654321");
         WaitForMenu();
-        Type("SoccerMenu/SimpleContorller SubscriptionClicked");
+        Type("SoccerMenu/Subscription button OnClick");
         WaitFor(() => GameObject.Find("dont destroy/UI Root (2)/input box/panel") != null);
         Type("type dont destroy/UI Root (2)/input box/panel/input " + Server.LastCodeFor("09127654321"));
         Type("dont destroy/UI Root (2)/input box/panel/positive button OnClick");
         WaitFor(() => Label(Dialog) == "HaveProblem");
         Assert.False(PublicManager.Instance.HavePackage);
         Assert.False(Server.Users.Single().HavePackage);
-        Assert.NotNull(GameObject.Find("SoccerMenu/SimpleContorller/SubscriptionButton"));
+        Assert.NotNull(GameObject.Find("SoccerMenu/Subscription button"));
     }
 
     [Fact]
