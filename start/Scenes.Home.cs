@@ -9,7 +9,7 @@ public static partial class Scenes
     /// player who isn't online; "Home panel" (HomePanelActivator; the panel the menu returns to)
     /// with "One button" (OnByOneAction), "Special event button" (EventPanelAction) and "AI button"
     /// (OpenHomeTeamSelection: the match against the AI); the match list is the MatchSelectionPanel
-    /// the guest's register nag waits for; "Login" holding "Login button" (ShowLoginRegister, shown to
+    /// the guest's register nag waits for, and its back shows the home panel (ShowMainMenu); "Login" holding "Login button" (ShowLoginRegister, shown to
     /// guests); "Subscription button" (SubscriptionClicked, shown by the markets that sell one),
     /// "Special offer button" (ShowSpecialOffer); the credits' tweens in the setting panel; the player's avatar on "Profile button"; "Shadow", the raycast blocker,
     /// "panels" and a hidden "Coaches panel". Each page event shows or hides the side buttons
@@ -33,7 +33,7 @@ public static partial class Scenes
         var matches = menu.transform.Find("One By One Panel").gameObject;
         matches.AddComponent<SetThisLastPanel>().activator = simple.onebyonePlaytween[0];
         simple.MatchSelectionPanel = matches;
-        menu.transform.Find("One By One Panel/Back button/back").gameObject.AddComponent<UIButton>();
+        menu.transform.Find("One By One Panel/Back button/back").gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(simple, "ShowMainMenu"));
 
         var login = Node("Login", menu);
         simple.LoginButton = Button(login, "Login button", simple, "ShowLoginRegister").gameObject;
