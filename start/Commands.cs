@@ -142,7 +142,7 @@ public static class Commands
         if (typeof(UnityEngine.EventSystems.BaseEventData).IsAssignableFrom(type))
         {
             var data = (UnityEngine.EventSystems.BaseEventData)Activator.CreateInstance(type);
-            data.selectedObject = Find(text);
+            data.selectedObject = Find(text) ?? throw new ArgumentException(text);
             return data;
         }
         if (type.IsEnum) return Enum.Parse(type, text, true);
