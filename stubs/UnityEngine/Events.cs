@@ -80,11 +80,7 @@ namespace UnityEngine.EventSystems
         public GameObject selectedObject { get; set; }
     }
 
-    public class PointerEventData : BaseEventData { }
-
-    public enum EventTriggerType { Drop = 6 }
-
-    /// <summary>Calls the entries of an event's type with its data, as the event system's drop reaches it.</summary>
+    /// <summary>Calls its entries with an event's data, as the event system's drop reaches it.</summary>
     public class EventTrigger : MonoBehaviour
     {
         [Serializable]
@@ -93,18 +89,14 @@ namespace UnityEngine.EventSystems
         [Serializable]
         public class Entry
         {
-            public EventTriggerType eventID = EventTriggerType.Drop;
             public TriggerEvent callback = new TriggerEvent();
         }
 
         public List<Entry> triggers { get; set; } = new List<Entry>();
 
-        public virtual void OnDrop(PointerEventData eventData)
+        public virtual void OnDrop(BaseEventData eventData)
         {
-            foreach (var entry in triggers)
-            {
-                if (entry.eventID == EventTriggerType.Drop) entry.callback.Invoke(eventData);
-            }
+            foreach (var entry in triggers) entry.callback.Invoke(eventData);
         }
     }
 }
