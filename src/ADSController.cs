@@ -253,6 +253,10 @@ public class ADSController : SingletonList<ADSController>
         /// </summary>
         AdvertisingUnitConfig GetAdvertisingUnitConfig(bool isRetry)
         {
+            if (advertisingUnitShowConfigs == null || advertisingUnitShowConfigs.Count == 0)
+            {
+                return null;
+            }
             if (isContinues == false)
             {
                 {
@@ -267,8 +271,9 @@ public class ADSController : SingletonList<ADSController>
                             // Starts at the first entry whose network is first in
                             // VideoAdsNetworkOrder. The result is -1 when no entry matches, which
                             // is handled below.
-                            lastShowIndex = advertisingUnitShowConfigs.FindIndex(x =>
-                                x.Network.NetworkType == PublicManager.Instance.versionData.VideoAdsNetworkOrder[0]);
+                            var networkOrder = PublicManager.Instance.versionData.VideoAdsNetworkOrder;
+                            lastShowIndex = networkOrder == null || networkOrder.Count == 0 ? -1 : advertisingUnitShowConfigs.FindIndex(x =>
+                                x.Network.NetworkType == networkOrder[0]);
                             
                         }
                         if (lastShowIndex == -1)
