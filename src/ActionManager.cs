@@ -538,9 +538,9 @@ public class ActionManager : MonoBehaviour
                             {
                                 if ((actionStates[index1].value[index2].textDialog[1].label.color.a > 0 && !DOTween.IsTweening("TextChangingAlpha")) || !TwoFingerAnimationHandler.fadeAnimationStatus[0])
                                 {
-                                    // This branch reads textDialog[2]. Any step with more than one
-                                    // dialog must therefore have at least three entries.
-                                    if (currentActionState.textDialog[2].label.color.a == 0)
+                                    // This branch reads textDialog[2] only when the step has a third
+                                    // dialog. With two dialogs the first hint is shown again.
+                                    if (actionStates[index1].value[index2].textDialog.Length < 3 || currentActionState.textDialog[2].label.color.a == 0)
                                     {
                                         DOTween.ToAlpha(() => actionStates[index1].value[index2].textDialog[0].label.color, (x) => actionStates[index1].value[index2].textDialog[0].label.color = x, 1f, 1).SetTarget("TextChangingAlpha");
                                         DOTween.ToAlpha(() => actionStates[index1].value[index2].textDialog[1].label.color, (x) => actionStates[index1].value[index2].textDialog[1].label.color = x, 0f, 1).SetTarget("TextChangingAlpha");
