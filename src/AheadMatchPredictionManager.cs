@@ -71,12 +71,13 @@ public class AheadMatchPredictionManager : BaseLeaderboardPrediction
 
 
     /// <summary>
-    /// This callback never calls OnResponse, so the loading row and Requesting flag stay set after
+    /// This callback calls OnResponse, so the loading row and Requesting flag are cleared when
     /// it runs.
     /// </summary>
     private void GetAllMatchPredictionsCallback(bool status, List<PredictionMatchModel> response, string error_message,
         int code)
     {
+        OnResponse();
         if (status)
         {
             if (CurPage == 0)
