@@ -84,6 +84,7 @@ public class BannerSampleScript : MonoBehaviour {
     public void DestroyBanner() {
         if (banner != null) {
             banner.Destroy();
+            banner = null;
             UpdateStatusLabelText("Banner is destroyed.");
         } else {
             UpdateStatusLabelText("No banners to destroy.");
