@@ -104,8 +104,8 @@ public class CreateJsonFromItems : MonoBehaviour
                         CreateJsonFromItems.showRowUpgradeOfSelectedTeam(y);
 
 
-            // This second pass emits each priced team row again alongside its upgrades, so such
-            // teams appear twice in allUpdate.
+            // This second pass lists each priced team row alongside its upgrades but converts only
+            // the upgrades, so such teams appear once in allUpdate.
             allUpdateString = new List<str>();
             if (y.economy.price != 0)
             {
@@ -131,7 +131,7 @@ public class CreateJsonFromItems : MonoBehaviour
                 allUpdateString.Add(new str(y.economy.goodKey.Replace("tm", string.Empty) + "tme" + j, Localization.Get(y.TeamName) + " ارتقا زمان  " + (j++), teamsUpdateItems.updates.timeUpdates.upgradableItem[i].economies[0].price));
             }
 
-            for (int i = 0; i < allUpdateString.Count; i++)
+            for (int i = y.economy.price != 0 ? 1 : 0; i < allUpdateString.Count; i++)
                 {
 
                     var z = new DatabaseGoodStruct();
@@ -213,7 +213,7 @@ public class CreateJsonFromItems : MonoBehaviour
     {
         // Reads the team's upgrade file from Resources; a missing file makes the cast give null
         // and throws on the text access.
-        return JsonConvert.DeserializeObject<UpgradableFeature<TeamClass, Economy>>((Resources.Load("TeamsUpdate\\teamupdate." + selectedTeamData.TeamName + ".update") as TextAsset).text);
+        return JsonConvert.DeserializeObject<UpgradableFeature<TeamClass, Economy>>((Resources.Load("TeamsUpdate/teamupdate." + selectedTeamData.TeamName + ".update") as TextAsset).text);
     }
 
     public struct DatabaseGoodStruct

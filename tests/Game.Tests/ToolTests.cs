@@ -116,6 +116,8 @@ public class ToolTests : GameTest
         Assert.Contains(rows, row => (string)row["Key"] == "coinpack0000v00" && (string)row["SKUProductId"] == "coinpack0000v00" && (int)row["TypeId"] == 8);
         Assert.Contains(rows, row => (string)row["Key"] == "puck0000Aim01v00");
         Assert.NotEmpty(Directory.GetFiles(Path.Combine(DataDir, "Desktop", "Teams Update")));
+        var teams = JArray.Parse(File.ReadAllText(Path.Combine(DataDir, "Desktop", "Teams Update", "teams.json")));
+        Assert.Equal(teams.Count, teams.Select(row => (string)row["Title"]).Distinct().Count());
     }
 
     /// <summary>Fill builds the two-tier dominance tree, so the bar climbs to its second tier and stops there.</summary>
