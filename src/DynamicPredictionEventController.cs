@@ -81,11 +81,12 @@ public class DynamicPredictionEventController : MonoBehaviour
                 MainMenuGrid.Reposition();
             }
 
-            // The loading panel is hidden only on success; a failed request leaves it showing.
+            // The loading panel is hidden once the rows are built, or when the request fails.
             LoaingPanel.Instance.HideLoading();
         }
         else
         {
+            LoaingPanel.Instance.HideLoading();
         }
     }
 }
