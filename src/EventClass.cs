@@ -12,8 +12,8 @@ using TordeLix;
 #region events model
 
 /// <summary>
-/// Holds events loaded from the device and from the server; both paths add to the same list without
-/// removing duplicates.
+/// Holds events loaded from the device and from the server; a server event replaces a saved event
+/// with the same id.
 /// </summary>
 public class EventManager
 {
@@ -156,6 +156,7 @@ public class EventManager
                 soccerEvent.GetBannersTexture(rbc.ChildRBC, soccerEvent.SaveIntoCache);
                 rbc.PutIntoChild(soccerEvent.GetFullInfo(rbc.ChildRBC, false));
                 rbc.PutIntoChild(soccerEvent.GetPlayerData(null, true));
+                events.RemoveAll(e => Equals(e.Id, soccerEvent.Id));
                 events.Add(soccerEvent);
             }
         }
