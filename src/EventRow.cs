@@ -248,10 +248,14 @@ public class EventRow : MonoBehaviour
                 {
                     if (LoginAgentController.Instance.IsGuest == false)
                     {
-                        // Find returns null when there is no active banner, and the .sprite access
-                        // would then throw.
-                        logo.sprite2D = soccerEvent.banners.Find(x => x.type == EventImageType.EventActive).sprite;
-                        logo.GetComponent<UIButton>().normalSprite2D = logo.sprite2D;
+                        // Find returns null when there is no active banner; the logo is then left
+                        // as it is.
+                        EncodedBanner activeBanner = soccerEvent.banners.Find(x => x.type == EventImageType.EventActive);
+                        if (activeBanner != null)
+                        {
+                            logo.sprite2D = activeBanner.sprite;
+                            logo.GetComponent<UIButton>().normalSprite2D = logo.sprite2D;
+                        }
                     }
 
                     changed = true;
