@@ -40,12 +40,19 @@ public class ForceTest : MonoBehaviour
     }
     void OnEnable()
     {
-        // Handlers are added on every enable, and no matching removal is in this class.
+        // Handlers are added on every enable and removed again in OnDisable.
         PlayersController.Instance.OnStoppedEvent += EnableSelecable;
         PlayersController.Instance.OnMoveEvent += DisableSelectable;
         Selected = false;
         ForceRotation = 0;
         arrowScale = 0;
+    }
+
+    void OnDisable()
+    {
+        if (PlayersController.Instance == null) return;
+        PlayersController.Instance.OnStoppedEvent -= EnableSelecable;
+        PlayersController.Instance.OnMoveEvent -= DisableSelectable;
     }
 
     public void EnableSelecable()
