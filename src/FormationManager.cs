@@ -84,8 +84,10 @@ public class FormationManager : MonoBehaviour
         }
         a.name = FormatinoName;
         a.economy.price = Price;
-        // Always uses key 0, so Add throws if key 0 already exists.
-        Formations.Add(0,a);
+        // Uses the lowest key not yet taken.
+        int key = 0;
+        while (Formations.ContainsKey(key)) key++;
+        Formations.Add(key,a);
     }
 
     [Sirenix.OdinInspector.Button]
