@@ -97,6 +97,8 @@ public class FriendMenu : BaseFriendPanel
             for (int i = 0; i < PhotonNetwork.Friends.Count; i++)
             {
                 Debug.logger.Log(PhotonNetwork.Friends[i].Name + " | " + PhotonNetwork.Friends[i].IsOnline);
+                // A destroyed row keeps its index but is not updated.
+                if (Rows[i] == null) continue;
                 if (PhotonNetwork.Friends[i].IsOnline && !PhotonNetwork.Friends[i].IsInRoom)
                 {
                     // Rows[i] relies on Photon's friend list keeping the order of the ids sent.
