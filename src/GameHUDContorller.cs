@@ -357,9 +357,9 @@ public class GameHUDContorller : MonoBehaviour
     public void showGameover()
     {
         UnityEngine.Debug.Log("Show Gameover Panel");
-        // Only the Winner listener is removed here, so listeners added to Loser.EndAction remain
-        // attached.
+        // Both the Winner and Loser listeners are removed here, so each banner runs this once.
         Winner.EndAction.RemoveListener(showGameover);
+        Loser.EndAction.RemoveListener(showGameover);
         // Offline has no economy: the only choices are a rematch or leaving to the menu.
         if (PublicManager.Instance.matchType == MatchType.Offline)
         {
