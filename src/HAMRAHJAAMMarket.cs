@@ -207,15 +207,8 @@ public class HAMRAHJAAMMarket : Market
     }
     public override void SMSReader_MessageReceived(string code, UIInput codeBox)
     {
-        // Whatever code is received, this shows the not-enough-funds dialog and offers the coin
-        // bank. The code and codeBox are not used.
-        DialogBoxUI.Show(Localization.Get("NotEnoughFund"), DialogBoxButton.OkCancel, (state) =>
-        {
-            if (state)
-            {
-                SimpleContorller.Instance.ShowBank(EconomyType.Coin);
-            }
-        });
+        // The received code is put into the code box.
+        codeBox.value = code;
     }
 
     public override void SubscriptionTutorialManager_start()
