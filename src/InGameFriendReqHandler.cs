@@ -103,8 +103,11 @@ public class InGameFriendReqHandler : Photon.PunBehaviour
             {
                 if (state)
                 {
-                    // The retry always resends a request, even when the failed call was an accept.
-                    VelroraKit.Instance.SendFriendRequest(NetworkManager.Instance.OpponentInfo.UserName, ReqCallback);
+                    // The retry repeats the failed call: an answer in accept state, otherwise a request.
+                    if (IsAcceptState)
+                        VelroraKit.Instance.AnswerFriendRequest(int.Parse(PublicManager.Instance.AwayData.UserId), true, ReqCallback);
+                    else
+                        VelroraKit.Instance.SendFriendRequest(NetworkManager.Instance.OpponentInfo.UserName, ReqCallback);
                 }
                 else
                 {
