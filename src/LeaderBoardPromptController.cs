@@ -226,10 +226,10 @@ public class LeaderBoardPromptController : MonoBehaviour
             += (1F / PublicManager.Instance.eventManager.events[PublicManager.Instance.VersionDataEventIndex].extra.awardsTable.Count) + 0.01F;
         awardTable.GetComponent<UICenterOnChildBase>().Recenter();
 
-        // The right arrow hides once the value passes 1/count - 0.01, for example 0.24 with 4
+        // The right arrow hides once the value passes 1 - 1/count + 0.01, for example 0.76 with 4
         // tables.
         if (awardTable.GetComponent<UIScrollBar>().value
-            > (1F / PublicManager.Instance.eventManager.events[PublicManager.Instance.VersionDataEventIndex].extra.awardsTable.Count) - 0.01F)
+            >= 1F - (1F / PublicManager.Instance.eventManager.events[PublicManager.Instance.VersionDataEventIndex].extra.awardsTable.Count) + 0.01F)
         {
             awardRightTable.SetActive(false);
         }
@@ -273,7 +273,7 @@ public class LeaderBoardPromptController : MonoBehaviour
         awardTable.GetComponent<UICenterOnChildBase>().Recenter();
 
         if (awardTable.GetComponent<UIScrollBar>().value
-            < 1F - ((1F / PublicManager.Instance.eventManager.events[PublicManager.Instance.VersionDataEventIndex].extra.awardsTable.Count)) + 0.01F)
+            < ((1F / PublicManager.Instance.eventManager.events[PublicManager.Instance.VersionDataEventIndex].extra.awardsTable.Count)) - 0.01F)
         {
             awardLeftTable.SetActive(false);
         }

@@ -245,6 +245,27 @@ public class EventTests : GameTest
     }
 
     [Fact]
+    public void AwardPagesKeepTheirArrowsUntilTheFirstOrLastOfThreeTables()
+    {
+        const string Awards = Rules + "scroll/pages/2 Awards/";
+        AddEvent(1, now - 3600, now + 86400, 0, thirdAward: true);
+        SignIn();
+        Open(1);
+        Type("SoccerMenu/Leaderboard button OnClick");
+        Type(Board + "Award rules button OnClick");
+        Type(Rules + "Award button OnClick");
+        Type("wait 0.1");
+        Type(Awards + "Next button OnClick");
+        Assert.NotNull(GameObject.Find(Awards + "Next button"));
+        Type(Awards + "Next button OnClick");
+        Assert.Null(GameObject.Find(Awards + "Next button"));
+        Type(Awards + "Prev button OnClick");
+        Assert.NotNull(GameObject.Find(Awards + "Prev button"));
+        Type(Awards + "Prev button OnClick");
+        Assert.Null(GameObject.Find(Awards + "Prev button"));
+    }
+
+    [Fact]
     public void EventWithoutPointsShowsAnEmptyBoard()
     {
         AddEvent(1, now - 3600, now + 86400, 0);
@@ -300,11 +321,12 @@ public class EventTests : GameTest
     /// "e&lt;id&gt;", the players' and the clubs' leaderboards, two award tables, one match a day from
     /// yesterday.
     /// </summary>
-    void AddEvent(int id, long start, long end, int cash, bool clubs = true)
+    void AddEvent(int id, long start, long end, int cash, bool clubs = true, bool thirdAward = false)
     {
         var awards = new JArray(
             new JObject { ["Id"] = 1, ["AwardsRows"] = new JArray(new JObject { ["start"] = 1, ["end"] = "1", ["price"] = "500", ["type"] = (int)PriceType.COIN }) },
             new JObject { ["Id"] = 2, ["AwardsRows"] = new JArray(new JObject { ["start"] = 2, ["end"] = "10", ["price"] = "100", ["type"] = (int)PriceType.MEDAL }) });
+        if (thirdAward) awards.Add(new JObject { ["Id"] = 3, ["AwardsRows"] = new JArray(new JObject { ["start"] = 11, ["end"] = "20", ["price"] = "50", ["type"] = (int)PriceType.MEDAL }) });
         Server.AddEvent(new JObject
         {
             ["Id"] = id, ["Title"] = "Event" + id, ["StartedAt"] = start, ["EndedAt"] = end, ["status"] = true,
