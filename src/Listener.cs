@@ -8,8 +8,9 @@ public class Listener : MonoBehaviour
 
     public void DropEventMethod(BaseEventData baseEvent)
     {
-        // selectedObject may be null when nothing is selected, in which case this line throws.
-        Debug.Log(baseEvent.selectedObject.name + " triggered an event!");
+        // selectedObject may be null when nothing is selected.
+        if (baseEvent.selectedObject != null)
+            Debug.Log(baseEvent.selectedObject.name + " triggered an event!");
     }
 
 
