@@ -295,12 +295,14 @@ public class LoginAgentController : MonoBehaviour
         // required fields are taken as not filled.
         if (!IntegratedLogin.Instance.LoginPanel.State.gameObject.activeSelf)
         {
+            LoaingPanel.Instance.HideLoading();
             DialogBoxUI.Show(Localization.Get("EnterNeededFileds"), DialogBoxButton.Ok, null, false);
         }
         else
         {
             if (!IntegratedLogin.Instance.CheckValidationPhone())
             {
+                LoaingPanel.Instance.HideLoading();
                 DialogBoxUI.Show(Localization.Get("EnterFilled"), DialogBoxButton.Ok, null, false);
             }
             else
