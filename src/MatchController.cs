@@ -103,9 +103,6 @@ public class MatchController : MonoBehaviour
                     }
                     break;
                 case MatchType.Event:
-                    // The countdown starts here, before the rows are added, and OnBackClicked
-                    // stops it through this handle.
-                    LeaderBoardTimer = StartCoroutine(ChangeLeaderBoardTimer());
                     // Assumes the event was found; with index -1 this indexing throws.
                     EventResponseBase eventRes = PublicManager.Instance.eventManager.events[PublicManager.Instance.VersionDataEventIndex];
                     foreach (EventMatchClass match in eventRes.fullInfo.Matchs)
@@ -134,7 +131,12 @@ public class MatchController : MonoBehaviour
         // has been hidden.
         StadiumsGrid.GetComponent<UIGrid>().Reposition();
         if (type == MatchType.Event)
+        {
+            // The countdown starts on every enable, since disabling the object ends it, and
+            // OnBackClicked stops it through this handle.
+            LeaderBoardTimer = StartCoroutine(ChangeLeaderBoardTimer());
             SimpleContorller.Instance.ShowLeaderboard();
+        }
         if (PublicManager.Instance.VersionDataEventIndex != -1)
         {
             eventRow.controller.eventPromptController.DrawAwardPage();
