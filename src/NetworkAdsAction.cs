@@ -114,8 +114,8 @@ public class NetworkAdsAction : MonoBehaviour
                 }
                 else
                 {
-                    // On failure the blocker and the loading panel stay shown.
-                    DialogBoxUI.Show(Localization.Get("HaveProblem"), DialogBoxButton.Ok, null,
+                    // On failure the dialog's OK button removes the blocker and the loading panel.
+                    DialogBoxUI.Show(Localization.Get("HaveProblem"), DialogBoxButton.Ok, (stat) => { OnClose(); },
                         false);
                 }
                 
