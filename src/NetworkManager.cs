@@ -946,9 +946,9 @@ public class NetworkManager : Photon.PunBehaviour
         {
             Debug.logger.Log(GetPvpSqlLobbyFilter(skillLevel, match.id));
             MatchMakingType = matchType == PanelType.OneByOne ? MatchMakingTypeEnum.Pvp : MatchMakingTypeEnum.Tournument;
-            // FillRoom fills the oldest matching room first; if no two-player room matches,
+            // FillRoom fills the oldest matching room first; if no room of this type's size matches,
             // OnPhotonRandomJoinFailed creates a new one.
-            PhotonNetwork.JoinRandomRoom(null, 2, MatchmakingMode.FillRoom, typedLobby, GetPvpSqlLobbyFilter(skillLevel, match.id));
+            PhotonNetwork.JoinRandomRoom(null, (byte)(MatchMakingType == MatchMakingTypeEnum.Tournument ? 8 : 2), MatchmakingMode.FillRoom, typedLobby, GetPvpSqlLobbyFilter(skillLevel, match.id));
         }
         else
         {
