@@ -55,8 +55,7 @@ public class NewsController : MonoBehaviour
             Instance.newsListFromServer = Zipper<List<News>>.LoadData(response);
             // A null result is replaced by an empty list in removeFromList.
             Instance.listofShowedNewsID = JsonConvert.DeserializeObject<List<int>>(PlayerPrefs.GetString("ShownNews"));
-            // Counted before read items are removed, so the badge equals the total minus the read
-            // IDs.
+            // Counted before read items are removed.
             Instance.allNewsCount = Instance.newsListFromServer.Count;
             Instance.removeFromList();
 
@@ -110,9 +109,9 @@ public class NewsController : MonoBehaviour
     }
     public void setCounterOfUIIcon(UILabel label)
     {
-        // Clamped at 0 because read IDs can include items no longer sent, e.g. 5 total and 7 read
-        // shows 0.
-        label.text = (allNewsCount - listofShowedNewsID.Count) < 1 ? (0).ToString() : (allNewsCount - listofShowedNewsID.Count).ToString();
+        // Counts only current items whose IDs are not saved as read, so IDs of items no longer sent
+        // are ignored.
+        label.text = newsListFromServer == null ? (0).ToString() : newsListFromServer.FindAll(n => !listofShowedNewsID.Contains(n.NewsID)).Count.ToString();
     }
     public Color iconStructToColor(iconEnum icon)
     {
