@@ -280,13 +280,14 @@ public class OpponentAI : MonoBehaviour
                     // Unit shot direction rebuilt from shootAngle, scaled by 1/100, and used as v0
                     // in GetHitPowerByX.
                     Vector3 force = new Vector3(-Mathf.Sin(((tempAttack.shootAngle - 180) * (Mathf.Deg2Rad))), 0, Mathf.Cos(((tempAttack.shootAngle - 180) * (Mathf.Deg2Rad))))/100;
+                    float chainForce = attack.minForceNeeded;
                     if (attack.hitPlayer.Number != 0)
                     {
-                        attack.minForceNeeded += (GetHitPowerByX(attack.hitPlayer.friction, attack.hitPlayer.transform.position, attack.targetPos, force, 0.03f)) / Mathf.Cos((tempAttack.hitAngle) * Mathf.Deg2Rad);
+                        chainForce += (GetHitPowerByX(attack.hitPlayer.friction, attack.hitPlayer.transform.position, attack.targetPos, force, 0.03f)) / Mathf.Cos((tempAttack.hitAngle) * Mathf.Deg2Rad);
                     }
                     else
                     {
-                        attack.minForceNeeded += (GetHitPowerByX(attack.hitPlayer.friction, attack.hitPlayer.transform.position, attack.targetPos, force, 0.03f)) / Mathf.Cos((tempAttack.hitAngle) * Mathf.Deg2Rad);
+                        chainForce += (GetHitPowerByX(attack.hitPlayer.friction, attack.hitPlayer.transform.position, attack.targetPos, force, 0.03f)) / Mathf.Cos((tempAttack.hitAngle) * Mathf.Deg2Rad);
                     }
                     tempAttack.depthOfChain = attack.depthOfChain + 1;
                     tempAttack.distanceWeight = attack.distanceWeight + Vector3.Distance(item.transform.position, attack.hitPlayer.transform.position);
@@ -299,7 +300,7 @@ public class OpponentAI : MonoBehaviour
                     tempAttack.canGoal = attack.canGoal;
                     if (item.Number >= 6 && item.Number <= 10)
                     {
-                        tempAttack.minForceNeeded = attack.minForceNeeded + GetHitPowerByX(item.friction, item.transform.position, attack.hitPlayer.transform.position, force, 0.03f);
+                        tempAttack.minForceNeeded = chainForce + GetHitPowerByX(item.friction, item.transform.position, attack.hitPlayer.transform.position, force, 0.03f);
                         tempAttack.validAssailant = null; //for push GC
                         tempAttack.isValidAttack = true;
                         // Weight prefers short chains, small hit angles, low arrow buckets,
@@ -312,7 +313,7 @@ public class OpponentAI : MonoBehaviour
                     }
                     tempAttack.validAssailant = new List<Attack>();
                     tempAttack.isValidAttack = false;
-                    tempAttack.minForceNeeded = attack.minForceNeeded;
+                    tempAttack.minForceNeeded = chainForce;
                     tempAttack.weight = 0;
                     BotBrain(tempAttack, aptAttacks);
                 }
