@@ -152,7 +152,7 @@ public abstract class IParameter
             {
                 // Uses the enum name, so a custom string name is not carried over to the children.
                 parameters[i] = new Parameter<object>(parameter + "_" + i, IsJson);
-                parameters[i].SetUpdateValue(localValue[i], operation);
+                parameters[i].SetUpdateValue(localValue[i].Value, operation);
                 parameters[i].ParentParameter = this;
                 parameters[i].SetEventId(eventId);
             }
