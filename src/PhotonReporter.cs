@@ -41,6 +41,7 @@ public class PhotonReporter : Photon.PunBehaviour
 
     private List<RoomInfo> WaitingRooms = new List<RoomInfo>();
     Dictionary<string , PhotonReporterRow> RoomCached  = new Dictionary<string, PhotonReporterRow>();
+    private HashSet<string> ExpiredRooms = new HashSet<string>();
     private string ReportFileName = "report.gd";
 
     private void Awake()
@@ -80,17 +81,22 @@ public class PhotonReporter : Photon.PunBehaviour
             }
             
             //Remove row
+            ExpiredRooms.RemoveWhere(n => WaitingRooms.Find(x => x.Name == n) == null);
             for (int i = 0; i < RoomCached.Count; i++)
             {
                 if (RoomCached.Values.ElementAt(i).Remove || WaitingRooms.Find(x => x.Name == RoomCached.Keys.ElementAt(i)) == null)
+                {
+                    if (RoomCached.Values.ElementAt(i).Remove)
+                        ExpiredRooms.Add(RoomCached.Keys.ElementAt(i));
                     RemoveRow(RoomCached.Keys.ElementAt(i));
+                }
             }
             //Add new Row
             for (int i = 0; i < WaitingRooms.Count; i++)
             {
                 var gameId = (int)WaitingRooms[i].CustomProperties["C0"];
 
-                if (!RoomCached.Keys.ContainsItem(WaitingRooms[i].Name))
+                if (!RoomCached.Keys.ContainsItem(WaitingRooms[i].Name) && !ExpiredRooms.Contains(WaitingRooms[i].Name))
                 {
                     var cRow = Instantiate(RoomListRow, ListParent , false);
                     cRow.FillOnInit(gameId);
