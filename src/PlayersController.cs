@@ -735,7 +735,10 @@ public class PlayersController : MonoBehaviour
         ResetStartTurnTime();
         isTimeNearEndActivated = false;
 
-        selectedPuck.Selected = false;
+        if (selectedPuck != null)
+        {
+            selectedPuck.Selected = false;
+        }
         if (!isMyTurn)
         {
             OnHomeActivated();
