@@ -191,9 +191,13 @@ public class PredictionManager : MonoBehaviour
         }
         else if (awardTab.value)
         {
+            LoaingPanel.Instance.HideLoading();
         }
         else if (rulsTab.value)
+        {
             Debug.logger.Log("rulsTab");
+            LoaingPanel.Instance.HideLoading();
+        }
 
         // Runs right after the requests are sent and before any callback, so old rows are cleared
         // before new ones are added.
