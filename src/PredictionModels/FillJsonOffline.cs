@@ -40,11 +40,7 @@ namespace PredictionModels
 
             if (predictionModelType == PredictionModelType.Mine)
             {
-                returns.ForEach(x =>
-                {
-                     x= JsonConvert.DeserializeObject<PredictionMineModel>("{'title':'Iran Vs Spain','occurrenceDate':1529152745,'homeClubId':1,'homeClubName':'Iran','homeClubPredictedScore':0,'homeClubResultScore':null,'awayClubId':3,'awayClubName':'brazil','awayClubPredictedScore':2,'awayClubResultScore':null,'series':1,'point':null}");
-
-                });
+                returns.Add(JsonConvert.DeserializeObject<PredictionMineModel>("{'title':'Iran Vs Spain','occurrenceDate':1529152745,'homeClubId':1,'homeClubName':'Iran','homeClubPredictedScore':0,'homeClubResultScore':null,'awayClubId':3,'awayClubName':'brazil','awayClubPredictedScore':2,'awayClubResultScore':null,'series':1,'point':null}"));
             }
             else if (predictionModelType == PredictionModelType.Math)
             {
@@ -80,11 +76,7 @@ namespace PredictionModels
             }
             else if (predictionModelType == PredictionModelType.Count)
             {
-                returns.ForEach(x =>
-                {
-                     x = JsonConvert.DeserializeObject<PredictionCountModel>("{'matchCount':2,'totalPredicted':64}");
-
-                });
+                returns.Add(JsonConvert.DeserializeObject<PredictionCountModel>("{'matchCount':2,'totalPredicted':64}"));
             }
             else if (predictionModelType == PredictionModelType.Most)
             {
