@@ -37,8 +37,8 @@ namespace PredictionSystem
 		}
 
 		/// <summary>
-		/// Nothing runs on a failed call unless offline test mode is on, so the loading panel stays
-		/// up after a plain failure.
+		/// A failed call only hides the loading panel, unless offline test mode is on, in which case
+		/// local test data is shown.
 		/// </summary>
 		void GetMinePredictionsCallback(bool status, List<PredictionMineModel> response, string error_message, int code)
 		{
@@ -104,6 +104,11 @@ namespace PredictionSystem
 					}
 					LoaingPanel.Instance.HideLoading();
 				}		
+				else
+				{
+					Debug.LogWarning(error_message);
+					LoaingPanel.Instance.HideLoading();
+				}
 			}
 			catch
 			{
