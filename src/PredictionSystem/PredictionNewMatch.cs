@@ -50,7 +50,7 @@ namespace PredictionSystem
 
         /// <summary>
         /// Shows loading before checking the deadline. When the deadline has already passed,
-        /// nothing is sent and loading is never hidden here.
+        /// nothing is sent and loading is hidden again.
         /// </summary>
         public void SubmitNewPrediction()
         {
@@ -94,6 +94,10 @@ namespace PredictionSystem
                                 false);
                         }
                     }, true, true);
+            }
+            else
+            {
+                LoaingPanel.Instance.HideLoading();
             }
         }
 
