@@ -99,11 +99,10 @@ namespace PredictionSystem
                 Debug.Log(string.Empty);
                 var RowManager = (AheadMatchPredictionManager) Panel;
                 // Stops the previous countdown before starting one for this row's deadline. The
-                // coroutine is started and stopped on this row, so the stop only takes effect
-                // while the same row is clicked again.
+                // coroutine is started and stopped on the panel, so any row can stop it.
                 if (RowManager.PredictionTimer != null)
                 {
-                    StopCoroutine(RowManager.PredictionTimer);
+                    RowManager.StopCoroutine(RowManager.PredictionTimer);
                     RowManager.PredictionTimer = null;
                 }
 
@@ -126,7 +125,7 @@ namespace PredictionSystem
                 Debug.Log("<color=#0F0F0F>" +
                           RowManager.predictionNewMatch.deadLineTime + "</color>");
                 RowManager.PredictionTimer =
-                    StartCoroutine(RowManager.ChangeLeaderBoardTimer(deadLineTime));
+                    RowManager.StartCoroutine(RowManager.ChangeLeaderBoardTimer(deadLineTime));
 
                 VelroraKit.Instance.MostPredicted(matchid, (status, response, error_message, code) =>
                 {
