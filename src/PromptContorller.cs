@@ -117,8 +117,7 @@ public class PromptContorller : MonoBehaviour
 	}
 
     /// <summary>
-    /// Exactly one panel stays active. SpecialOfferPanel is not toggled here, so it keeps whatever
-    /// active state it already had.
+    /// Exactly one panel stays active.
     /// </summary>
     private void PreparePanel(PanelNamesEnum panel)
     {
@@ -129,6 +128,7 @@ public class PromptContorller : MonoBehaviour
         InviteRowsPanel.SetActive(panel == PanelNamesEnum.InviteRow);
         VasRulesPanel.SetActive(panel == PanelNamesEnum.VasRules);
         NoInternetPanel.SetActive(panel == PanelNamesEnum.NoInternet);
+        SpecialOfferPanel.SetActive(panel == PanelNamesEnum.SpecialOffer);
     }
 
     /// <summary>
@@ -360,8 +360,7 @@ public class PromptContorller : MonoBehaviour
     }
 
     /// <summary>
-    /// Relies on the special offer panel already being active, since PreparePanel hides every other
-    /// panel but does not switch this one on.
+    /// Shows the special offer panel; PreparePanel switches it on and hides every other panel.
     /// </summary>
     public void ShowSpecialOffer()
     {
