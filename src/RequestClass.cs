@@ -97,8 +97,8 @@ public class RequestClass<T> : IRequest
         {
             // These fallback strings go to analytics when the header dictionary lacks SecretKey or
             // UniqueIdentify.
-            string securityToken = headers.ContainsKey("SecretKey") ? headers["SecretKey"] : "No SecretKey";
-            AnalyticController.SendHttpRequestFailed(request.url, httpVerb == Verb.POST ? JsonConvert.SerializeObject(parameters) : request.url, request.method, securityToken, reqElapsedMilliseconds, headers.ContainsKey("UniqueIdentify") ? headers["UniqueIdentify"] : "It'sPredictionRequest");
+            string securityToken = headers != null && headers.ContainsKey("SecretKey") ? headers["SecretKey"] : "No SecretKey";
+            AnalyticController.SendHttpRequestFailed(request.url, httpVerb == Verb.POST ? JsonConvert.SerializeObject(parameters) : request.url, request.method, securityToken, reqElapsedMilliseconds, headers != null && headers.ContainsKey("UniqueIdentify") ? headers["UniqueIdentify"] : "It'sPredictionRequest");
             Debug.Log("Timeout");
             retryState = true;
         }
@@ -106,8 +106,8 @@ public class RequestClass<T> : IRequest
         {
             httpError = true;
             Debug.Log(request.error);
-            string securityToken = headers.ContainsKey("SecretKey") ? headers["SecretKey"] : "No SecretKey";
-            AnalyticController.SendHttpRequestFailed(request.url, httpVerb == Verb.POST ? JsonConvert.SerializeObject(parameters) : request.url, request.method, securityToken, reqElapsedMilliseconds, headers.ContainsKey("UniqueIdentify") ? headers["UniqueIdentify"] : "It'sPredictionRequest");
+            string securityToken = headers != null && headers.ContainsKey("SecretKey") ? headers["SecretKey"] : "No SecretKey";
+            AnalyticController.SendHttpRequestFailed(request.url, httpVerb == Verb.POST ? JsonConvert.SerializeObject(parameters) : request.url, request.method, securityToken, reqElapsedMilliseconds, headers != null && headers.ContainsKey("UniqueIdentify") ? headers["UniqueIdentify"] : "It'sPredictionRequest");
             retryState = true;
         }
         else if (request.responseCode == 200)
@@ -116,8 +116,8 @@ public class RequestClass<T> : IRequest
             // A slow reply is still parsed. It is only reported to analytics as a delay.
             if (reqElapsedMilliseconds > maxDelayTimeMilliseconds)
             {
-                string securityToken = headers.ContainsKey("SecretKey") ? headers["SecretKey"] : "No SecretKey";
-                AnalyticController.SendHttpRequestDelay(request.url, httpVerb == Verb.POST ? JsonConvert.SerializeObject(parameters) : request.url, request.method, securityToken, reqElapsedMilliseconds, headers.ContainsKey("UniqueIdentify") ? headers["UniqueIdentify"] : "It'sPredictionRequest");
+                string securityToken = headers != null && headers.ContainsKey("SecretKey") ? headers["SecretKey"] : "No SecretKey";
+                AnalyticController.SendHttpRequestDelay(request.url, httpVerb == Verb.POST ? JsonConvert.SerializeObject(parameters) : request.url, request.method, securityToken, reqElapsedMilliseconds, headers != null && headers.ContainsKey("UniqueIdentify") ? headers["UniqueIdentify"] : "It'sPredictionRequest");
             }
             try
             {
