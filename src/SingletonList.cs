@@ -28,10 +28,11 @@ public class SingletonList<T>: SerializedMonoBehaviour where T : SerializedMonoB
 				if (_instance == null)
 				{
 					Debug.Log(typeof(T));
-					// If no object exists, null is added to the list and the scene is searched
+					// If no object exists, nothing is added to the list and the scene is searched
 					// again on each later access.
 					_instance = ((T) FindObjectOfType(typeof(T)));
-					instances.Add(_instance);
+					if (_instance != null)
+						instances.Add(_instance);
 				}
 
 				return _instance;
