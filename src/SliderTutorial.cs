@@ -18,6 +18,8 @@ public class SliderTutorial : MonoBehaviour {
 
     public List<Tween> aboutFrameTween;
 
+    private Tween hideCall;
+
     public Animator iconMenuAnimator;
     public Image creditButton;
 
@@ -81,7 +83,7 @@ public class SliderTutorial : MonoBehaviour {
         // The final bool makes the delayed call ignore Time.timeScale, so the groups still switch
         // off while the game is paused. The animator flags are left alone when the hide comes from
         // the credit button.
-        DOVirtual.DelayedCall(timeForHide, () => {
+        hideCall = DOVirtual.DelayedCall(timeForHide, () => {
             horizentalScrollGroupGameObject.SetActive(false);
             pagianGameObject.SetActive(false);
             if (!fromCreditButton)
@@ -98,6 +100,7 @@ public class SliderTutorial : MonoBehaviour {
     /// </summary>
     public void show()
     {
+        if (hideCall != null) hideCall.Kill();
         horizentalScrollGroupGameObject.SetActive(true);
         pagianGameObject.SetActive(true);
 
