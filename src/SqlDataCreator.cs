@@ -54,6 +54,7 @@ public class SqlDataCreator : MonoBehaviour
     {
         // Teams must be loaded before TeamsList.Teams is read.
         TeamsList.Intialize();
+        int start = sqlDatas.Count;
 
         // Console timestamp marking when this export ran.
         Debug.Log(DateTime.Now);
@@ -107,7 +108,7 @@ public class SqlDataCreator : MonoBehaviour
             SaveUpgradeItem(sqlDatas, teamUpdate.updates.timeUpdates.upgradableItem, data.Title, "Time", teamUpdate.updates.timeUpdates.min);
         }
 
-        SaveInDesktop("teams", sqlDatas);
+        SaveInDesktop("teams", sqlDatas.GetRange(start, sqlDatas.Count - start));
     }
 
     /// <summary>
@@ -152,6 +153,7 @@ public class SqlDataCreator : MonoBehaviour
     {
 
         FormationsList.Intialize();
+        int start = sqlDatas.Count;
 
 
         Debug.Log(DateTime.Now);
@@ -182,7 +184,7 @@ public class SqlDataCreator : MonoBehaviour
             sqlDatas.Add(data);
         }
 
-        SaveInDesktop("formations", sqlDatas);
+        SaveInDesktop("formations", sqlDatas.GetRange(start, sqlDatas.Count - start));
     }
 
     public void LoadBankPacksData()
@@ -210,6 +212,7 @@ public class SqlDataCreator : MonoBehaviour
         // bank data.
         LoadBankPacksData();
 
+        int start = sqlDatas.Count;
         foreach (BankItemData item in PublicManager.Instance.BanksData.MedalsPacksData)
         {
             SQLData data = new SQLData();
@@ -236,7 +239,7 @@ public class SqlDataCreator : MonoBehaviour
             sqlDatas.Add(data);
         }
 
-        SaveInDesktop("medalPack", sqlDatas);
+        SaveInDesktop("medalPack", sqlDatas.GetRange(start, sqlDatas.Count - start));
     }
 
     [Button(Name = "Coin Pack")]
@@ -245,6 +248,7 @@ public class SqlDataCreator : MonoBehaviour
 
         LoadBankPacksData(); 
 
+        int start = sqlDatas.Count;
         foreach (BankItemData item in PublicManager.Instance.BanksData.MoneyPacksData)
         {
             SQLData data = new SQLData();
@@ -271,7 +275,7 @@ public class SqlDataCreator : MonoBehaviour
             sqlDatas.Add(data);
         }
 
-        SaveInDesktop("coinPack", sqlDatas);
+        SaveInDesktop("coinPack", sqlDatas.GetRange(start, sqlDatas.Count - start));
     }
 
     [Button(Name = "Chat Pack")]
@@ -279,6 +283,7 @@ public class SqlDataCreator : MonoBehaviour
     {
 
         PublicManager.Instance.LoadChatsData();
+        int start = sqlDatas.Count;
 
         foreach (ChatData chatItem in PublicManager.Instance.ChatsData)
         {
@@ -309,13 +314,14 @@ public class SqlDataCreator : MonoBehaviour
             sqlDatas.Add(data);
         }
 
-        SaveInDesktop("chatPack", sqlDatas);
+        SaveInDesktop("chatPack", sqlDatas.GetRange(start, sqlDatas.Count - start));
     }
 
     [Button(Name = "Coach")]
     void SQLCoaches()
     {
         PublicManager.Instance.LoadCoachesData();
+        int start = sqlDatas.Count;
 
         foreach (var coach in PublicManager.Instance.CoachesData)
         {
@@ -343,7 +349,7 @@ public class SqlDataCreator : MonoBehaviour
             sqlDatas.Add(data);
         }
 
-        SaveInDesktop("coaches", sqlDatas);
+        SaveInDesktop("coaches", sqlDatas.GetRange(start, sqlDatas.Count - start));
     }
 
 
@@ -372,7 +378,7 @@ public class SqlDataCreator : MonoBehaviour
         string desktopPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop) + "\\" + fileName + ".json";
         using (StreamWriter writer = new StreamWriter(desktopPath))
         {
-            writer.Write(JsonConvert.SerializeObject(sqlDatas,Formatting.Indented));
+            writer.Write(JsonConvert.SerializeObject(Data,Formatting.Indented));
         }
     }
 }
