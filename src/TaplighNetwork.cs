@@ -113,8 +113,8 @@ public class TaplighNetwork : AdvertisingNetwork<TaplighNetwork, TaplighNetwork.
         }
 
         /// <summary>
-        /// Several show results are sent to the error path. AD_VIEWED_COMPLETELY is reported as
-        /// NO_AD_READY, and NO_INTERNET_ACSSES as INTERNAL_ERROR. Subclasses call this first, so
+        /// Several show results are sent to the error path. NO_INTERNET_ACSSES is reported as
+        /// INTERNAL_ERROR. Subclasses call this first, so
         /// those errors are raised before the close and reward handling.
         /// </summary>
         public virtual void OnAdResult(AdResult result, string token)
@@ -126,7 +126,7 @@ public class TaplighNetwork : AdvertisingNetwork<TaplighNetwork, TaplighNetwork.
                 case AdResult.INTERNAL_ERROR: OnLoadError(unitKey, LoadErrorStatus.INTERNAL_ERROR); break;
                 case AdResult.NO_AD_READY: OnLoadError(unitKey, LoadErrorStatus.NO_AD_READY); break;
                 case AdResult.NO_INTERNET_ACSSES: OnLoadError(unitKey, LoadErrorStatus.INTERNAL_ERROR); break;
-                case AdResult.AD_VIEWED_COMPLETELY: OnLoadError(unitKey, LoadErrorStatus.NO_AD_READY); break;
+                case AdResult.AD_VIEWED_COMPLETELY: break;
                 case AdResult.AD_CLICKED: OnAdClicked(); break;
 
             }
@@ -186,8 +186,8 @@ public class TaplighNetwork : AdvertisingNetwork<TaplighNetwork, TaplighNetwork.
 
 
         /// <summary>
-        /// The base call runs first, so AD_VIEWED_COMPLETELY raises an error before
-        /// OnAdViewedCompletely is logged.
+        /// The base call runs first, so error results are raised before the video results
+        /// are handled.
         /// </summary>
         public override void OnAdResult(AdResult result, string token)
         {
