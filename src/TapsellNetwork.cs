@@ -118,13 +118,26 @@ public class TapsellNetwork : AdvertisingNetwork<TapsellNetwork, TapsellNetwork.
         }
 
         /// <summary>
-        /// The reward listener is global in the SDK. Each unit's Init replaces it, so only the last
-        /// initialised unit receives OnClosed.
+        /// The reward listener is global in the SDK. Each unit's Init sets the same dispatcher, which
+        /// passes OnClosed to the unit whose zone finished.
         /// </summary>
         public override void Init()
         {
             base.Init();
-            Tapsell.setRewardListener(OnClosed);
+            Tapsell.setRewardListener(OnAdFinished);
+        }
+
+        private static void OnAdFinished(TapsellAdFinishedResult result)
+        {
+            foreach (AdvertisingUnit item in SingletonList<TapsellNetwork>.Instance.advertisingUnits)
+            {
+                TapsellAdvertisingUnit unit = item as TapsellAdvertisingUnit;
+                if (unit != null && unit.unitKey == result.zoneId)
+                {
+                    unit.OnClosed(result);
+                    return;
+                }
+            }
         }
 
     }
