@@ -163,6 +163,7 @@ public class TeamRow : MonoBehaviour
         else
         {
             PublicManager.Instance.Parameters2.SelectedTeam.LocalValue = teamData.id;
+            LoaingPanel.Instance.HideLoading();
             LeagueController.ReDraw();
         }
     }
@@ -176,7 +177,7 @@ public class TeamRow : MonoBehaviour
         List<PlayerTeamData> allTeam=new List<PlayerTeamData>();
         foreach (var team in TeamsList.Teams)
         {
-            var commentData = Resources.Load("TeamsUpdate\\teamupdate." + team.TeamName + ".update") as TextAsset;
+            var commentData = Resources.Load("TeamsUpdate/teamupdate." + team.TeamName + ".update") as TextAsset;
             var data = JsonConvert.DeserializeObject<UpgradableFeature<TeamClass, Economy>>(commentData.text);
                 allTeam.Add(new PlayerTeamData()
                             {
@@ -204,7 +205,7 @@ public class TeamRow : MonoBehaviour
     public void BuyTeam()
     {
         ParameterBuilder param = new ParameterBuilder();
-        var commentData = Resources.Load("TeamsUpdate\\teamupdate." + teamData.TeamName + ".update") as TextAsset;
+        var commentData = Resources.Load("TeamsUpdate/teamupdate." + teamData.TeamName + ".update") as TextAsset;
         var data = JsonConvert.DeserializeObject<UpgradableFeature<TeamClass, Economy>>(commentData.text);
 
         param.AddMiddleParam(
