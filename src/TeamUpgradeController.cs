@@ -84,7 +84,7 @@ public class TeamUpgradeController : MonoBehaviour
 
         // The resource path is built from TeamName and must match the file names DeSerializeJson
         // writes. A missing resource gives null here, and reading .text then throws.
-        upgradableItems = JsonConvert.DeserializeObject<UpgradableFeature<TeamClass, Economy>>((Resources.Load("TeamsUpdate\\teamupdate." + selectedTeamData.TeamName + ".update") as TextAsset).text);
+        upgradableItems = JsonConvert.DeserializeObject<UpgradableFeature<TeamClass, Economy>>((Resources.Load("TeamsUpdate/teamupdate." + selectedTeamData.TeamName + ".update") as TextAsset).text);
 
         // FindIndex returns -1 for an unknown id, and the indexing below then throws.
         int teamId = PublicManager.Instance.Parameters2.TeamsData.LocalValue.FindIndex(x => x.Id == selectedTeamData.id);
@@ -107,7 +107,7 @@ public class TeamUpgradeController : MonoBehaviour
 
         // Takes the good id from the first time tier, so the time track must have at least one
         // tier.
-        currentGoodID = upgradableItems.updates.timeUpdates.upgradableItem[0].good_itemId;
+        currentGoodID = upgradableItems.updates.timeUpdates.upgradableItem.Length > 0 ? upgradableItems.updates.timeUpdates.upgradableItem[0].good_itemId : selectedTeamData.economy.goodKey;
 
         allItemID = new List<string>();
 
@@ -372,7 +372,8 @@ public class TeamUpgradeController : MonoBehaviour
 
                 // Level -1 shows tier 0, so the first tier counts as shown before anything is
                 // bought.
-                upgradeRows[i].fill(upgradableItems.updates.aimUpdates.upgradableItem[upgradableItems.aimCurrentLavel == -1 ? 0 : upgradableItems.aimCurrentLavel], nextUpdatePrice, upgradableItems.aimCurrentLavel, upgradableItems.updates.aimUpdates.min);
+                if (upgradableItems.updates.aimUpdates.upgradableItem.Length > 0)
+                    upgradeRows[i].fill(upgradableItems.updates.aimUpdates.upgradableItem[upgradableItems.aimCurrentLavel == -1 ? 0 : upgradableItems.aimCurrentLavel], nextUpdatePrice, upgradableItems.aimCurrentLavel, upgradableItems.updates.aimUpdates.min);
             }
             else if (upgradeRows[i].itemType == UpgradeItemsEnum.FORCE)
             {
@@ -391,7 +392,8 @@ public class TeamUpgradeController : MonoBehaviour
                     nextUpdatePrice = upgradableItems.updates.forceUpdates.upgradableItem[upgradableItems.forceCurrentLavel + 1].economies[0].price.ToString();
                 else
                     nextUpdatePrice = Localization.Get("UpgradeFull");
-                upgradeRows[i].fill(upgradableItems.updates.forceUpdates.upgradableItem[upgradableItems.forceCurrentLavel == -1 ? 0 : upgradableItems.forceCurrentLavel], nextUpdatePrice, upgradableItems.forceCurrentLavel, upgradableItems.updates.forceUpdates.min);
+                if (upgradableItems.updates.forceUpdates.upgradableItem.Length > 0)
+                    upgradeRows[i].fill(upgradableItems.updates.forceUpdates.upgradableItem[upgradableItems.forceCurrentLavel == -1 ? 0 : upgradableItems.forceCurrentLavel], nextUpdatePrice, upgradableItems.forceCurrentLavel, upgradableItems.updates.forceUpdates.min);
             }
             else if (upgradeRows[i].itemType == UpgradeItemsEnum.TIME)
             {
@@ -410,7 +412,8 @@ public class TeamUpgradeController : MonoBehaviour
                     nextUpdatePrice = upgradableItems.updates.timeUpdates.upgradableItem[upgradableItems.timeCurrentLavel + 1].economies[0].price.ToString();
                 else
                     nextUpdatePrice = Localization.Get("UpgradeFull");
-                upgradeRows[i].fill(upgradableItems.updates.timeUpdates.upgradableItem[upgradableItems.timeCurrentLavel == -1 ? 0 : upgradableItems.timeCurrentLavel], nextUpdatePrice, upgradableItems.timeCurrentLavel, upgradableItems.updates.timeUpdates.min);
+                if (upgradableItems.updates.timeUpdates.upgradableItem.Length > 0)
+                    upgradeRows[i].fill(upgradableItems.updates.timeUpdates.upgradableItem[upgradableItems.timeCurrentLavel == -1 ? 0 : upgradableItems.timeCurrentLavel], nextUpdatePrice, upgradableItems.timeCurrentLavel, upgradableItems.updates.timeUpdates.min);
             }
         }
     }
