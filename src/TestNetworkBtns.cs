@@ -15,6 +15,7 @@ public class TestNetworkBtns : Photon.PunBehaviour
     public UILabel Timer;
     public InputField EventId;
     private ChatClient chatClient;
+    private bool reconnectAfterDisconnect;
 
     private void Awake()
     {
@@ -70,6 +71,11 @@ public class TestNetworkBtns : Photon.PunBehaviour
     public override void OnDisconnectedFromPhoton()
     {
         Debug.Log($"OnDisconnectedFromPhoton (2) - State:{PhotonNetwork.connectionStateDetailed} - connectedAndReady{PhotonNetwork.connectedAndReady} - Time:{Time.time}");
+        if (reconnectAfterDisconnect)
+        {
+            reconnectAfterDisconnect = false;
+            ConnectToPhotonServer();
+        }
 
 
     }
@@ -136,9 +142,9 @@ public class TestNetworkBtns : Photon.PunBehaviour
 
     public void DisconnectBtn()
     {
+        reconnectAfterDisconnect = true;
         PhotonNetwork.Disconnect();
-        // A new connection starts right after the disconnect.
-        ConnectToPhotonServer();
+        // A new connection starts once the disconnect has completed.
     }
 
     public void OnEvent(byte eventCode, object content, int senderId)
@@ -189,10 +195,11 @@ public class TestNetworkBtns : Photon.PunBehaviour
     {
         RoomOptions roomOptions = new RoomOptions();
         roomOptions.IsVisible = false;
-        // The name is the own user id, then the friend's name, then 0–99 (the upper bound is
-        // exclusive). For example, "7", "1148" and 42 give "7114842". IsVisible false keeps the
+        // The name joins both user ids, the ordinally lower one first, so both friends build the
+        // same name. For example, "7" and "1148" give "1148_7". IsVisible false keeps the
         // room out of lobby listings.
-        string room_name = PhotonNetwork.player.UserId + PhotonNetwork.Friends[0].Name+ UnityEngine.Random.Range(0,100);
+        string ownId = PhotonNetwork.player.UserId;
+        string room_name = string.CompareOrdinal(ownId, friendId) < 0 ? ownId + "_" + friendId : friendId + "_" + ownId;
         Debug.Log("Friend room name: " + room_name);
         if (!PhotonNetwork.inRoom)
         {
