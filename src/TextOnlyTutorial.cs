@@ -410,11 +410,16 @@ public class TextOnlyTutorial : MonoBehaviour
                         textesSequeceList = sequenceTextes.ToList();
                         HideSequenceTextes(sequenceTextes[CurrentSequenceTextesTutorial.index].textTutorialGameObject[CurrenTextesTutorial.index].textTutorialGameObject);
                         writeTextTutorial();
+                        indexCounter++;
+                        if (indexCounter < CurrentSequenceTextesTutorial.textTutorialGameObject.Length)
+                        {
+                            CurrenTextesTutorial = CurrentSequenceTextesTutorial.textTutorialGameObject[indexCounter];
+                        }
                     }
                 }
 
-                // indexCounter only advances while the current hint is incomplete. If it is
-                // already completed, the loop repeats without advancing.
+                // indexCounter advances here while the current hint is incomplete. A completed
+                // hint is skipped in the branch above.
                 if (!CurrenTextesTutorial.isCompleted)
                 {
                     if (!CurrenTextesTutorial.showed)

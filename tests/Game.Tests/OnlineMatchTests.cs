@@ -144,6 +144,21 @@ public class OnlineMatchTests : GameTest
     }
 
     [Fact]
+    public void TheFirstMatchsHintsGoOnInTheNextMatchWhereTheLastOneLeftOff()
+    {
+        const string Hints = "SoccerField/TextOnlyTutorial/MatchSceneTextTutorial";
+        PlayAsGuest();
+        Play(0);
+        WaitFor(() => PlayerPrefs.GetString("TextTutorialMatch").Contains("\"MatchSceneTextTutorial1\",\"index\":0,\"isCompleted\":true"), 40);
+        Assert.Null(GameObject.Find(Hints + "2"));
+        Type(Hud + "Exit button OnClick");
+        Type(Dialog + "positive button OnClick");
+        Type("wait 1");
+        Play(0);
+        WaitFor(() => GameObject.Find(Hints + "2") != null, 40);
+    }
+
+    [Fact]
     public void TheClockRunsDownAndATieAtTheEndPlaysOnToAGoldenGoal()
     {
         RichGuest(300);
