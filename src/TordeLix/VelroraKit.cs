@@ -896,9 +896,11 @@ namespace TordeLix
         /// </summary>
         private UnityEngine.Texture2D CalculateCircleTexture(int h, int w, float r, float cx, float cy, UnityEngine.Texture2D sourceTex)
         {
-            // The texture is created at h by w, the first two arguments, while only the 2r by 2r
-            // square at the origin is written. ReloadAvatarImage passes width then height here.
-            UnityEngine.Texture2D tex = new UnityEngine.Texture2D(h, w);
+            // The texture is sized to the 2r by 2r square written at the origin below. h and w do
+            // not set its size. ReloadAvatarImage passes width then height here.
+            UnityEngine.Texture2D tex = new UnityEngine.Texture2D(
+                UnityEngine.Mathf.CeilToInt(cx + r) - (int)(cx - r),
+                UnityEngine.Mathf.CeilToInt(cy + r) - (int)(cy - r));
             for (int i = (int)(cx - r); i < cx + r; i++)
             {
                 for (int j = (int)(cy - r); j < cy + r; j++)
@@ -972,7 +974,7 @@ namespace TordeLix
             www = new UnityEngine.WWW(url);
             yield return www;
 
-            if (www != null)
+            if (www != null && string.IsNullOrEmpty(www.error))
             {
 
                 // The target texture takes the downloaded size, and LoadImageIntoTexture fills it.
