@@ -248,6 +248,7 @@ public class UICenterOnChild : UICenterOnChildBase
 								else
 								{
 									closestTransform = list[list.Count - 1];
+									closestIndex = list.Count - 1;
 								}
 							}
 							else if (closestActiveIndex > 0)
