@@ -122,7 +122,7 @@ namespace UIExtensions
                 {
                     UIWidget widget = widgets[i];
                     Transform widgetTransform = widget.transform;
-                    Bounds widgetBounds = widget.CalculateBounds(transform);
+                    Bounds widgetBounds = UIHelpers.GetWholeBounds(widget, transform, ignoreChildren, ignoreDeactive);
                     widgetTransform.localPosition = new Vector3(left + widgetBounds.extents.x, 0f, 0f);
 
                     left += widgetBounds.size.x + Spacing;
