@@ -89,6 +89,7 @@ public class UIFormationRow : MonoBehaviour
         else
         {
             BuyForm();
+            return;
         }
 
         if(NetworkManager.Instance.IsJoined)
@@ -116,6 +117,8 @@ public class UIFormationRow : MonoBehaviour
         if (status)
         {
             controller.StartCoroutine(controller.RepositionGrids());
+            if (NetworkManager.Instance.IsJoined)
+                NetworkManager.Instance.MyTurnManager.SendNewFormation(formationData.id);
         }
     }
 }
