@@ -7,7 +7,7 @@ public static class Util
     public static string ReadFileFromResources(string fileName)
     {
         var textAsset = Resources.Load(fileName) as TextAsset;
-        return textAsset.text;
+        return textAsset != null ? textAsset.text : System.IO.File.ReadAllText(Application.dataPath + "/Resources/" + fileName + ".txt");
     }
 
     public static void WriteFileToResources(string fileName, string content)
