@@ -42,6 +42,7 @@ namespace PredictionSystem
 		/// </summary>
 		void GetMinePredictionsCallback(bool status, List<PredictionMineModel> response, string error_message, int code)
 		{
+			OnResponse();
 			try
 			{
 				if (status || PredictionManager.Instance.offlineModeTest)
