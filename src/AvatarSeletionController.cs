@@ -91,7 +91,7 @@ public class AvatarSeletionController : MonoBehaviour
             GameObject go = null;
             if (Market.mymarket is TorvevanMarket)
             {
-                go = Instantiate(TorvevanItemRow) as GameObject;
+                go = Instantiate(TorvevanItemRow);
                 // Flags are loaded as standalone Sprites from Resources/Flags, so the row prefab
                 // uses UI2DSprite rather than an atlas UISprite.
                 go.GetComponent<UI2DSprite>().sprite2D = Resources.Load<Sprite>("Flags/" + AvatarList.AvatarName[i]);
@@ -99,7 +99,7 @@ public class AvatarSeletionController : MonoBehaviour
             }
             else
             {
-                go = Instantiate(ItemRow) as GameObject;
+                go = Instantiate(ItemRow);
                 go.GetComponent<UISprite>().spriteName = AvatarList.AvatarName[i];
             }
             go.transform.parent = Grid.transform;

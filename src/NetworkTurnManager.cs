@@ -305,7 +305,7 @@ public class NetworkTurnManager : Photon.PunBehaviour {
             case EvUpdateTable:
                 NetworkManager.Instance.OnUpdateTable((string)content); break;
             case EvTorMatchFinish :
-                NetworkManager.Instance.OnTorMatchFinish((object)content); break;
+                NetworkManager.Instance.OnTorMatchFinish(content); break;
 
             //For Darbi To Zanjooni
             case EvReformCheck:

@@ -63,7 +63,7 @@ public class NewsController : MonoBehaviour
             {
                 PromptContorller.Instance.ShowNews();
                 Instance.setCounterOfUIIcon(SimpleContorller.Instance.newsCountLabel);
-                ((LoaingPanel)LoaingPanel.Instance).HideLoading();
+                LoaingPanel.Instance.HideLoading();
 
                 SimpleContorller.Instance.NewsOut.SendMessage("OnClick");
             }
@@ -75,13 +75,13 @@ public class NewsController : MonoBehaviour
             {
                 if (statButton)
                 {
-                    ((LoaingPanel)LoaingPanel.Instance).ShowLoading();
+                    LoaingPanel.Instance.ShowLoading();
                     // The retry passes this same method as its callback.
                     TordeLix.Singleton<TordeLix.VelroraKit>.Instance.GetFile<string>(Market.mymarket.newsFetchURL, NewsServerRespond);
                 }
                 else
                 {
-                    ((LoaingPanel)LoaingPanel.Instance).HideLoading();
+                    LoaingPanel.Instance.HideLoading();
                     isNewsLoaded = false;
                 }
             });

@@ -303,7 +303,7 @@ public class PredictionManager : MonoBehaviour
                 {
                     ((AheadMatchPredictionManager) currentPageManager).MainView.SetActive(false);
                     var noAhead = ((AheadMatchPredictionManager) currentPageManager).noAheadPredicion;
-                    ((Component) noAhead).gameObject.SetActive(true);
+                    noAhead.gameObject.SetActive(true);
                     DOTween.ToAlpha(() => noAhead.color, x => noAhead.color = x, 1, 0.75f);
                 }
                 LoaingPanel.Instance.HideLoading();
