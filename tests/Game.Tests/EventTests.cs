@@ -318,8 +318,8 @@ public class EventTests : GameTest
     /// <summary>
     /// An event (its good costs cash coins): a sponsor and two fan clubs (to choose from, or the
     /// first joined with when the event has no clubs), a goal match tagged
-    /// "e&lt;id&gt;", the players' and the clubs' leaderboards, two award tables, one match a day from
-    /// yesterday.
+    /// "e&lt;id&gt;", the players' and the clubs' leaderboards, two award tables (a third with
+    /// thirdAward), one match a day from yesterday.
     /// </summary>
     void AddEvent(int id, long start, long end, int cash, bool clubs = true, bool thirdAward = false)
     {
