@@ -772,11 +772,11 @@ public class cafeBazaarMarket : Market
         LoaingPanel.Instance.ShowLoading(); 
         LoginAgentController.Instance.username = IntegratedLogin.Instance.LoginPanel.Input.value;
         // This branches on IsGuest: registered users register fresh, while guests are upgraded in
-        // place. Both use the fixed TestPhone.Pass and the display name "Guest".
+        // place. Both use a random password of their own (logins go by SMS code) and the name "Guest".
         if (!LoginAgentController.Instance.IsGuest)
-            Singleton<VelroraKit>.Instance.Register(IntegratedLogin.Instance.LoginPanel.Input.value, TestPhone.Pass, "Guest", LoginAgentController.Instance.RegisterTorvevanCallback);
+            Singleton<VelroraKit>.Instance.Register(IntegratedLogin.Instance.LoginPanel.Input.value, Guid.NewGuid().ToString("N"), "Guest", LoginAgentController.Instance.RegisterTorvevanCallback);
         else
-            Singleton<VelroraKit>.Instance.UpgradeGuest(IntegratedLogin.Instance.LoginPanel.Input.value, TestPhone.Pass, "Guest", GuestUpgradeCallback);
+            Singleton<VelroraKit>.Instance.UpgradeGuest(IntegratedLogin.Instance.LoginPanel.Input.value, Guid.NewGuid().ToString("N"), "Guest", GuestUpgradeCallback);
 
     }
 

@@ -73,6 +73,7 @@ public class LoginTests : GameTest
         EnterCode("09121234567");
         AssertLoggedIn("09121234567");
         Assert.Contains(Server.Received, r => r.Endpoint == "user/Verify" && r.Status == 200);
+        Assert.DoesNotContain(Server.Received, r => r.Body.Contains(TestPhone.Pass));
     }
 
     [Fact]
@@ -216,6 +217,7 @@ public class LoginTests : GameTest
         AssertLoggedIn("09121112233");
         Assert.Equal(id, PublicManager.Instance.ProfileData.Id);
         Assert.False(Server.User(id).Guest);
+        Assert.DoesNotContain(Server.Received, r => r.Body.Contains(TestPhone.Pass));
     }
 
     [Fact]
