@@ -24,10 +24,10 @@ namespace Appmediation.Api {
             MethodInfo androidFactoryMethod = androidFactory.GetMethod("BuildBannerClient", BindingFlags.Static | BindingFlags.Public);
             client = (IAMBannerClient)androidFactoryMethod.Invoke(null, null);
 
-            // CreateBanner runs before the null check below, so that check only guards the event
-            // wiring and the later calls.
-            client.CreateBanner (position);
+            // Without a client the banner stays inert: nothing is created or wired, and the later
+            // calls return quietly.
             if (client == null) return;
+            client.CreateBanner (position);
 
             // Handlers re-raise with this wrapper as sender so game code never sees the platform
             // client.
