@@ -48,7 +48,9 @@ public class TournamentRow : MonoBehaviour
         MatchStatus.text = data.MatchStatus;
         Player1Status.text = data.Player1Status;
         Player1Level.text = data.Player1Level;
+        Player1Avatar.mainTexture = data.Player1Avatar;
         Player2Status.text = data.Player2Status;
         Player2Level.text = data.Player2Level;
+        Player2Avatar.mainTexture = data.Player2Avatar;
     }
 }
