@@ -108,7 +108,7 @@ public class AudioManager : MonoBehaviour
 
         try
         {
-            backgroundMusicPlayedSoundList.ForEach(x => { if (x == null) backgroundMusicPlayedSoundList.Remove(x); });
+            backgroundMusicPlayedSoundList.RemoveAll(x => x == null);
             // Matches either the menu theme or the crowd loop, so the same stop call serves both.
             AudioSource backgroundMusic = backgroundMusicPlayedSoundList.Find(x => x.name == "BackgroundMusic" || x.name == "AudienceInStart");
             if (this.backgroundMusic != null)
@@ -207,9 +207,9 @@ public class AudioManager : MonoBehaviour
         if (audioSource)
         {
 
-            // The wait ends at once for non-announcer sounds while effects are muted, lasts until
-            // the clip stops while effects are audible, and never ends for an announcer sound
-            // while effects are muted.
+            // The wait ends at once for non-announcer sounds while effects are muted, and lasts
+            // until the clip stops while effects are audible or for an announcer sound while
+            // effects are muted.
             yield return new WaitWhile(() =>
              {
                  if (soundfxSoundStatus && soundStruct.channel != ChannelOfPlay.AnnouncerSound)
@@ -221,7 +221,7 @@ public class AudioManager : MonoBehaviour
                      return audioSource.isPlaying;
                  }
 
-                 return true;
+                 return audioSource.isPlaying;
 
              });
             try
@@ -452,7 +452,7 @@ public class AudioManager : MonoBehaviour
                     // tracked, but it still plays.
                     if (!announcerPlayedSoundList.Find(x => x.clip == inputSoundStruct.inputClip))
                     {
-                        delay = checkPlayingStatus(inputSoundStruct, announcerPlayedSoundList, soundOnPlaying);
+                        delay = Mathf.Max(delay, checkPlayingStatus(inputSoundStruct, announcerPlayedSoundList, soundOnPlaying));
                         announcerPlayedSoundList.Add(soundOnPlaying);
                     }
 
@@ -460,7 +460,7 @@ public class AudioManager : MonoBehaviour
                 }
                 if (inputSoundStruct.channel == ChannelOfPlay.BackgroundMusic && !musicSoundStatus)
                 {
-                    delay = checkPlayingStatus(inputSoundStruct, backgroundMusicPlayedSoundList, soundOnPlaying);
+                    delay = Mathf.Max(delay, checkPlayingStatus(inputSoundStruct, backgroundMusicPlayedSoundList, soundOnPlaying));
                     soundOnPlaying.loop = true;
                     backgroundMusicPlayedSoundList.Add(soundOnPlaying);
                 }
@@ -472,17 +472,17 @@ public class AudioManager : MonoBehaviour
                     {
                         soundOnPlaying.volume = .6f;
                     }
-                    delay = checkPlayingStatus(inputSoundStruct, gameplayPlayedSoundList, soundOnPlaying);
+                    delay = Mathf.Max(delay, checkPlayingStatus(inputSoundStruct, gameplayPlayedSoundList, soundOnPlaying));
                     gameplayPlayedSoundList.Add(soundOnPlaying);
                 }
                 else if (inputSoundStruct.channel == ChannelOfPlay.AudienceSound && !soundfxSoundStatus)
                 {
-                    delay = checkPlayingStatus(inputSoundStruct, audiencePlayedSoundList, soundOnPlaying);
+                    delay = Mathf.Max(delay, checkPlayingStatus(inputSoundStruct, audiencePlayedSoundList, soundOnPlaying));
                     audiencePlayedSoundList.Add(soundOnPlaying);
                 }
                 else if (inputSoundStruct.channel == ChannelOfPlay.ItemsSound && !soundfxSoundStatus)
                 {
-                    delay = checkPlayingStatus(inputSoundStruct, menuPlayedSoundList, soundOnPlaying);
+                    delay = Mathf.Max(delay, checkPlayingStatus(inputSoundStruct, menuPlayedSoundList, soundOnPlaying));
                     menuPlayedSoundList.Add(soundOnPlaying);
 
                 }

@@ -114,6 +114,32 @@ public class MatchTests : GameTest
         Assert.True(BotsTurn());
     }
 
+    [Fact]
+    public void OpeningWhistleAndAnnouncerLinePlayOneAfterTheOther()
+    {
+        AudioResourcesManger.instance.InGameSoundList.Find(s => s.name == "StartWhistling").inputClip.length = 1;
+        AudioResourcesManger.instance.InGameAnnouncerSoundList.ForEach(s => s.inputClip.length = 1);
+        StartMatch(HomeKicksOff);
+        WaitFor(() => GameObject.Find("StartGame1") != null, 2);
+        Type("wait 1.5");
+        Assert.NotNull(GameObject.Find("StartWhistling"));
+        Assert.NotNull(GameObject.Find("StartGame1"));
+        Type("wait 2");
+        Assert.Null(GameObject.Find("StartGame1"));
+    }
+
+    [Fact]
+    public void AnnouncerLineEndsAndIsClearedWhileEffectsAreMuted()
+    {
+        AudioResourcesManger.instance.InGameAnnouncerSoundList.ForEach(s => s.inputClip.length = 1);
+        Type("SoccerMenu/Setting button OnClick");
+        Type("SoccerMenu/Setting panel/Sfx OnClick");
+        StartMatch(HomeKicksOff);
+        WaitFor(() => GameObject.Find("StartGame1") != null, 2);
+        Type("wait 2.5");
+        Assert.Null(GameObject.Find("StartGame1"));
+    }
+
     /// <summary>Starts the offline match from the menu in the player's formation; the seed of the engine's random draw decides who kicks off.</summary>
     static void StartMatch(int seed, int formation = 0)
     {
