@@ -239,6 +239,6 @@ public class TestNetworkBtns : Photon.PunBehaviour
 
     public void Chat()
     {
-        Debug.Log(chatClient.CanChat);
+        Debug.Log(chatClient != null && chatClient.CanChat);
     }
 }

@@ -893,7 +893,8 @@ public class TestSdk : MonoBehaviour
         }
         // The last entry of whatever list was fetched (friends, requests, blocks or search) fills
         // the request, push, block and answer fields, so the next action targets that user. An
-        // empty list throws here.
+        // empty list leaves them as they are.
+        if (response.Count == 0) return;
         FriendReqUserName.text = response[response.Count - 1].Username;
         FriendUserId.text = response[response.Count - 1].Id.ToString();
         BlockUserId.text = response[response.Count - 1].Id.ToString();

@@ -62,6 +62,11 @@ public class ToolTests : GameTest
         Press("Sub_SendFriendRequest", "Friend request sent");
         Press("Sub_GetAllGood", "Key:coinpack0000v00 | Title:coinpack0000v00 | ThumbImage: | Cash:0 | Discount:0 |  FinalCash:0 |  CashUnit:store");
         Press("Sub_GetAllEvents", "1500000000");
+        Press("Sub_GetFriendList", "{\"status\":200,\"data\":[],\"message\":\"\",\"totalpage\":1}");
+        Type("TestSdk Side_Photon");
+        Type("TestSdk/PhotonPanel Chat");
+        Type("wait 0.5");
+        Assert.DoesNotContain(log, line => line.Contains("Exception"));
         Application.logMessageReceived -= Collect;
     }
 
