@@ -772,7 +772,8 @@ public class cafeBazaarMarket : Market
         LoaingPanel.Instance.ShowLoading(); 
         LoginAgentController.Instance.username = IntegratedLogin.Instance.LoginPanel.Input.value;
         // This branches on IsGuest: registered users register fresh, while guests are upgraded in
-        // place. Both use a random password of their own (logins go by SMS code) and the name "Guest".
+        // place. Each call sends a random password of its own, as logins go by SMS code, and the
+        // display name "Guest".
         if (!LoginAgentController.Instance.IsGuest)
             Singleton<VelroraKit>.Instance.Register(IntegratedLogin.Instance.LoginPanel.Input.value, Guid.NewGuid().ToString("N"), "Guest", LoginAgentController.Instance.RegisterTorvevanCallback);
         else
